@@ -1,0 +1,5 @@
+public enum FightStatDisplayMode
+{
+	FightStats,
+	BonusRewards
+}

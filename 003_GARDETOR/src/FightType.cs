@@ -1,0 +1,8 @@
+/// <summary>
+/// DEFAULT is the zero value, so an unassigned fight type is DEFAULT.
+/// </summary>
+public enum FightType
+{
+	DEFAULT,
+	TEAM
+}

@@ -1,0 +1,36 @@
+using System;
+using PrideRen.AmfModule.NewJsTree;
+using PrideRen.StreamSerialization.TreeNodeContainer;
+
+namespace GARDETOR.GOB.JsTree
+{
+    //Провайдер контента для проверки видимости по видимости аттрибута контента
+    public class GoBJsContentProvider : IContentProvider
+    {
+        public GoBJsContentProvider()
+        { }
+
+        /// <summary>
+        /// For lobbyAdverts it returns the entry's visibility condition result, or false if the
+        /// entry or arg doesn't match; any other name gives null.
+        /// </summary>
+        public object GetContentByPath(TreeNode[] path)
+        {
+            String name = null;
+
+            Int32 index = 0;
+            String arg = null;
+
+			if (name == "lobbyAdverts")
+			{
+				LobbyAdverts obj = ContentMap.Instance.lobbyAdverts.GetObjectByKey (index);
+				if (obj != null && arg == "visibleCondition")
+				{
+					return ElmenexHelpers.IsConditionValid (obj.visibleCondition, null);
+				}
+				return false;
+			}
+            return null;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace GARDETOR.GOB.UI.StylizedWidgets
+{
+    public interface IStyleHandler
+    {
+        /// <summary>
+        /// Applies the given color style to this handler.
+        /// </summary>
+        void ApplyStyle(IColorStyle style);
+    }
+}

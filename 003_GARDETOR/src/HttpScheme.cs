@@ -1,0 +1,8 @@
+public enum HttpScheme
+{
+	/// <summary>
+	/// Http is the zero value and so the default scheme.
+	/// </summary>
+	Http,
+	Https
+}

@@ -1,0 +1,11 @@
+public interface IInteractiveItemHandler
+{
+    /// <summary>
+    /// Called on click and on close for the same item. Reset clears per-item state.
+    /// </summary>
+    void ApplyOnClick(ArsenalInteractiveItem item);
+
+    void ApplyOnClose(ArsenalInteractiveItem item);
+
+    void Reset();
+}

@@ -1,0 +1,7 @@
+public interface IItemQuantitySource
+{
+    /// <summary>
+    /// Quantity is looked up by item id alone.
+    /// </summary>
+    int GetQuantity(int itemId);
+}

@@ -1,0 +1,9 @@
+public enum InsigniasFilteringType
+{
+    /// <summary>
+    /// Normal is first, so it is the default zero value.
+    /// </summary>
+    Normal,
+    Rare,
+    Unique
+}

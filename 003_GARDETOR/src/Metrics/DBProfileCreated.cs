@@ -1,0 +1,13 @@
+using IntegrationSDK;
+using IntegrationSDK.watcher;
+
+namespace Metrics
+{
+    /// <summary>
+    /// Sent when a user profile is created, with no parameters.
+    /// </summary>
+    public class DBProfileCreated : MetricEvent
+    {
+        public override string MetricName => "DB_profile_created";
+    }
+}

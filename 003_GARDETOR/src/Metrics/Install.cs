@@ -1,0 +1,13 @@
+using IntegrationSDK;
+using IntegrationSDK.watcher;
+
+namespace Metrics
+{
+    /// <summary>
+    /// Sent only on a first launch, with no parameters.
+    /// </summary>
+    public class Install : MetricEvent
+    {
+        public override string MetricName => "Install";
+    }
+}

@@ -1,0 +1,13 @@
+using IntegrationSDK;
+using IntegrationSDK.watcher;
+
+namespace Metrics
+{
+    /// <summary>
+    /// Sent only on a first launch, right after Install.
+    /// </summary>
+    public class InstallCustom : MetricEvent
+    {
+        public override string MetricName => "Install_custom";
+    }
+}

@@ -1,0 +1,13 @@
+using IntegrationSDK;
+using IntegrationSDK.watcher;
+
+namespace Metrics
+{
+    /// <summary>
+    /// Sent on every launch, after the launch events.
+    /// </summary>
+    public class StartLoading : MetricEvent
+    {
+        public override string MetricName => "Start_loading";
+    }
+}

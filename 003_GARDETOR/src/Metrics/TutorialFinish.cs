@@ -1,0 +1,13 @@
+using IntegrationSDK;
+using IntegrationSDK.watcher;
+
+namespace Metrics
+{
+    /// <summary>
+    /// Sent when the tutorial quest is finished or skipped.
+    /// </summary>
+    public class TutorialFinish : MetricEvent
+    {
+        public override string MetricName => "Tutorial_finish";
+    }
+}

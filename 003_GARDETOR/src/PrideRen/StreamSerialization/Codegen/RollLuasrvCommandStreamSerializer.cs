@@ -1,0 +1,156 @@
+using System;
+using PrideRen.StreamSerialization.Codegen;
+
+namespace PrideRen.StreamSerialization.Codegen {
+
+	/// <summary>
+	/// Writes a RollLuasrvCommand as the keyed fields cmd, position and seq, and reads such fields
+	/// back into a command.
+	/// </summary>
+	public class RollLuasrvCommandStreamSerializer : IStreamSerializer {
+
+		/// <summary>
+		/// One buffer per thread, shared by all instances of this serializer on that thread.
+		/// GetBuffer fills it through ref before any callback reads it.
+		/// </summary>
+		[ThreadStatic]
+		private static Buffer _buffer;
+		private static readonly Type _targetType = typeof(global::RollLuasrvCommand);
+
+		/// <summary>
+		/// Init a new instance of RollLuasrvCommandStreamSerializer.
+		/// </summary>
+		public RollLuasrvCommandStreamSerializer() {
+		}
+
+		/// <summary>
+		/// Method <c>GetTargetType</c> Get the type of the object(s) handled the
+		///            RollLuasrvCommandStreamSerializer instance.
+		/// </summary>
+		public Type GetTargetType() {
+			return _targetType;
+		}
+
+		/// <summary>
+		/// Method <c>Serialize</c> Create stream object(s) from the provided .NET object.
+		/// </summary>
+		/// <param name="streamComposer">(IStreamComposer) Composer instance used to create the
+		///            stream object(s) to sent out)</param>
+		/// <param name="serializable">(.NET object) The object(s) to serialize)</param>
+		public void Serialize(IStreamComposer streamComposer, object serializable) {
+			// The type must match exactly, so subclasses throw. Null goes on to SerializeObject.
+			if(serializable != null && _targetType != serializable.GetType()) {
+				throw new Exception("Wrong type for Serialize: " + serializable.GetType());
+			}
+			// This has to come before SerializeObject, because SerializationCallback reads
+			// _buffer.
+			Commons.GetBuffer(streamComposer, ref _buffer);
+			Commons.SerializeObject(streamComposer, this, serializable);
+		}
+
+		/// <summary>
+		/// Method <c>SerializationCallback</c> .
+		/// </summary>
+		/// <param name="streamComposer">(IStreamComposer) Composer instance used to create the
+		///            stream object(s) to sent out)</param>
+		public SerializationState SerializationCallback(IStreamComposer streamComposer, ref object serializable) {
+			global::RollLuasrvCommand currentValue = (global::RollLuasrvCommand) serializable;
+			// An empty key means the first call, so "cmd" is always written first.
+			if(_buffer.key.IsEmpty()) {
+				_buffer.key.Set("cmd");
+				Commons.PutValue(streamComposer, currentValue.cmd);
+				return SerializationState.IsPending;
+			}
+			// After the first field, the buffer must be keyed by name or this throws.
+			if(!_buffer.IdIsKey) {
+				throw new Exception(String.Format("Unhandled buffer index={0}", _buffer.index));
+			}
+
+			Buffer.KeyString key = _buffer.key;
+
+			// The key names the field written last, fixing the order cmd, position, seq. A new
+			// field needs a branch chained in here and a read branch below.
+			if(key.IsEqual("cmd")) {
+				_buffer.key.Set("position");
+				Commons.PutValue(streamComposer, currentValue.position);
+				return SerializationState.IsPending;
+			}
+			if(key.IsEqual("position")) {
+				_buffer.key.Set("seq");
+				Commons.PutValue(streamComposer, currentValue.seq);
+				return SerializationState.IsPending;
+			}
+
+			// This is reached after "seq" or an unlisted key. A full pass is three IsPending
+			// returns, then IsFinished on the fourth call.
+			return SerializationState.IsFinished;
+		}
+
+		/// <summary>
+		/// Method <c>Deserialize</c> Create .NET object(s) from the provided StreamParser.
+		/// </summary>
+		/// <param name="streamParser">(IStreamParser) Parser used to browse serialized
+		///            datas used while deserializing)</param>
+		public object Deserialize(IStreamParser streamParser) {
+			Commons.GetBuffer(streamParser, ref _buffer);
+			return Commons.DeserializeContainer(streamParser, this, false);
+		}
+
+		/// <summary>
+		/// Method <c>Update</c> Build the provided .NET object thanks to serialized datas browsing
+		///            from the provided StreamSerializer.
+		/// </summary>
+		/// <param name="streamParser">(IStreamParser) Stream serializer instance used to
+		///            browse serialized datas</param>
+		/// <param name="serializable">(.NET Object) The object to update</param>
+		public void Update(IStreamParser streamParser, ref object serializable) {
+			if(serializable != null && _targetType != serializable.GetType()) {
+				throw new Exception("Wrong type for Update: " + serializable.GetType());
+			}
+			// Update fills an existing object in place and refuses null.
+			if(serializable == null) {
+				throw new Exception(String.Format("Update<{0}> serializable object is null", _targetType));
+			}
+			Commons.UpdateContainer(streamParser, this, serializable, false);
+		}
+
+		/// <summary>
+		/// Method <c>DesrializationCallback</c> .
+		/// </summary>
+		public void DesrializationCallback(IStreamParser streamParser, ref object context) {
+			if(!_buffer.IdIsKey) {
+				throw new Exception(String.Format("<{0}>DesrializationCallback(context={1}) buffer.Id isn't key", GetType(), context));
+			}
+
+			global::RollLuasrvCommand currentValue;
+
+			if(context == null) {
+				// This type is built through a one-argument constructor called with 0. The keys
+				// read below assign their fields after construction.
+				context = 	currentValue = new global::RollLuasrvCommand(0);
+			} else {
+				currentValue = (global::RollLuasrvCommand)context;
+			}
+
+			// Keys are matched one at a time, so their order is free. A duplicate overwrites, and
+			// a missing key keeps what the constructor set.
+			Buffer.KeyString key = _buffer.key;
+			if(key.IsEqual("cmd")) {
+				currentValue.cmd = Commons.DeserializeString(streamParser);
+				return;
+			}
+			if(key.IsEqual("position")) {
+				// position and seq are read as ints and cmd as a string, matching the write side.
+				currentValue.position = Commons.DeserializeInt(streamParser);
+				return;
+			}
+			if(key.IsEqual("seq")) {
+				currentValue.seq = Commons.DeserializeInt(streamParser);
+				return;
+			}
+
+			// An unknown key is logged and otherwise ignored.
+			global::Logs.AddFormat("DesrializationCallback(<{0}>) Unhandled key='{1}'", _targetType, key );
+		}
+	}
+}

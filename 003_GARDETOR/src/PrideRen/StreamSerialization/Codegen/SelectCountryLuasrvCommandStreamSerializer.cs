@@ -1,0 +1,156 @@
+using System;
+using PrideRen.StreamSerialization.Codegen;
+
+namespace PrideRen.StreamSerialization.Codegen {
+
+	/// <summary>
+	/// Class <c>SelectCountryLuasrvCommandStreamSerializer</c> (GameBackendCodegen SelectCountryLuasrvCommand class generator)
+	/// </summary>
+	public class SelectCountryLuasrvCommandStreamSerializer : IStreamSerializer {
+
+		/// <summary>
+		/// One buffer per thread, shared by every instance of this serializer on that thread.
+		/// GetBuffer fills it through ref before the callbacks read it.
+		/// </summary>
+		[ThreadStatic]
+		private static Buffer _buffer;
+		private static readonly Type _targetType = typeof(global::SelectCountryLuasrvCommand);
+
+		/// <summary>
+		/// Init a new instance of SelectCountryLuasrvCommandStreamSerializer.
+		/// </summary>
+		public SelectCountryLuasrvCommandStreamSerializer() {
+		}
+
+		/// <summary>
+		/// Method <c>GetTargetType</c> Get the type of the object(s) handled the
+		///            SelectCountryLuasrvCommandStreamSerializer instance.
+		/// </summary>
+		public Type GetTargetType() {
+			return _targetType;
+		}
+
+		/// <summary>
+		/// Method <c>Serialize</c> Create stream object(s) from the provided .NET object.
+		/// </summary>
+		/// <param name="streamComposer">(IStreamComposer) Composer instance used to create the
+		///            stream object(s) to sent out)</param>
+		/// <param name="serializable">(.NET object) The object(s) to serialize)</param>
+		public void Serialize(IStreamComposer streamComposer, object serializable) {
+			// Only the exact command type is accepted, so subclasses throw. Null is let through to
+			// SerializeObject.
+			if(serializable != null && _targetType != serializable.GetType()) {
+				throw new Exception("Wrong type for Serialize: " + serializable.GetType());
+			}
+			// This has to run before SerializeObject, whose callback reads _buffer.
+			Commons.GetBuffer(streamComposer, ref _buffer);
+			Commons.SerializeObject(streamComposer, this, serializable);
+		}
+
+		/// <summary>
+		/// Method <c>SerializationCallback</c> .
+		/// </summary>
+		/// <param name="streamComposer">(IStreamComposer) Composer instance used to create the
+		///            stream object(s) to sent out)</param>
+		public SerializationState SerializationCallback(IStreamComposer streamComposer, ref object serializable) {
+			global::SelectCountryLuasrvCommand currentValue = (global::SelectCountryLuasrvCommand) serializable;
+			// An empty key means the first call, so "cmd" is always written first.
+			if(_buffer.key.IsEmpty()) {
+				_buffer.key.Set("cmd");
+				Commons.PutValue(streamComposer, currentValue.cmd);
+				return SerializationState.IsPending;
+			}
+			// After the first field, the buffer must be keyed by name or this throws.
+			if(!_buffer.IdIsKey) {
+				throw new Exception(String.Format("Unhandled buffer index={0}", _buffer.index));
+			}
+
+			Buffer.KeyString key = _buffer.key;
+
+			// The key holds the field written last, which gives the order cmd, selectedCountry,
+			// seq. Adding a field means chaining a branch here and adding a matching read branch.
+			if(key.IsEqual("cmd")) {
+				_buffer.key.Set("selectedCountry");
+				Commons.PutValue(streamComposer, currentValue.selectedCountry);
+				return SerializationState.IsPending;
+			}
+			if(key.IsEqual("selectedCountry")) {
+				_buffer.key.Set("seq");
+				Commons.PutValue(streamComposer, currentValue.seq);
+				return SerializationState.IsPending;
+			}
+
+			// This is reached after "seq" or an unlisted key. A full pass is three IsPending
+			// returns, then IsFinished on the fourth call.
+			return SerializationState.IsFinished;
+		}
+
+		/// <summary>
+		/// Method <c>Deserialize</c> Create .NET object(s) from the provided StreamParser.
+		/// </summary>
+		/// <param name="streamParser">(IStreamParser) Parser used to browse serialized
+		///            datas used while deserializing)</param>
+		public object Deserialize(IStreamParser streamParser) {
+			Commons.GetBuffer(streamParser, ref _buffer);
+			return Commons.DeserializeContainer(streamParser, this, false);
+		}
+
+		/// <summary>
+		/// Method <c>Update</c> Build the provided .NET object thanks to serialized datas browsing
+		///            from the provided StreamSerializer.
+		/// </summary>
+		/// <param name="streamParser">(IStreamParser) Stream serializer instance used to
+		///            browse serialized datas</param>
+		/// <param name="serializable">(.NET Object) The object to update</param>
+		public void Update(IStreamParser streamParser, ref object serializable) {
+			if(serializable != null && _targetType != serializable.GetType()) {
+				throw new Exception("Wrong type for Update: " + serializable.GetType());
+			}
+			// Update fills an existing object in place, so null is refused.
+			if(serializable == null) {
+				throw new Exception(String.Format("Update<{0}> serializable object is null", _targetType));
+			}
+			Commons.UpdateContainer(streamParser, this, serializable, false);
+		}
+
+		/// <summary>
+		/// Method <c>DesrializationCallback</c> .
+		/// </summary>
+		public void DesrializationCallback(IStreamParser streamParser, ref object context) {
+			if(!_buffer.IdIsKey) {
+				throw new Exception(String.Format("<{0}>DesrializationCallback(context={1}) buffer.Id isn't key", GetType(), context));
+			}
+
+			global::SelectCountryLuasrvCommand currentValue;
+
+			// The first key arrives with a null context. The new command is stored back through
+			// ref so later keys fill the same object.
+			if(context == null) {
+				context = 	currentValue = new global::SelectCountryLuasrvCommand();
+			} else {
+				currentValue = (global::SelectCountryLuasrvCommand)context;
+			}
+
+			// Keys are matched one at a time, so stream order does not matter. A repeated key
+			// overwrites, and an absent key keeps the constructor's value.
+			Buffer.KeyString key = _buffer.key;
+			if(key.IsEqual("cmd")) {
+				currentValue.cmd = Commons.DeserializeString(streamParser);
+				return;
+			}
+			if(key.IsEqual("selectedCountry")) {
+				// selectedCountry is read as a string and seq as an int, matching what the write
+				// side puts.
+				currentValue.selectedCountry = Commons.DeserializeString(streamParser);
+				return;
+			}
+			if(key.IsEqual("seq")) {
+				currentValue.seq = Commons.DeserializeInt(streamParser);
+				return;
+			}
+
+			// An unknown key is only logged; no field changes and nothing is thrown.
+			global::Logs.AddFormat("DesrializationCallback(<{0}>) Unhandled key='{1}'", _targetType, key );
+		}
+	}
+}

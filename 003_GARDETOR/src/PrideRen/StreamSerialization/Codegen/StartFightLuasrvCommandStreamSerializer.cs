@@ -1,0 +1,141 @@
+using System;
+using UnityEngine;
+using PrideRen.StreamSerialization;
+using Logs=global::Logs;
+
+namespace PrideRen.StreamSerialization.Codegen {
+
+  /// <summary>
+  /// Converts StartFightLuasrvCommand to and from keyed entries, including a member list and a
+  /// string-to-int map.
+  /// </summary>
+  public class StartFightLuasrvCommandStreamSerializer : IStreamSerializer {
+    [ThreadStatic]
+    static Buffer _buffer;
+    static readonly Type _targetType = typeof(global::StartFightLuasrvCommand);
+
+    public StartFightLuasrvCommandStreamSerializer() {
+    }
+
+    public Type GetTargetType() {
+      return _targetType;
+    }
+    
+    public void Serialize(IStreamComposer streamComposer,object serializable) {
+      // The type must match exactly, so a subclass throws. Null is let through.
+      if(serializable!=null && _targetType!=serializable.GetType())
+        throw new Exception("Wrong type for Serialize: "+serializable.GetType());
+      // do not need to clear a buffer, because it will be overriden every time
+      Commons.GetBuffer(streamComposer,ref _buffer);
+      Commons.SerializeObject(streamComposer,this,serializable);
+     }
+    
+    /// <summary>
+    /// Each call writes the field after the one named in the buffer key. The chain cmd →
+    /// mapModeTplId → members → pings → fairplay → seq fixes the stream order. To insert a field,
+    /// change the Set of the branch before it.
+    /// </summary>
+    public SerializationState SerializationCallback(IStreamComposer streamComposer,ref object serializable) {
+      var __obj=(global::StartFightLuasrvCommand)serializable;
+      if(_buffer.key.IsEmpty()) {// it's first iteration
+        _buffer.key.Set("cmd");
+        Commons.PutValue(streamComposer,__obj.cmd);
+        return SerializationState.AddMore;
+      }
+      if(!_buffer.IdIsKey)
+        throw new Exception(string.Format("Unhandled buffer index={0}",_buffer.index));
+      var __key=_buffer.key;
+      if(__key.IsEqual("cmd")) {
+        _buffer.key.Set("mapModeTplId");
+        Commons.PutValue(streamComposer,__obj.mapModeTplId);
+        return SerializationState.AddMore;
+      }
+      if(__key.IsEqual("mapModeTplId")) {
+        _buffer.key.Set("members");
+        // Each member is written through the serializer for FightMember.
+        Commons.PutList<global::FightMember>(streamComposer,__obj.members,Serialization.Serialize<global::FightMember>);
+        return SerializationState.AddMore;
+      }
+      if(__key.IsEqual("members")) {
+        _buffer.key.Set("pings");
+        // Each int value in pings is written with PutValue. Reading must use DeserializeInt to
+        // match.
+        Commons.PutDictionary<string,int>(streamComposer,__obj.pings,Commons.PutValue);
+        return SerializationState.AddMore;
+      }
+      if(__key.IsEqual("pings")) {
+        _buffer.key.Set("fairplay");
+        Commons.PutValue(streamComposer,__obj.fairplay);
+        return SerializationState.AddMore;
+      }
+      if(__key.IsEqual("fairplay")) {
+        _buffer.key.Set("seq");
+        Commons.PutValue(streamComposer,__obj.seq);
+        return SerializationState.AddMore;
+      }
+      // Reached after seq, which ends the object.
+      return SerializationState.End;
+    }
+    
+    public object Deserialize(IStreamParser streamParser) {
+      // because we use static buffers to avoid boxing, we must init it firstly
+      Commons.GetBuffer(streamParser,ref _buffer);
+      return Commons.DeserializeContainer(streamParser,this);
+    }
+
+    public void Update(IStreamParser streamParser,ref object serializable) {
+      if(serializable!=null && _targetType!=serializable.GetType())
+        throw new Exception("Wrong type for Update: "+serializable.GetType());
+      // Update fills an existing instance in place, so the caller must supply one.
+      if(serializable==null)// user don't have to manage serializable objects
+        throw new Exception(string.Format("Update<{0}> serializable object is null",_targetType));
+      Commons.UpdateContainer(streamParser,this,serializable);
+    }
+    
+    /// <summary>
+    /// Fields are matched by key, not by position, when reading.
+    /// </summary>
+    public void DesrializationCallback(IStreamParser streamParser,ref object context) {      
+      if(!_buffer.IdIsKey)
+        throw new Exception(string.Format("<{0}>DesrializationCallback(context={1}) buffer.Id isn't key",GetType(),context));
+      global::StartFightLuasrvCommand __obj;
+      if(context==null) {
+        context=__obj=new global::StartFightLuasrvCommand();
+      }
+      else {
+        __obj=(global::StartFightLuasrvCommand)context;
+      }
+      var __key=_buffer.key;
+      if(__key.IsEqual("cmd")) {
+        __obj.cmd=Commons.DeserializeString(streamParser);
+        return;
+      }
+      if(__key.IsEqual("mapModeTplId")) {
+        __obj.mapModeTplId=Commons.DeserializeInt(streamParser);
+        return;
+      }
+      if(__key.IsEqual("members")) {
+        // The new list is assigned to members, replacing the previous reference.
+        __obj.members=Commons.GetList<System.Collections.Generic.List<global::FightMember>,global::FightMember>(streamParser,Serialization.Deserialize<global::FightMember>);
+        return;
+      }
+      if(__key.IsEqual("pings")) {
+        // The dictionary from GetDictionary replaces the previous pings reference.
+        __obj.pings=Commons.GetDictionary<System.Collections.Generic.Dictionary<string,int>,string,int>(streamParser,Commons.DeserializeInt);
+        return;
+      }
+      if(__key.IsEqual("fairplay")) {
+        // fairplay is the only bool field, and it is read with DeserializeBool.
+        __obj.fairplay=Commons.DeserializeBool(streamParser);
+        return;
+      }
+      if(__key.IsEqual("seq")) {
+        __obj.seq=Commons.DeserializeInt(streamParser);
+        return;
+      }
+      // An unknown key is only logged and leaves the object unchanged.
+      Logs.AddFormat("DesrializationCallback(<{0}>) Unhandled key='{1}'",_targetType,__key);
+    }  
+  }
+  
+}

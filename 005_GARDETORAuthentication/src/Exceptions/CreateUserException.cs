@@ -1,0 +1,14 @@
+using System;
+
+namespace GARDETOR.Authentication.Exceptions
+{
+    /// <summary>
+    /// Carries no message or data.
+    /// </summary>
+    public class CreateUserException : Exception
+    {
+        public CreateUserException()
+        {
+        }
+    }
+}

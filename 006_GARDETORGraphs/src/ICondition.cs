@@ -1,0 +1,10 @@
+namespace GARDETOR.Graphs
+{
+    /// <summary>
+    /// Condition that decides whether a transition may be taken.
+    /// </summary>
+    public interface ICondition
+    {
+        bool CanPass();
+    }
+}

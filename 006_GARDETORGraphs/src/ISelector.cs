@@ -1,0 +1,10 @@
+namespace GARDETOR.Graphs
+{
+    /// <summary>
+    /// Strategy that picks one transition from a holder, or null when none applies.
+    /// </summary>
+    public interface ISelector
+    {
+        Transition ChooseOne(TransitionsHolder holder);
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using System.Threading;
+
+namespace GARDETOR.ResourceSystem.Controllers
+{
+	/// <summary>
+	/// Tracks space reserved by downloads still running, on top of what storage reports as free.
+	/// </summary>
+	public class StorageSpaceController : IStorageSpaceController
+	{
+		private readonly IStorage _storage;
+		private long _reservedSpace;
+
+		public long ReservedSpace
+		{
+			get { return Interlocked.Read(ref _reservedSpace); }
+		}
+
+		public long FreeSpace
+		{
+			// Example: 1000 bytes available with 300 reserved gives 700.
+			get { return _storage.GetAvailableSpace() - this.ReservedSpace; }
+		}
+
+		public StorageSpaceController(IStorage storage)
+		{
+			if (storage == null)
+			{
+				throw new ArgumentNullException("storage");
+			}
+
+			_storage = storage;
+		}
+
+		public bool CanReserve(long requiredSpace, out long freeSpace)
+		{
+			freeSpace = FreeSpace;
+			return freeSpace >= requiredSpace;
+		}
+
+		public void Reserve(long space)
+		{
+			// checked throws OverflowException rather than wrapping to a negative total.
+			Interlocked.Exchange(ref _reservedSpace, checked(_reservedSpace + space));
+		}
+
+		public void Free(long space)
+		{
+			// The total is clamped at 0, so freeing more than was reserved cannot make it
+			// negative.
+			Interlocked.Exchange(ref _reservedSpace, Math.Max(0, _reservedSpace - space));
+		}
+
+		public void Clear()
+		{
+			Interlocked.Exchange(ref _reservedSpace, 0);
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace PrideRen.ResourceSystem {
+    /// <summary>
+    /// EmbeddedResource is the zero value, so it is the default.
+    /// </summary>
+    public enum LocalResourceType {
+        EmbeddedResource,
+        StreamingAssetResource,
+        EditorAssetDatabase
+    }
+}
