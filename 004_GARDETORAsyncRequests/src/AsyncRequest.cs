@@ -243,9 +243,7 @@ namespace GARDETOR.AsyncRequests
         {
             return AddStateChangedHandler((IAsyncRequest r) =>
             {
-                // This compares the request's own FinishState, not the argument's, and uses
-                // equality, so the mask must name exactly one result.
-                if (FinishState == finishStateMask)
+                if ((FinishState & finishStateMask) != 0)
                     stateChangedHandler(r);
             }, AsyncRequestState.Finished);
         }

@@ -11,6 +11,11 @@ namespace GARDETOR.AsyncRequests {
         Resolved = 1 << 1,
         Failed = 1 << 2,
         Canceled = 1 << 3,
-        All = Resolved | Failed | Canceled
+        All = Resolved | Failed | Canceled,
+
+        Success = Resolved,
+        SUCCESS = Resolved,
+        Succeeded = Resolved,
+        InAnyCase = All
     }
 }

@@ -11,6 +11,9 @@ namespace GARDETOR.AsyncRequests {
         Pending = 1 << 0,
         InProgress = 1 << 1,
         Finished = 1 << 2,
-        All = Pending | InProgress | Finished
+        All = Pending | InProgress | Finished,
+
+        NotStarted = Pending,
+        Resolved = Finished
     }
 }

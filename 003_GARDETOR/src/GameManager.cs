@@ -1,0 +1,37 @@
+using System.IO;
+using PrideRen.LoggingModule.ElmenexLogging;
+using UnityEngine;
+
+/// <summary>
+/// The game's start: the MonoBehaviour of the first scene. Awake sets the game's parts going in the
+/// order they need each other.
+/// </summary>
+public class GameManager : MonoBehaviour
+{
+    public static readonly bool IS_DEBUG = Debug.isDebugBuild;
+
+    public static GameManager Get { get; private set; }
+
+    private ElmenexLoggerForUnity _loggingModule;
+
+    private void Awake()
+    {
+        Get = this;
+        DontDestroyOnLoad(gameObject);
+
+        string logFile = Path.Combine(Application.persistentDataPath, "Logs", "game.log");
+        _loggingModule = new ElmenexLoggerForUnity(new ElmenexLogger(logFile, 3, 300, 600, 100, 100, true, null));
+        _loggingModule.Init();
+        Logs.Add("GameManager: logging started", LoggerLevel.SYSTEM);
+    }
+
+    private void OnDestroy()
+    {
+        Logs.Add("GameManager: shutting down", LoggerLevel.SYSTEM);
+        _loggingModule?.Dispose();
+        if (Get == this)
+        {
+            Get = null;
+        }
+    }
+}
