@@ -38,6 +38,7 @@ namespace PrideRen.LoggingModule.ElmenexLogging
 
         private StreamWriter _writer;
         private int _unflushedRecords;
+        private long _fileSize;
         private Stopwatch _sinceFlush = Stopwatch.StartNew();
         private bool _disposed;
 
@@ -90,12 +91,13 @@ namespace PrideRen.LoggingModule.ElmenexLogging
                     Console.Out.WriteLine(line);
                 }
                 _writer.WriteLine(line);
+                _fileSize += _writer.Encoding.GetByteCount(line) + _writer.NewLine.Length;
                 _unflushedRecords++;
                 if (_unflushedRecords >= _recordsPerFlush || _sinceFlush.ElapsedMilliseconds >= _flushIntervalMs)
                 {
                     Flush();
                 }
-                if (_writer.BaseStream.Length > _maxFileSize)
+                if (_fileSize > _maxFileSize)
                 {
                     Rotate();
                 }
@@ -177,6 +179,7 @@ namespace PrideRen.LoggingModule.ElmenexLogging
                 Directory.CreateDirectory(folder);
                 var stream = new FileStream(_filePath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
                 _writer = new StreamWriter(stream, new UTF8Encoding(false));
+                _fileSize = stream.Length;
                 return true;
             }
             catch (IOException)
