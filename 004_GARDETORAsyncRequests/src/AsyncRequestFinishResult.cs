@@ -16,6 +16,7 @@ namespace GARDETOR.AsyncRequests {
         Success = Resolved,
         SUCCESS = Resolved,
         Succeeded = Resolved,
+        AfterException = Resolved,
         InAnyCase = All
     }
 }
