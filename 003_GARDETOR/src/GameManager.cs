@@ -1,5 +1,8 @@
 using System.IO;
+using PrideRen.EventModelUtils;
 using PrideRen.LoggingModule.ElmenexLogging;
+using PrideRen.Threading;
+using PrideRen.Threading.Dispatching;
 using UnityEngine;
 
 /// <summary>
@@ -13,6 +16,7 @@ public class GameManager : MonoBehaviour
     public static GameManager Get { get; private set; }
 
     private ElmenexLoggerForUnity _loggingModule;
+    private IDispatcher _dispatcher;
 
     private void Awake()
     {
@@ -23,6 +27,14 @@ public class GameManager : MonoBehaviour
         _loggingModule = new ElmenexLoggerForUnity(new ElmenexLogger(logFile, 3, 300, 600, 100, 100, true, null));
         _loggingModule.Init();
         Logs.Add("GameManager: logging started", LoggerLevel.SYSTEM);
+
+        _dispatcher = Dispatcher.Current;
+    }
+
+    private void Update()
+    {
+        _dispatcher.Update();
+        OneSceneOnlyEvent<MainUpdate>.GlobalPublish();
     }
 
     private void OnDestroy()

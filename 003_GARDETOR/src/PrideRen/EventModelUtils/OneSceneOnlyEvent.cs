@@ -63,4 +63,57 @@ namespace PrideRen.EventModelUtils
 
         }
     }
+
+    /// <summary>
+    /// The same for an event without a payload: one event and one per-scene cache per EventType.
+    /// </summary>
+    public class OneSceneOnlyEvent<EventType> : CompositeEvent where EventType : CompositeEvent, new()
+    {
+        protected static PerSceneEventSystem cache;
+        protected static EventType evt;
+        protected static EventType Evt
+        {
+            get
+            {
+                if (evt == null)
+                {
+                    evt = GlobalEvents.GetEvent<EventType>();
+                }
+
+                return evt;
+            }
+        }
+
+        public static void GlobalSubscribe(Action action)
+        {
+            var token = Evt.Subscribe(action, true);
+            if (cache == null)
+            {
+                cache = new PerSceneEventSystem();
+            }
+
+            cache.AddToken(token);
+        }
+
+        public static void GlobalUnsubscribe(Action action)
+        {
+            var token = Evt.Unsubscribe(action);
+            if (token != null)
+            {
+                cache.RemoveToken(token);
+            }
+        }
+
+        public static void GlobalPublish()
+        {
+            try
+            {
+                Evt.Publish();
+            }
+            catch (Exception ex)
+            {
+                Logger.DumpError(ex);
+            }
+        }
+    }
 }

@@ -36,6 +36,7 @@ namespace PrideRen.Threading {
             creationThread_ = Thread.CurrentThread;
             hasWorkEvent_ = new AutoResetEvent(false);
             workerThread_ = new Thread(BackgroundWork_);
+            workerThread_.IsBackground = true;
             workerThread_.Start();
         }
 

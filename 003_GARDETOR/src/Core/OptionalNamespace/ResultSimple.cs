@@ -1,6 +1,7 @@
+using System;
 using UnityEngine;
 
-namespace System
+namespace Core.OptionalNamespace
 {
     /// <summary>
     /// Holds either an error or a value. Instances are made through the implicit conversions from E
@@ -41,8 +42,32 @@ namespace System
         }
     }
 
+    /// <summary>
+    /// Holds either an error or a success without a value.
+    /// </summary>
+    public class Result<E> : Result<E, bool>
+    {
+        internal static readonly Result<E> Success = new Result<E>(true);
+
+        private Result(E value) : base(value) {}
+        private Result(bool ok) : base(ok) {}
+
+        public static implicit operator Result<E>(E value)
+        {
+            return new Result<E>(value);
+        }
+    }
+
     public static class Result
     {
+        /// <summary>
+        /// A success whose error side, had it failed, would be a message.
+        /// </summary>
+        public static Result<string> Ok()
+        {
+            return Result<string>.Success;
+        }
+
         public static void Match<E, T>(this Result<E,T> result, Action<E> err, Action<T> ok)
         {
             if (result.IsOk) {

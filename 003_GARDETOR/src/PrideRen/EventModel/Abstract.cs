@@ -1,0 +1,4 @@
+// Imported by GesturesRecognizer; it holds no types.
+namespace PrideRen.EventModel.Abstract
+{
+}
