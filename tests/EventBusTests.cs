@@ -66,7 +66,7 @@ public class EventBusTests
     [Fact]
     public void UiThreadSubscriberRunsAtTheNextFramesDispatcherPass()
     {
-        using (_event.Subscribe(_handler, ThreadOption.UIThread, true))
+        using (_event.Subscribe(_handler, ThreadOption.UIThread))
         {
             _event.Publish("ui");
             Assert.Empty(_got);
