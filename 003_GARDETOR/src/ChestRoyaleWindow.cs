@@ -122,7 +122,7 @@ public class ChestRoyaleWindow : BaseWindow
         newWindow.InternalShow(loadingParams);
     }
 
-    public override void OnShow()
+    protected override void OnShow()
     {
         base.OnShow();
         // Resets every container to alpha 0. Each stage then fades in only what it needs.
@@ -187,7 +187,7 @@ public class ChestRoyaleWindow : BaseWindow
         FallthroughProxy.OnClick();
     }
 
-    public override void OnHide(bool forced = true) {
+    protected override void OnHide(bool forced = true) {
         base.OnHide(forced);
         Clear();
         GameManager.Get.TryShowWindowsQueue();

@@ -1,4 +1,5 @@
 using System.IO;
+using evbenia.UI;
 using PrideRen.EventModelUtils;
 using PrideRen.LoggingModule.ElmenexLogging;
 using PrideRen.Threading;
@@ -35,6 +36,12 @@ public class GameManager : MonoBehaviour
     {
         _dispatcher.Update();
         OneSceneOnlyEvent<MainUpdate>.GlobalPublish();
+    }
+
+    /// <summary>Shows the next stashed window, if any may show now.</summary>
+    public void TryShowWindowsQueue()
+    {
+        WindowManager.Get.TryShowQueue();
     }
 
     private void OnDestroy()

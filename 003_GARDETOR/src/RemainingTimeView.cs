@@ -75,7 +75,7 @@ public class RemainingTimeView : MonoBehaviour
     /// </summary>
     private void UpdateRemainingTime()
     {
-        _remainingTimeInSeconds = ExpireTime - Utils.TimeStampServer();
+        _remainingTimeInSeconds = ExpireTime - Utils.TimestampServer();
         // Disabling the component stops Update, so the label freezes at its last value until
         // ExpireTime or UpdateInterval is set again, which re-enables it when time remains.
         enabled = _remainingTimeInSeconds > 0;

@@ -80,7 +80,7 @@ public sealed class SaleBundlesController {
             if (_bundlesShowLimits.TryGetValue(saleBundle, out savedLimitEntry)) {
                 // Removing is allowed here because the loop walks content objects, not this
                 // dictionary.
-                if (saleBundle.dailyLimit < 1 || Utils.TimeStampServer() > savedLimitEntry.limitResetTime) {
+                if (saleBundle.dailyLimit < 1 || Utils.TimestampServer() > savedLimitEntry.limitResetTime) {
                     _bundlesShowLimits.Remove(saleBundle);
                 } else if (savedLimitEntry.limit < 1) {
                     continue;
@@ -115,7 +115,7 @@ public sealed class SaleBundlesController {
             // The 24-hour window starts at the first reduction, not at a calendar day boundary.
             result = new SavedLimitEntry {
                 saleBundleTplId = saleBundle.id,
-                limitResetTime = Utils.TimeStampServer() + TimeSpan.FromDays(1.0).TotalSeconds,
+                limitResetTime = Utils.TimestampServer() + TimeSpan.FromDays(1.0).TotalSeconds,
                 limit = saleBundle.dailyLimit
             };
             _bundlesShowLimits[saleBundle] = result;

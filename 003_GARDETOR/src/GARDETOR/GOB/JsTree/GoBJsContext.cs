@@ -48,7 +48,7 @@ namespace GARDETOR.GOB.JsTree
 			// Pooled contexts keep state from their last use, so all of it is reset; Time is
 			// stamped here, once per retain.
 			result.Error = null;
-			result.Time = Utils.TimeStampServer();
+			result.Time = Utils.TimestampServer();
 			result.Activator = null;
 			result.Initial = null;
 			result.Object = initialObject;

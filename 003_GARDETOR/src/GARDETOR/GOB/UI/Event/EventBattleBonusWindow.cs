@@ -4,7 +4,6 @@ using UnityEngine;
 using evbenia;
 using evbenia.UI;
 using GARDETOR.GOB;
-using GARDETOR.ResourceSystem;
 
 namespace GARDETOR.GOB.UI.Event
 {
