@@ -53,7 +53,8 @@ public class EventDelegate
                 }
             }
         }
-        if (mCachedCallback == null || (mTarget is object && mTarget == null))
+        bool targetDestroyed = !ReferenceEquals(mTarget, null) && mTarget == null;
+        if (mCachedCallback == null || targetDestroyed)
         {
             return false;
         }

@@ -81,8 +81,7 @@ namespace UnityEngine
 
         private static Type FindComponentType(string name)
         {
-            return AppDomain.CurrentDomain.GetAssemblies()
-                .SelectMany(a => a.GetTypes())
+            return typeof(Component).Assembly.GetTypes()
                 .FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition);
         }
 
@@ -106,9 +105,9 @@ namespace UnityEngine
             {
                 var fieldType = field.FieldType;
                 object value = field.GetValue(owner);
-                if (value != null && !(value is Object))
+                if (value != null)
                 {
-                    if (IsSerializableClass(fieldType) && depth < MaxDepth)
+                    if (!(value is Object) && IsSerializableClass(fieldType) && depth < MaxDepth)
                     {
                         FillFields(value, fieldType, host, path, depth + 1);
                     }
