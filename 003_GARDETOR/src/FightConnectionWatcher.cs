@@ -94,7 +94,7 @@ public class FightConnectionWatcher
 			// returns to Ready.
 			if (timeBattleLoadingStarted > 0f && timeQueueWaiting > 0f)
 			{
-				GlobalEvents.GetEvent<IntegrationStartBattleEvent>().Publish(new IntegrationStartBattleEvent.Args(duration, timeQueueWaiting, timeButtonPressed, ConnectionType.GetConnectionType()));
+				GlobalEvents.GetEvent<IntegrationStartBattleEvent>().Publish(new IntegrationStartBattleEvent.Args(timeQueueWaiting, duration, timeButtonPressed, ConnectionType.GetName()));
 			}
 			_state = State.Ready;
 		}

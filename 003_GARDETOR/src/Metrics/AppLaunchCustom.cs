@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using IntegrationSDK;
-using evbenia.Common;
 
 namespace Metrics
 {

@@ -1,7 +1,6 @@
 #region
 
 using PrideRen.Threading;
-using evbenia.Authentication;
 
 #endregion
 

@@ -1,5 +1,4 @@
 using IntegrationSDK;
-using IntegrationSDK.watcher;
 
 namespace Metrics
 {

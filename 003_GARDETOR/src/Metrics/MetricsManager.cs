@@ -46,7 +46,7 @@ namespace Metrics
         {
             // Services are always called on the main thread. An exception from FireEvent is logged
             // and never reaches the dispatcher.
-            BaseThreadDispatcher.Current.InvokeOnMainThread(() =>
+            Dispatcher.Current.InvokeOnMainThread(() =>
             {
                 try
                 {
@@ -54,7 +54,7 @@ namespace Metrics
                 }
                 catch (Exception e)
                 {
-                    PrideRen.EventModel.Logs.Add(e);
+                    Logs.Add(e);
                 }
             });
         }

@@ -1,11 +1,11 @@
 namespace GARDETOR.GOB.Ads.RewardedVideo{
 	/// <summary>
-	/// Turns an offer reward into a RewardVideoEvent on the engine's global event bus, where the
+	/// Turns an offer reward into a RewardedVideoEvent on the engine's global event bus, where the
 	/// analytics report picks it up.
 	/// </summary>
 	public static class Dev2DevReport
 	{
-		public static void FireRewardVideoEvent(OfferRewards reward, RewardVideoEvent.RewardEventType rewardEventType)
+		public static void FireRewardVideoEvent(OfferRewards reward, RewardedVideoEvent.EventType rewardEventType)
 		{
 			// A null reward logs a warning and publishes nothing.
 			if (reward == null)
@@ -14,10 +14,9 @@ namespace GARDETOR.GOB.Ads.RewardedVideo{
 				return;
 			}
 
-		    // The popup flag is the inverse of rewardVideoDontShowPopUp, and the shown count comes
-		    // from DailyAds at the moment of the call.
-		    var args = new RewardVideoEvent.Args(reward.code, rewardEventType, DailyAds.GetShown(), !reward.rewardVideoDontShowPopUp, string.Empty);
-			PrideRen.EventModel.GlobalEvents.GetEvent<RewardVideoEvent>().Publish(args);
+		    // The shown count comes from DailyAds at the moment of the call.
+		    var args = new RewardedVideoEvent.Args { EventType = rewardEventType, AdvertType = reward.code, AlreadyShown = DailyAds.GetShown() };
+			PrideRen.EventModel.GlobalEvents.GetEvent<RewardedVideoEvent>().Publish(args);
 		}
 	}
 }
