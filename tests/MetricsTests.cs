@@ -116,10 +116,11 @@ public class MetricsTests
     }
 
     [Fact]
-    public void NullEventIsIgnoredAndClearStopsDelivery()
+    public void NullOrUnlistenedEventReachesNoServiceAndClearStopsDelivery()
     {
         InitializeAll();
         RaiseAndStep(null);
+        RaiseAndStep(new AppLaunch());
         MetricsManager.Get.Clear();
         RaiseAndStep(new Levelup(2));
 
