@@ -1,5 +1,4 @@
 using GARDETOR.ResourceSystem.Models;
-using GARDETOR.ResourceSystem.Serialize;
 using GARDETOR.ResourceSystem.Infrastructure;
 
 namespace GARDETOR.ResourceSystem

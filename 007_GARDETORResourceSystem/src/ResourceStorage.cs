@@ -8,7 +8,6 @@ using GARDETOR.ResourceSystem.Models;
 using GARDETOR.ResourceSystem.Loaders;
 using GARDETOR.ResourceSystem.Loaders.Bundles;
 using System;
-using GARDETOR.ResourceSystem.Serialize;
 using GARDETOR.AsyncRequests.ProducerConsumer;
 using System.Linq;
 using GARDETOR.Common.Utils.Logger;

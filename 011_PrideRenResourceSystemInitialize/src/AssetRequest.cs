@@ -76,7 +76,7 @@ namespace PrideRen.ResourceSystem.InitializeSystem
         }
 
 
-        public AssetRequest(string key, object additionalParams = null, ResourcesPriority priority = ResourcesPriority.NORMAL)
+        public AssetRequest(string key, object additionalParams = null, ResourcesPriority priority = ResourcesPriority.Normal)
         {
             // An empty key is rejected as well as null, both with ArgumentNullException.
             if (string.IsNullOrEmpty(key))

@@ -117,7 +117,7 @@ namespace PrideRen.ResourceSystem.InitializeSystem
 				return itemInQueue;
 			};
 
-			_assetProvider.GetAsset(requestHandle.Request, (args) =>
+			_assetProvider.GetAsset<T>(requestHandle.Request, (args) =>
 			{
 				if (args.Success)
 				{
@@ -236,7 +236,7 @@ namespace PrideRen.ResourceSystem.InitializeSystem
 					// sent to the provider.
 					var requestHandle = handlesByAdditionalParams[paramsKey].First();
 
-					_assetProvider.GetAsset(requestHandle.Request, (args) => { onLoadAsset(paramsKey, args, startCoroutine); });
+					_assetProvider.GetAsset<T>(requestHandle.Request, (args) => { onLoadAsset(paramsKey, args, startCoroutine); });
 				}
 			}
 		}

@@ -5,6 +5,7 @@ using System.Linq;
 using UnityEngine;
 using System.Diagnostics;
 using PrideRen.ResourceSystem;
+using PrideRen.ResourceSystem.Utils;
 
 namespace ResourceSystem.InstantiateSystem
 {
@@ -54,7 +55,7 @@ namespace ResourceSystem.InstantiateSystem
         }
 
         /// <param name="key">Unique key to define the object to instantiate.</param>
-        public InstantiateRequestHandle Instantiate(string key, IGameObjectInitializer initializer, Action<ObjectLoadedEventArgs<GameObject>> callback, object additionalParams = null, ResourcesPriority priority = ResourcesPriority.Default)
+        public InstantiateRequestHandle Instantiate(string key, IGameObjectInitializer initializer, Action<ObjectLoadedEventArgs<GameObject>> callback, object additionalParams = null, ResourcesPriority priority = ResourcesPriority.Normal)
         {
             if (string.IsNullOrEmpty(key))
             {

@@ -384,7 +384,7 @@ namespace UnityEngine
             }
         }
 
-        private static MethodInfo FindMethod(Type type, string name)
+        internal static MethodInfo FindMethod(Type type, string name)
         {
             string key = type.FullName + ":" + name;
             lock (Methods)

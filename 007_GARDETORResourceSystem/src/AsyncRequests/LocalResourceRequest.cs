@@ -1,5 +1,4 @@
 using System;
-using GI.Common;
 using GARDETOR.ResourceSystem.Controllers;
 using GARDETOR.ResourceSystem.Loaders;
 
@@ -41,7 +40,7 @@ namespace GARDETOR.ResourceSystem.AsyncRequests
             this.ChangeProgress(progress);
         }
 
-        private void LoadingCompleteHandle(ObjectLoadedEventArgs<object> args)
+        private void LoadingCompleteHandle(PrideRen.ResourceSystem.ObjectLoadedEventArgs<object> args)
         {
             if (args.Success)
             {

@@ -149,7 +149,7 @@ namespace GARDETOR.ResourceSystem.Loaders
                         "Can't unload all assets, while processing asset requests. Loading count: {0}; Pending count: {1}",
                         loadingCount, pendingCount
                     ),
-                    Logger.LogLevel.General
+                    Common.Utils.Logger.LogLevel.General
                     );
 
                 return false;

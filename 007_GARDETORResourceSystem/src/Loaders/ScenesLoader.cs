@@ -81,7 +81,7 @@ namespace GARDETOR.ResourceSystem.Loaders
             // The main process runs only when the queue starts this request.
             var loadRequest = new AsyncRequest();
 
-            loadRequest.SetMainProcess(delegate
+            loadRequest.SetMainProcess(delegate()
             {
                 AsyncOperation loadingOperation;
                 // An exception from SceneManager.LoadSceneAsync fails the request instead of

@@ -10,8 +10,8 @@ namespace GARDETOR.ResourceSystem.Schemes
     public class AssetPath : IEquatable<AssetPath>
     {
         /// <summary>
-        /// Split with System.IO.Path, so the extension keeps its leading dot. For example,
-        /// "ui/star.png" gives Directory "ui", FileName "star" and Extension ".png".
+        /// Split with System.IO.Path; the extension is kept without its leading dot. For example,
+        /// "ui/star.png" gives Directory "ui", FileName "star" and Extension "png".
         /// </summary>
         public static AssetPath Parse(string path)
         {
@@ -19,7 +19,7 @@ namespace GARDETOR.ResourceSystem.Schemes
             {
                 Directory = Path.GetDirectoryName(path),
                 FileName = Path.GetFileNameWithoutExtension(path),
-                Extension = Path.GetExtension(path)
+                Extension = Path.GetExtension(path)?.TrimStart('.')
             };
 
             return asset;

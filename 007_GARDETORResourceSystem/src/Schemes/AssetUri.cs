@@ -31,7 +31,7 @@ namespace GARDETOR.ResourceSystem.Schemes
             var uri = new System.Uri(assetUri);
 
             AssetUri asset = new AssetUri(AssetPath.Parse(assetUri),
-                AssetUriSchemeHepler.AssetUriSchemeFromString(uri.Scheme),
+                AssetUriSchemeHepler.AssetUriSchemeFromString(uri.Scheme + System.Uri.SchemeDelimiter),
                 uri.Host);
 
             return asset;

@@ -22,9 +22,9 @@ namespace GARDETOR.ResourceSystem.Schemes
         {
             new KeyValuePair<AssetUriScheme, string>(AssetUriScheme.AssetStreamResources, SchemeAssetStreamResources),
             new KeyValuePair<AssetUriScheme, string>(AssetUriScheme.EmbeddedResources, SchemeEmbededResources),
-            new KeyValuePair<AssetUriScheme, string>(AssetUriScheme.EditorAssetDatabaseResources, SchemeEditorAssetDatabaseResources),
+            new KeyValuePair<AssetUriScheme, string>(AssetUriScheme.EditorAseetDatabaseResource, SchemeEditorAssetDatabaseResources),
             new KeyValuePair<AssetUriScheme, string>(AssetUriScheme.ResourceStorageResources, SchemeResourceStorageResources),
-            new KeyValuePair<AssetUriScheme, string>(AssetUriScheme.ExternalResource, SchemeExternalResources),
+            new KeyValuePair<AssetUriScheme, string>(AssetUriScheme.ExternalResources, SchemeExternalResources),
         };
 
         private static Dictionary<AssetUriScheme, string> _schemeByEnum;

@@ -6,7 +6,7 @@ namespace ResourceSystem
         /// The scene name is used both as the request key passed to the base class and as
         /// SceneName.
         /// </summary>
-        public SceneRequest(string sceneName, PrideRen.ResourceSystem.ResourcesPriority priority, bool loadToMemory)
+        public SceneRequest(string sceneName, ResourcesPriority priority, bool loadToMemory)
             : base(sceneName, priority)
         {
             SceneName = sceneName;

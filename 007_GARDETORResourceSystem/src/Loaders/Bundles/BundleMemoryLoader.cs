@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GameCore.Runtime.GI.AsyncRequests;
 using GARDETOR.AsyncRequests;
 using GARDETOR.AsyncRequests.Generic;
 using GARDETOR.AsyncRequests.ProducerConsumer;

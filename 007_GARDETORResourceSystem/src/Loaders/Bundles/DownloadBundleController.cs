@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GARDETOR.AsyncRequests;
 using GARDETOR.AsyncRequests.Generic;
 using GARDETOR.AsyncRequests.ProducerConsumer;
-using GI.Common.Utils;
 using GARDETOR.ResourceSystem.BundleLoading;
 using GARDETOR.ResourceSystem.Controllers;
 using GARDETOR.ResourceSystem.Exceptions;
@@ -66,7 +65,7 @@ namespace GARDETOR.ResourceSystem.Loaders.Bundles
 					missingBundles.Add(bi);
 					string destinationCachePath = GetBundleDestinationCachePath(bi);
 					Logger.Log(string.Format("Bundle '{0}' with ux = '{1}' not in cache, downloading to '{2}'",
-						bi.Name, bi.Ux, destinationCachePath), Logger.LogLevel.Info);
+						bi.Name, bi.Ux, destinationCachePath), Common.Utils.Logger.LogLevel.Info);
 				}
 			}
 
@@ -100,7 +99,7 @@ namespace GARDETOR.ResourceSystem.Loaders.Bundles
 			{
 				string destinationCachePath = GetBundleDestinationCachePath(bundleInfo);
 				Logger.Log(string.Format("Bundle '{0}' with ux = '{1}' not in cache, downloading to '{2}'",
-					bundleInfo.Name, bundleInfo.Ux, destinationCachePath), Logger.LogLevel.Info);
+					bundleInfo.Name, bundleInfo.Ux, destinationCachePath), Common.Utils.Logger.LogLevel.Info);
 
 				AsyncRequest<string> asyncRequest = new AsyncRequest<string>();
 

@@ -169,7 +169,7 @@ namespace GARDETOR.ResourceSystem.Loaders.External
             }
 
             Logger.Log(string.Format("File '{0}' not in cache, downloading to '{1}'",
-                address, cachePath), Logger.LogLevel.General);
+                address, cachePath), Common.Utils.Logger.LogLevel.General);
             var request = _fileProvider.DownloadFile(address, cachePath);
             request.AddStateChangedHandler(delegate(IAsyncRequest r)
             {

@@ -21,8 +21,8 @@ namespace PrideRen.ResourceSystem
 
         #region Public static methods
         /// <summary>
-        /// Uses System.IO.Path, so Extension keeps its leading dot: "ui/menu.prefab" gives "ui",
-        /// "menu", ".prefab". A null path leaves all three parts null.
+        /// Uses System.IO.Path; Extension is kept without its leading dot: "ui/menu.prefab" gives
+        /// "ui", "menu", "prefab". A null path leaves all three parts null.
         /// </summary>
         public static AssetPath Parse(string path)
         {
@@ -30,7 +30,7 @@ namespace PrideRen.ResourceSystem
             {
                 Directory = Path.GetDirectoryName(path),
                 FileName = Path.GetFileNameWithoutExtension(path),
-                Extension = Path.GetExtension(path)
+                Extension = Path.GetExtension(path)?.TrimStart('.')
             };
             return assetPath;
         }

@@ -1,5 +1,4 @@
 using System;
-using PrideRen.CoreSystem;
 
 namespace PrideRen.ResourceSystem {
     /// <summary>

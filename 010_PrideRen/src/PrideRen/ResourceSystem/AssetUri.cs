@@ -45,7 +45,7 @@ namespace PrideRen.ResourceSystem
             Uri unityUri = new Uri(assetUri);
             AssetPath assetPath = AssetPath.Parse(assetUri);
 
-            return new AssetUri(assetPath, AssetUriSchemeHepler.AssetUriSchemeFromString(unityUri.Scheme), unityUri.Host);
+            return new AssetUri(assetPath, AssetUriSchemeHepler.AssetUriSchemeFromString(unityUri.Scheme + Uri.SchemeDelimiter), unityUri.Host);
         }
         #endregion
 

@@ -22,7 +22,7 @@ namespace PrideRen.ResourceSystem
             new KeyValuePair<AssetUriScheme, string>(AssetUriScheme.EmbeddedResources, SchemeEmbededResources),  
             new KeyValuePair<AssetUriScheme, string>(AssetUriScheme.EditorAseetDatabaseResource, SchemeEditorAssetDatabaseResources), 
             new KeyValuePair<AssetUriScheme, string>(AssetUriScheme.ResourceStorageResources, SchemeResourceStorageResources),
-            new KeyValuePair<AssetUriScheme,string>(AssetUriScheme.ExternalResourec,SchemeExternalResources),
+            new KeyValuePair<AssetUriScheme,string>(AssetUriScheme.ExternalResources,SchemeExternalResources),
         };
         private static Dictionary<AssetUriScheme, string> _schemeByEnum;
         private static Dictionary<string, AssetUriScheme> _enumByScheme;

@@ -135,7 +135,7 @@ namespace PrideRen.ResourceSystem
                 // The bundle was either downloaded without loading to memory, which gives a
                 // success with a null bundle, or its download failed.
                 var loadResult = args.Success
-                    ? new ObjectLoadedEventArgs<AssetBundle>(null)
+                    ? new ObjectLoadedEventArgs<AssetBundle>((AssetBundle)null)
                     : new ObjectLoadedEventArgs<AssetBundle>(args.Error);
                 onBundleLoaded(index, loadResult);
             };

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using PrideRen.ElmenexResourceSystem.Requests;
 using PrideRen.ResourceSystem.Utils;
 using ResourceSystem;
 using ResourceSystem.Extensions;

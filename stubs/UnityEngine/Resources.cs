@@ -1,0 +1,97 @@
+// Stand-in for the Unity engine's Resources and ResourceRequest: assets are plain files in the
+// Resources folder beside the program (text and bytes as TextAsset, PNG and JPEG as Texture2D),
+// named by their path without extension; async loads finish on the next frame.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public class ResourceRequest : AsyncOperation
+    {
+        public Object asset { get; private set; }
+
+        internal void Complete(Object loaded)
+        {
+            asset = loaded;
+            Finish();
+        }
+    }
+
+    public static partial class Resources
+    {
+        internal static string Folder
+        {
+            get { return Path.Combine(Application.dataPath, "Resources"); }
+        }
+
+        public static Object Load(string path)
+        {
+            return Load(path, typeof(Object));
+        }
+
+        public static T Load<T>(string path) where T : Object
+        {
+            return (T)Load(path, typeof(T));
+        }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            string full = Path.Combine(Folder, path);
+            string directory = Path.GetDirectoryName(full);
+            if (!Directory.Exists(directory))
+            {
+                return null;
+            }
+            foreach (string file in Directory.GetFiles(directory, Path.GetFileName(full) + ".*"))
+            {
+                var asset = CreateAsset(file, File.ReadAllBytes(file), systemTypeInstance);
+                if (asset != null)
+                {
+                    return asset;
+                }
+            }
+            return null;
+        }
+
+        public static ResourceRequest LoadAsync(string path, Type type)
+        {
+            var request = new ResourceRequest();
+            Engine.NextFrame(() => request.Complete(Load(path, type)));
+            return request;
+        }
+
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object
+        {
+            return LoadAsync(path, typeof(T));
+        }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            var request = new ResourceRequest();
+            Engine.NextFrame(() => request.Complete(null));
+            return request;
+        }
+
+        /// <summary>The asset a file's bytes make for the requested type, or null if they make none.</summary>
+        internal static Object CreateAsset(string fileName, byte[] bytes, Type type)
+        {
+            string extension = Path.GetExtension(fileName).ToLowerInvariant();
+            Object asset;
+            if (extension == ".png" || extension == ".jpg" || extension == ".jpeg")
+            {
+                var texture = new Texture2D(2, 2);
+                asset = texture.LoadImage(bytes) ? texture : null;
+            }
+            else
+            {
+                asset = new TextAsset(bytes);
+            }
+            if (asset == null || !type.IsInstanceOfType(asset))
+            {
+                return null;
+            }
+            asset.name = Path.GetFileNameWithoutExtension(fileName);
+            return asset;
+        }
+    }
+}
