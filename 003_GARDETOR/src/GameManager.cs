@@ -1,5 +1,7 @@
 using System.IO;
 using PrideRen.LoggingModule.ElmenexLogging;
+using PrideRen.ResourceSystem;
+using PrideRen.Utils;
 using UnityEngine;
 
 /// <summary>
@@ -23,6 +25,20 @@ public class GameManager : MonoBehaviour
         _loggingModule = new ElmenexLoggerForUnity(new ElmenexLogger(logFile, 3, 300, 600, 100, 100, true, null));
         _loggingModule.Init();
         Logs.Add("GameManager: logging started", LoggerLevel.SYSTEM);
+
+        var settings = CommandLineCustomArgsReader.GetCustomArguments();
+        string cacheFolder, bundlesUrl, manifestUrl;
+        settings.TryGetValue("bundlesUrl", out bundlesUrl);
+        RSHelper.Init(settings.TryGetValue("cacheFolder", out cacheFolder) ? cacheFolder : Path.Combine(Application.persistentDataPath, "FileCache"), bundlesUrl ?? string.Empty);
+        if (settings.TryGetValue("manifestUrl", out manifestUrl))
+        {
+            RSHelper.LoadManifest(manifestUrl);
+        }
+    }
+
+    private void OnApplicationQuit()
+    {
+        RSHelper.Shutdown();
     }
 
     private void OnDestroy()

@@ -209,7 +209,7 @@ namespace GARDETOR.ResourceSystem.Controllers
             // The URI scheme picks the local source. Schemes that are not mapped throw
             // ArgumentOutOfRangeException, as do paths that fail to parse.
             var loadType = GetLocalResourceTypeByScheme(AssetUri.Parse(assetPath).Scheme);
-            return new LocalResourceRequest<T>(assetPath, loadType, _localResourceLoader);
+            return new LocalResourceRequest<T>(PathWithoutScheme(assetPath), loadType, _localResourceLoader);
         }
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace GARDETOR.ResourceSystem.Controllers
                 // editor database sources.
                 var scheme = AssetUri.Parse(assetPaths[i]).Scheme;
                 var loadType = GetLocalResourceTypeByScheme(scheme);
-                var request = new LocalResourceRequest<T>(assetPaths[i], loadType, _localResourceLoader);
+                var request = new LocalResourceRequest<T>(PathWithoutScheme(assetPaths[i]), loadType, _localResourceLoader);
                 requestList.AddRequest(request);
             }
 
@@ -237,6 +237,14 @@ namespace GARDETOR.ResourceSystem.Controllers
         #endregion
 
         #region Private Methods
+
+        /// <summary>
+        ///     The path the local source knows: "resources://ui/icon" gives "ui/icon"
+        /// </summary>
+        private static string PathWithoutScheme(string assetPath)
+        {
+            return assetPath.Substring(assetPath.IndexOf(Uri.SchemeDelimiter, StringComparison.Ordinal) + Uri.SchemeDelimiter.Length);
+        }
 
         /// <summary>
         ///     Returns LocalResourceType by the passed scheme
