@@ -85,7 +85,7 @@ public class ResourceSystemTests : IDisposable
         _listener.Close();
         if (File.Exists(_resourceFile))
         {
-            File.Delete(_resourceFile);
+            Directory.Delete(Path.GetDirectoryName(_resourceFile), true);
         }
         Directory.Delete(Engine.DataPath, true);
     }
@@ -245,6 +245,18 @@ public class ResourceSystemTests : IDisposable
     }
 
     [Fact]
+    public void DownloadThatReceivesNothingTimesOutAfterItsAttempts()
+    {
+        var provider = new RemoteDataProvider(new ConnectionData(1, 2, 20, 100), new TrafficController());
+        var request = provider.DownloadData(_url + "silent");
+        request.Start();
+        RunUntil(() => request.Finished);
+
+        Assert.IsType<TimeoutException>(request.Error.InnerException);
+        Assert.Equal(2, _hits["/silent"]);
+    }
+
+    [Fact]
     public void BinaryFormatterManifestSerializerRoundTrips()
     {
         var serializer = new BinaryFormatterManifestSerializer();
@@ -321,6 +333,10 @@ public class ResourceSystemTests : IDisposable
             lock (_hits)
             {
                 _hits[path] = _hits.TryGetValue(path, out var hits) ? hits + 1 : 1;
+            }
+            if (path == "/silent")
+            {
+                continue;
             }
             if (_served.TryGetValue(path, out body))
             {

@@ -94,8 +94,8 @@ namespace GARDETOR.ResourceSystem.DefaultImplementations
                 WebClient = new WebClient();
                 WebClient.DownloadProgressChanged += WebClientOnDownloadProgressChanged;
                 MainProccesInternal();
-                _timeoutTimer = new Timer(CheckTimeout, null, _timeoutCheckInterval, _timeoutCheckInterval);
                 StartAsyncWebOperation();
+                _timeoutTimer = new Timer(CheckTimeout, null, _timeoutCheckInterval, _timeoutCheckInterval);
             }
         }
 
