@@ -40,6 +40,7 @@ namespace PrideRen.ResourceSystem
         public static GARDETOR.ResourceSystem.AsyncRequests.ExternalResourceRequest<GARDETOR.ResourceSystem.Models.AssetBundleManifest> LoadManifest(string manifestUrl)
         {
             var request = Storage.LoadManifest(manifestUrl, new CustomManifestSerializer());
+            request.AddStateChangedHandler(r => Logs.Add("Manifest not loaded from " + manifestUrl, r.Error, LoggerLevel.ERROR), AsyncRequestFinishResult.Failed);
             request.Start();
             return request;
         }
