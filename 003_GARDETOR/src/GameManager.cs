@@ -3,6 +3,8 @@ using PrideRen.EventModelUtils;
 using PrideRen.LoggingModule.ElmenexLogging;
 using PrideRen.Threading;
 using PrideRen.Threading.Dispatching;
+using PrideRen.ResourceSystem;
+using PrideRen.Utils;
 using UnityEngine;
 
 /// <summary>
@@ -29,12 +31,26 @@ public class GameManager : MonoBehaviour
         Logs.Add("GameManager: logging started", LoggerLevel.SYSTEM);
 
         _dispatcher = Dispatcher.Current;
+
+        var settings = CommandLineCustomArgsReader.GetCustomArguments();
+        string cacheFolder, bundlesUrl, manifestUrl;
+        settings.TryGetValue("bundlesUrl", out bundlesUrl);
+        RSHelper.Init(settings.TryGetValue("cacheFolder", out cacheFolder) ? cacheFolder : Path.Combine(Application.persistentDataPath, "FileCache"), bundlesUrl ?? string.Empty);
+        if (settings.TryGetValue("manifestUrl", out manifestUrl))
+        {
+            RSHelper.LoadManifest(manifestUrl);
+        }
     }
 
     private void Update()
     {
         _dispatcher.Update();
         OneSceneOnlyEvent<MainUpdate>.GlobalPublish();
+    }
+
+    private void OnApplicationQuit()
+    {
+        RSHelper.Shutdown();
     }
 
     private void OnDestroy()
