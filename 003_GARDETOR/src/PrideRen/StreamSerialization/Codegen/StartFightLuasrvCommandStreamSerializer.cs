@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using PrideRen.StreamSerialization;
-using Logs=global::Logs;
 
 namespace PrideRen.StreamSerialization.Codegen {
 

@@ -4,6 +4,7 @@ namespace PrideRen.StreamSerialization.Codegen {
 	using System.Runtime.CompilerServices;
 	using PrideRen.StreamSerialization;
 	using PrideRen.StreamSerialization.Codegen;
+	using Buffer = PrideRen.StreamSerialization.Buffer;
 
 	/// <summary>
 	/// Writes and reads ClansSendJoinRequestLuasrvCommand as keyed fields. Writing always goes cmd,
@@ -151,6 +152,7 @@ namespace PrideRen.StreamSerialization.Codegen {
 	using System.Runtime.CompilerServices;
 	using PrideRen.StreamSerialization;
 	using PrideRen.StreamSerialization.Codegen;
+	using Buffer = PrideRen.StreamSerialization.Buffer;
 
 	/// <summary>
 	/// Writes cmd, itemId, seq: three fields take four calls, the last returning FAIL. Unlike
@@ -250,6 +252,7 @@ namespace PrideRen.StreamSerialization.Codegen {
 	using System.Runtime.CompilerServices;
 	using PrideRen.StreamSerialization;
 	using PrideRen.StreamSerialization.Codegen;
+	using Buffer = PrideRen.StreamSerialization.Buffer;
 
 	/// <summary>
 	/// Writes cmd, event_type, data, context, seq. Five fields take six calls.
@@ -369,6 +372,7 @@ namespace PrideRen.StreamSerialization.Codegen {
 	using System.Runtime.CompilerServices;
 	using PrideRen.StreamSerialization;
 	using PrideRen.StreamSerialization.Codegen;
+	using Buffer = PrideRen.StreamSerialization.Buffer;
 
 	/// <summary>
 	/// Writes cmd, friendId, seq. friendId is written and read as an int.
@@ -465,6 +469,7 @@ namespace PrideRen.StreamSerialization.Codegen {
 	using System.Runtime.CompilerServices;
 	using PrideRen.StreamSerialization;
 	using PrideRen.StreamSerialization.Codegen;
+	using Buffer = PrideRen.StreamSerialization.Buffer;
 
 	/// <summary>
 	/// Serializer for the StreamTransport EnterStreamCommand. Writes cmd, platform, env, cid, ccid,
@@ -609,6 +614,7 @@ namespace PrideRen.StreamSerialization.Codegen {
 	using System.Runtime.CompilerServices;
 	using PrideRen.StreamSerialization;
 	using PrideRen.StreamSerialization.Codegen;
+	using Buffer = PrideRen.StreamSerialization.Buffer;
 
 	/// <summary>
 	/// Same layout as the StreamTransport serializer, but for the StreamLuasrv EnterStreamCommand,
@@ -744,6 +750,7 @@ namespace PrideRen.StreamSerialization.Codegen {
 	using System.Runtime.CompilerServices;
 	using PrideRen.StreamSerialization;
 	using PrideRen.StreamSerialization.Codegen;
+	using Buffer = PrideRen.StreamSerialization.Buffer;
 
 	/// <summary>
 	/// Writes only cmd and seq. The third call returns FAIL.
@@ -831,6 +838,7 @@ namespace PrideRen.StreamSerialization.Codegen {
 	using System.Runtime.CompilerServices;
 	using PrideRen.StreamSerialization;
 	using PrideRen.StreamSerialization.Codegen;
+	using Buffer = PrideRen.StreamSerialization.Buffer;
 
 	/// <summary>
 	/// Unlike the commands, FightMember has no cmd or seq. Writing starts at userId and ends at

@@ -1,0 +1,11 @@
+using PrideRen.NetModule.StreamSocket;
+
+namespace PrideRen.NetModule.StreamTransport
+{
+    public class PingStreamCommand : StreamCommand
+    {
+        public PingStreamCommand() : base("ping")
+        {
+        }
+    }
+}

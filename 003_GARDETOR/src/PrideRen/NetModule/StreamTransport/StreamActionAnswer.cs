@@ -1,0 +1,7 @@
+namespace PrideRen.NetModule.StreamTransport
+{
+    public class StreamActionAnswer
+    {
+        public TActionStreamCommand streamAction;
+    }
+}

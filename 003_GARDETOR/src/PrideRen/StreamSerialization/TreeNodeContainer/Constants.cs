@@ -1,0 +1,6 @@
+namespace PrideRen.StreamSerialization.TreeNodeContainer
+{
+    public class Constants
+    {
+    }
+}
