@@ -212,13 +212,18 @@ namespace PrideRen.StreamSerialization
 
         /// <summary>
         /// Reads the object at the read position: for each of its keys the serializer's buffer is set
-        /// to the key and the callback reads the value. Returns null for null.
+        /// to the key and the callback reads the value. Returns null for null; an empty object gives a
+        /// new instance of the target type.
         /// </summary>
         /// <param name="unused">Passed as false by every caller; it changes nothing.</param>
         public static object DeserializeContainer(IStreamParser streamParser, IStreamSerializer serializer, bool unused = false)
         {
             object context = null;
             ReadContainer(streamParser, serializer, TakeNext(), ref context);
+            if (context == null && streamParser.Current is Dictionary<string, object>)
+            {
+                context = Activator.CreateInstance(serializer.GetTargetType());
+            }
             return context;
         }
 
