@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using PrideRen.EventModelUtils;
 using PrideRen.LoggingModule.ElmenexLogging;
@@ -19,6 +20,7 @@ public class GameManager : MonoBehaviour
 
     private ElmenexLoggerForUnity _loggingModule;
     private IDispatcher _dispatcher;
+    private GameSession _session;
 
     private void Awake()
     {
@@ -40,6 +42,13 @@ public class GameManager : MonoBehaviour
         {
             RSHelper.LoadManifest(manifestUrl);
         }
+
+        string authUrl;
+        if (settings.TryGetValue("authUrl", out authUrl))
+        {
+            _session = new GameSession(authUrl, settings.GetValueOrDefault("lang", "en"), settings.GetValueOrDefault("platform", "pc"), settings.GetValueOrDefault("resolution", "1280x720"));
+            _session.Start();
+        }
     }
 
     private void Update()
@@ -51,6 +60,7 @@ public class GameManager : MonoBehaviour
     private void OnApplicationQuit()
     {
         RSHelper.Shutdown();
+        _session?.Stop();
     }
 
     private void OnDestroy()

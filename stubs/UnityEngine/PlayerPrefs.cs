@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public static class PlayerPrefs
+    public static partial class PlayerPrefs
     {
         private const string FileName = "PlayerPrefs.txt";
 

@@ -76,7 +76,7 @@ namespace GARDETOR.Authentication.Login
 				req.SetMainProcess (r => {
 					// The controller is built on the main thread, and the request resolves only
 					// after it is stored on AuthProcess.
-					BaseThreadDispatcher.Current.InvokeOnMainThread (() => {
+					Dispatcher.Current.InvokeOnMainThread (() => {
 						var acc = accountControllerBuilder.CreateController (blackboard.Service.Builder);
 						blackboard.AuthProcess.AccountController = acc;
 						r.Resolve();
@@ -123,7 +123,7 @@ namespace GARDETOR.Authentication.Login
 			clearPrevAccount = CreateNode ("Clear prev account", (blackboard) => {
 				AsyncRequest request = new AsyncRequest ();
 				request.SetMainProcess (asyncRequest => {
-					BaseThreadDispatcher.Current.InvokeOnMainThread (() => {
+					Dispatcher.Current.InvokeOnMainThread (() => {
 						Cookies cookies = blackboard.Service.Cookie;
 						
 						// Only account cookies trigger the clear; a guest holding just a user

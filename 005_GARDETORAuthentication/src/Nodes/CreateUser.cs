@@ -1,4 +1,5 @@
 using GARDETOR.AsyncRequests;
+using GARDETOR.AsyncRequests.Generic;
 using GARDETOR.Authentication.Settings;
 using GARDETOR.Authentication.Info;
 using GARDETOR.Authentication.Web;

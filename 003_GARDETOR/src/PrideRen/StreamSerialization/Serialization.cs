@@ -50,6 +50,14 @@ namespace PrideRen.StreamSerialization
             GetSerializer(typeof(T)).Serialize(streamComposer, serializable);
         }
 
+        /// <summary>
+        /// Writes the message through the serializer of its runtime type.
+        /// </summary>
+        public static void Serialize(IStreamComposer streamComposer, object serializable)
+        {
+            GetSerializer(serializable.GetType()).Serialize(streamComposer, serializable);
+        }
+
         public static T Deserialize<T>(IStreamParser streamParser)
         {
             return (T)GetSerializer(typeof(T)).Deserialize(streamParser);

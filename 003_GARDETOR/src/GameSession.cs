@@ -1,0 +1,127 @@
+using GARDETOR.AsyncRequests;
+using GARDETOR.Authentication;
+using GARDETOR.Authentication.Info;
+using GARDETOR.Authentication.Login;
+using GARDETOR.Authentication.Settings;
+using GARDETOR.Authentication.Web;
+using GARDETOR.Graphs;
+using PrideRen.EventModel;
+using PrideRen.NetModule.StreamLuasrv;
+using PrideRen.StreamSerialization.TreeNodeContainer;
+using PrideRen.Threading;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The start's sign-in: FullAuth with the cookies kept in PlayerPrefs, then the game server
+/// connection with the EnterInfo, the content tree from the reply's contentDomain and the user's
+/// data that the game server sends after enter. Each tree is published as it arrives
+/// (ContentTreeLoadedEvent, UserDataTreeLoadedEvent), then AmfContentParsedEvent and
+/// UserInfoLoadedEvent.
+/// </summary>
+public class GameSession
+{
+    private const string UserCookieKey = "setCookie[user]";
+    private const string AccountCookieKey = "setCookie[account]";
+
+    public readonly AuthenticationService Service = new AuthenticationService();
+
+    private IAsyncRequest _connect;
+    private SubscriptionToken _pushes;
+
+    public GameSession(string apiUrl, string language, string platform, string resolution)
+    {
+        RequestMainData web = Service.Settings.WebRequestData;
+        web.ApiUrl = apiUrl;
+        web.Language = language;
+        web.Platform = platform;
+        web.Resolution = resolution;
+        var kept = new Dictionary<string, string>();
+        foreach (string key in new[] { UserCookieKey, AccountCookieKey })
+        {
+            string value = PlayerPrefs.GetString(key, null);
+            if (!string.IsNullOrEmpty(value))
+            {
+                kept[key] = value;
+            }
+        }
+        Service.Cookie.AppendDataToCookie(kept);
+        Service.Cookie.CookiesUpdated += SaveCookies;
+    }
+
+    public FullAuth SignIn { get; private set; }
+
+    public GraphCrawler Start()
+    {
+        SignIn = Service.CreateAuth(null, new ClientStepHandlers { ChooseUserId = new ChooseSelectedUser() });
+        GraphCrawler crawler = SignIn.GetFullAuthCrawler();
+        crawler.AddStateChangedHandler(request => Dispatcher.Current.PostTask(() => OnSignedIn(request)), AsyncRequestState.Finished);
+        crawler.Start();
+        return crawler;
+    }
+
+    public void Stop()
+    {
+        _pushes?.Dispose();
+        StreamLuasrv.Get.Disconnect();
+    }
+
+    private void SaveCookies()
+    {
+        Save(UserCookieKey, Service.Cookie.GetUserCookie());
+        Save(AccountCookieKey, Service.Cookie.GetAccountCookie());
+        PlayerPrefs.Save();
+    }
+
+    private static void Save(string key, string value)
+    {
+        if (value == null)
+        {
+            PlayerPrefs.DeleteKey(key);
+        }
+        else
+        {
+            PlayerPrefs.SetString(key, value);
+        }
+    }
+
+    private void OnSignedIn(IAsyncRequest request)
+    {
+        EnterInfo enter = SignIn.ProcessData.CurrentEnterInfo;
+        if (!request.Resolved || enter == null)
+        {
+            Logs.Add("GameSession: sign-in failed", request.Error, LoggerLevel.ERROR);
+            return;
+        }
+        Logs.Add("GameSession: signed in " + enter, LoggerLevel.INFO);
+        _pushes = GlobalEvents.GetEvent<StreamLuasrvMessage>().Subscribe(OnPushed, true);
+        _connect = Service.Builder.SocketConnection(enter);
+        _connect.AddStateChangedHandler(r => Logs.Add("GameSession: game server refused", r.Error, LoggerLevel.ERROR), AsyncRequestFinishResult.Failed);
+        _connect.Start();
+
+        IAsyncRequest content = new RequestSender(Service.Settings, Service.Cookie).Request<TreeNode>(enter.configInfo.contentDomain, tree => tree, false);
+        content.AddStateChangedHandler(r => Dispatcher.Current.PostTask(() => OnContent(r)), AsyncRequestState.Finished);
+        content.Start();
+    }
+
+    private static void OnContent(IAsyncRequest request)
+    {
+        var answer = request.Data as RequestAnswer<TreeNode>;
+        if (answer == null || !answer.NoError)
+        {
+            Logs.Add("GameSession: no content", (object)request.Error ?? answer.Error, LoggerLevel.ERROR);
+            return;
+        }
+        GlobalEvents.GetEvent<ContentTreeLoadedEvent>().Publish(answer.Data);
+        GlobalEvents.GetEvent<AmfContentParsedEvent>().Publish();
+    }
+
+    private static void OnPushed(TreeNode message)
+    {
+        if (message.ExtractString("cmd") == "userData")
+        {
+            GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Publish(message.ExtractNodeSafe("data"));
+            GlobalEvents.GetEvent<UserInfoLoadedEvent>().Publish();
+        }
+    }
+}

@@ -1,0 +1,197 @@
+// Stand-in servers: the state the sign-in service and the game server share.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using PrideRen.StreamSerialization;
+using PrideRen.StreamSerialization.AmfSerialization;
+using PrideRen.StreamSerialization.TreeNodeContainer;
+
+namespace StandInServers
+{
+    public class User
+    {
+        public int Id;
+        public string Nick;
+        public string Token;
+        public double LoginTime;
+        public Account Account;
+
+        /// <summary>
+        /// The user's records, as the game server sends them after enter; "user" holds the profile.
+        /// </summary>
+        public TreeNode Data;
+
+        public Dictionary<string, TreeNode> Profile
+        {
+            get { return Data.DictionaryValue["user"].DictionaryValue; }
+        }
+    }
+
+    public class Account
+    {
+        public int Id;
+        public string Email;
+        public string Password;
+        public string SocialId;
+        public string Token;
+        public string ResetCode;
+        public int SelectedUserId;
+        public readonly List<User> Users = new List<User>();
+    }
+
+    public class Session
+    {
+        public string Cid;
+        public string Key;
+        public User User;
+    }
+
+    /// <summary>
+    /// Content, the new user's records and the accounts come from the data file; everything else
+    /// lives in memory. Callers hold Sync while they read or change it.
+    /// </summary>
+    public class ServerState
+    {
+        public readonly object Sync = new object();
+        public readonly List<User> Users = new List<User>();
+        public readonly List<Account> Accounts = new List<Account>();
+        public readonly Dictionary<string, Session> Sessions = new Dictionary<string, Session>();
+        public TreeNode Content;
+        public TreeNode NewUser;
+        public int Env;
+        public bool Maintenance;
+        public string AuthUrl;
+        public string GameAddress;
+
+        public static ServerState Load(string path)
+        {
+            TreeNode data = FromJson(JsonDocument.Parse(File.ReadAllText(path)).RootElement);
+            var state = new ServerState
+            {
+                Env = data.ExtractInt("env"),
+                Content = data.ExtractNode("content"),
+                NewUser = data.ExtractNode("newUser"),
+            };
+            foreach (TreeNode item in data.ExtractNode("accounts").ListValue)
+            {
+                var account = state.AddAccount(item.ExtractString("email"), item.ExtractString("password"), null);
+                account.Id = item.ExtractInt("id");
+                account.SelectedUserId = item.ExtractInt("selectedUserId");
+                foreach (TreeNode userItem in item.ExtractNode("users").ListValue)
+                {
+                    User user = state.AddUser(userItem.ExtractString("nick"), account);
+                    user.Id = userItem.ExtractInt("id");
+                    user.Profile["id"] = new TreeNode(user.Id);
+                    user.Profile["level"] = new TreeNode(userItem.ExtractInt("level"));
+                    user.LoginTime = userItem.ExtractDouble("loginTime");
+                }
+            }
+            return state;
+        }
+
+        public User AddUser(string nick, Account account)
+        {
+            var user = new User
+            {
+                Id = Users.Count == 0 ? 1 : Users.Max(u => u.Id) + 1,
+                Nick = nick,
+                Token = NewToken(),
+                Data = Read(Write(NewUser)),
+            };
+            user.Profile["id"] = new TreeNode(user.Id);
+            user.Profile["nick"] = new TreeNode(nick);
+            Users.Add(user);
+            Attach(user, account);
+            return user;
+        }
+
+        public Account AddAccount(string email, string password, string socialId)
+        {
+            var account = new Account
+            {
+                Id = Accounts.Count == 0 ? 1 : Accounts.Max(a => a.Id) + 1,
+                Email = email,
+                Password = password,
+                SocialId = socialId,
+                Token = NewToken(),
+            };
+            Accounts.Add(account);
+            return account;
+        }
+
+        /// <summary>
+        /// A user without an account joins the given one.
+        /// </summary>
+        public static void Attach(User user, Account account)
+        {
+            if (user != null && account != null && user.Account == null)
+            {
+                user.Account = account;
+                account.Users.Add(user);
+            }
+        }
+
+        public Session NewSession(User user)
+        {
+            var session = new Session { Cid = NewToken(), Key = NewToken(), User = user };
+            Sessions[session.Cid] = session;
+            return session;
+        }
+
+        public static string NewToken()
+        {
+            return Guid.NewGuid().ToString("N");
+        }
+
+        public static byte[] Write(TreeNode node)
+        {
+            var stream = new MemoryStream();
+            Serialization.Serialize(new AmfComposer(stream), node);
+            return stream.ToArray();
+        }
+
+        public static TreeNode Read(byte[] bytes)
+        {
+            return Serialization.Deserialize<TreeNode>(new AmfParser(new MemoryStream(bytes)));
+        }
+
+        public static TreeNode Map(params (string key, object value)[] entries)
+        {
+            var map = new Dictionary<string, TreeNode>();
+            foreach (var entry in entries)
+            {
+                map[entry.key] = entry.value as TreeNode ?? entry.value switch
+                {
+                    int i => new TreeNode(i),
+                    double d => new TreeNode(d),
+                    bool b => new TreeNode(b),
+                    string s => new TreeNode(s),
+                    _ => new TreeNode(),
+                };
+            }
+            return new TreeNode(map);
+        }
+
+        private static TreeNode FromJson(JsonElement element)
+        {
+            switch (element.ValueKind)
+            {
+                case JsonValueKind.Object:
+                    return new TreeNode(element.EnumerateObject().ToDictionary(p => p.Name, p => FromJson(p.Value)));
+                case JsonValueKind.Array:
+                    return new TreeNode(element.EnumerateArray().Select(FromJson).ToList());
+                case JsonValueKind.String:
+                    return new TreeNode(element.GetString());
+                case JsonValueKind.Number:
+                    return element.TryGetInt32(out int value) ? new TreeNode(value) : new TreeNode(element.GetDouble());
+                case JsonValueKind.True:
+                case JsonValueKind.False:
+                    return new TreeNode(element.GetBoolean());
+                default:
+                    return new TreeNode();
+            }
+        }
+    }
+}
