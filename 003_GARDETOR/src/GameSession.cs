@@ -96,7 +96,7 @@ public class GameSession
         Logs.Add("GameSession: signed in " + enter, LoggerLevel.INFO);
         _pushes = GlobalEvents.GetEvent<StreamLuasrvMessage>().Subscribe(OnPushed, true);
         _connect = Service.Builder.SocketConnection(enter);
-        _connect.AddStateChangedHandler(r => Logs.Add("GameSession: game server refused", r.Error, LoggerLevel.ERROR), AsyncRequestFinishResult.Failed);
+        _connect.AddStateChangedHandler(r => Logs.Add("GameSession: game server " + (r.Resolved ? "entered" : "refused"), r.Error, r.Resolved ? LoggerLevel.INFO : LoggerLevel.ERROR), AsyncRequestState.Finished);
         _connect.Start();
 
         IAsyncRequest content = new RequestSender(Service.Settings, Service.Cookie).Request<TreeNode>(enter.configInfo.contentDomain, tree => tree, false);
@@ -112,6 +112,7 @@ public class GameSession
             Logs.Add("GameSession: no content", (object)request.Error ?? answer.Error, LoggerLevel.ERROR);
             return;
         }
+        Logs.Add("GameSession: content loaded", LoggerLevel.INFO);
         GlobalEvents.GetEvent<ContentTreeLoadedEvent>().Publish(answer.Data);
         GlobalEvents.GetEvent<AmfContentParsedEvent>().Publish();
     }
@@ -120,6 +121,7 @@ public class GameSession
     {
         if (message.ExtractString("cmd") == "userData")
         {
+            Logs.Add("GameSession: user data loaded", LoggerLevel.INFO);
             GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Publish(message.ExtractNodeSafe("data"));
             GlobalEvents.GetEvent<UserInfoLoadedEvent>().Publish();
         }

@@ -112,6 +112,7 @@ namespace StandInServers
                     {
                         answer = Handle(client, cmd, command);
                     }
+                    Console.WriteLine("game: " + cmd + " -> " + (answer.ExtractString("error") ?? "ok"));
                     answer.DictionaryValue["cmd"] = new TreeNode(cmd);
                     answer.DictionaryValue["seq"] = new TreeNode(command.ExtractInt("seq"));
                     client.Write(answer);
