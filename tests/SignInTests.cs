@@ -74,13 +74,12 @@ public class SignInTests : IDisposable
         }
     }
 
-    private GraphCrawler SignIn(int userDataCount)
+    private void SignIn(int count)
     {
         _session?.Stop();
         _session = new GameSession(_auth.Url, "en", "pc", "1280x720");
         GraphCrawler crawler = _session.Start();
-        RunUntil(() => crawler.Finished && _userData.Count == userDataCount);
-        return crawler;
+        RunUntil(() => crawler.Finished && _userData.Count == count && _content.Count == count);
     }
 
     private int SignedInUserId()
@@ -92,7 +91,6 @@ public class SignInTests : IDisposable
     public void NewInstallCreatesAUserAndTheKeptCookieEntersItAgain()
     {
         SignIn(1);
-        RunUntil(() => _content.Count == 1);
 
         User created = _state.Users.Last();
         Assert.Equal(created.Id, SignedInUserId());
@@ -211,5 +209,30 @@ public class SignInTests : IDisposable
         new FinishTaskLuasrvCommand(501).PrepareAndSend(null, failed.Add);
         RunUntil(() => failed.Count == 1);
         Assert.Equal("Disconnected", failed[0]);
+    }
+
+    [Fact]
+    public void AnUnansweredPingBreaksTheLink()
+    {
+        var silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        StreamLuasrv.Get.PingInterval = 50;
+        StreamLuasrv.Get.Connect("1", "cid", "key", "en", "pc", ConnectionInfo.ParseSocketInfo(silent.LocalEndpoint.ToString()));
+        using (TcpClient server = silent.AcceptTcpClient())
+        {
+            Stream stream = server.GetStream();
+            var header = new byte[4];
+            stream.ReadExactly(header);
+            var enter = new byte[header[3]];
+            stream.ReadExactly(enter);
+            byte[] answer = ServerState.Write(ServerState.Map(("seq", ServerState.Read(enter).ExtractInt("seq"))));
+            stream.Write(new byte[] { 0, 0, 0, (byte)answer.Length }.Concat(answer).ToArray());
+            RunUntil(() => _errors.Count == 1);
+        }
+        StreamLuasrv.Get.PingInterval = 10000;
+        silent.Stop();
+
+        Assert.Equal(new[] { "connected" }, _published);
+        Assert.IsType<TimeoutException>(_errors[0]);
     }
 }
