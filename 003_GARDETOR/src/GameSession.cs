@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using GARDETOR.AsyncRequests;
 using GARDETOR.Authentication;
 using GARDETOR.Authentication.Info;
@@ -9,7 +10,6 @@ using PrideRen.EventModel;
 using PrideRen.NetModule.StreamLuasrv;
 using PrideRen.StreamSerialization.TreeNodeContainer;
 using PrideRen.Threading;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
