@@ -31,7 +31,7 @@ public class DefaultGroupMemberVO
 	public virtual bool isLeader { get { return false; } }
 	public int id { get; set; }
 	public bool online { get; set; }
-	public bool IsEmpty { get; private set; }
+	public bool IsEmpty { get; protected set; }
 
 	/// <summary>
 	/// Marks an empty slot with id -1 and a blank ChatDataVO, so chatData is never null after this.

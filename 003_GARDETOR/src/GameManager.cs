@@ -31,6 +31,7 @@ public class GameManager : MonoBehaviour
         Logs.Add("GameManager: logging started", LoggerLevel.SYSTEM);
 
         _dispatcher = Dispatcher.Current;
+        GARDETOR.GOB.Codegen.ValueObjectSerializer.Refresh();
 
         var settings = CommandLineCustomArgsReader.GetCustomArguments();
         string cacheFolder, bundlesUrl, manifestUrl;

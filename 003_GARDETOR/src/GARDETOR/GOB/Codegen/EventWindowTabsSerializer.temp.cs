@@ -3,8 +3,6 @@ using PrideRen.StreamSerialization.AmfSerialization;
 using PrideRen.StreamSerialization.AmfSerialization.AmfModel;
 using PrideRen.StreamSerialization.LuasrvModel;
 using PrideRen.StreamSerialization.TreeNodeContainer;
-using PrideRen.Unity;
-using PrideRen.Unity.StreamCommon;
 using UnityEngine;
 using TreeNodeContainerConstants = PrideRen.StreamSerialization.TreeNodeContainer.Constants;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using GameInternet;
 using PrideRen;
 using PrideRen.StreamSerialization.LuasrvModel;
 using PrideRen.StreamSerialization.TreeNodeContainer;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using GameInternet;
 using PrideRen;
 using PrideRen.StreamSerialization.LuasrvModel;
 using PrideRen.StreamSerialization.TreeNodeContainer;

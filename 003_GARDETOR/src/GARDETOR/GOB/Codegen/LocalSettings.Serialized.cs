@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 using PrideRen.StreamSerialization.LuasrvModel;
 using PrideRen.StreamSerialization.TreeNodeContainer;
-using GI.Common.Hashing;
 using GARDETOR.GOB.JsTree;
 using GARDETOR.ResourceSystem;
 using UnityEngine;

@@ -2,7 +2,6 @@
 #endif
 using PrideRen.StreamSerialization.LuasrvModel;
 using PrideRen.StreamSerialization.TreeNodeContainer;
-using GI.Common.Hashing;
 using GARDETOR.GOB.JsTree;
 using GARDETOR.ResourceSystem;
 using UnityEngine;

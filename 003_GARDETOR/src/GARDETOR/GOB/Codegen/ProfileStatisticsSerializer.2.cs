@@ -1,5 +1,3 @@
-using GI.Profile.Descriptors;
-
 namespace GARDETOR.GOB.Codegen
 {
     /// <summary>

@@ -1,4 +1,6 @@
 using GARDETOR.GOB.CustomData;
+using GARDETOR.Profile.Descriptors;
+using GARDETOR.Profile.SaleBundles;
 using PrideRen.StreamSerialization.LuasrvModel;
 using PrideRen.StreamSerialization.TreeNodeContainer;
 using System;
@@ -122,10 +124,7 @@ namespace GARDETOR.GOB.Codegen
 
             // The indexer replaces an existing key instead of throwing, so if a type is listed
             // twice, the last serializer listed wins.
-            serializers[typeof(AchievementSteps)] = new AchievementStepsSerializer();
-
             serializers[typeof(BattleModeTypes)] = new BattleModeTypesSerializer();
-            serializers[typeof(Buffs)] = new BuffsSerializer();
             serializers[typeof(ChatChannels)] = new ChatChannelsSerializer();
             serializers[typeof(ChatDecorations)] = new ChatDecorationsSerializer();
             serializers[typeof(ChatSettings)] = new ChatSettingsSerializer();

@@ -2,7 +2,6 @@ using GARDETOR.GOB.Codegen;
 using PrideRen.StreamSerialization.AmfSerialization;
 using PrideRen.StreamSerialization.LuasrvModel;
 using PrideRen.StreamSerialization.TreeNodeContainer;
-using SimpleJSON;
 using System.Collections.Generic;
 
 namespace GARDETOR.GOB.Codegen

@@ -2,7 +2,6 @@ using GARDETOR.GOB.Codegen;
 using PrideRen.StreamSerialization.AmfSerialization;
 using PrideRen.StreamSerialization.LuasrvModel;
 using PrideRen.StreamSerialization.TreeNodeContainer;
-using SimpleJSON;
 
 namespace GARDETOR.GOB.Codegen
 {

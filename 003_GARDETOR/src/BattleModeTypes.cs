@@ -1,0 +1,4 @@
+public class BattleModeTypes
+{
+    public int id;
+}

@@ -1,0 +1,5 @@
+public class ChatChannels
+{
+    public int id;
+    public int code;
+}

@@ -1,0 +1,5 @@
+public class ChestContentItems
+{
+    public int id;
+    public string title;
+}

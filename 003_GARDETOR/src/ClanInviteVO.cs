@@ -1,0 +1,7 @@
+public class ClanInviteVO
+{
+    public int id;
+    public double createTime;
+    public double expireTime;
+    public ClanData clanInfo;
+}

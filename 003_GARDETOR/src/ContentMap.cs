@@ -1,0 +1,91 @@
+using GARDETOR.GOB;
+using GARDETOR.GOB.Codegen;
+using GARDETOR.Profile.Descriptors;
+using GARDETOR.Profile.SaleBundles;
+using PrideRen.StreamSerialization.TreeNodeContainer;
+
+/// <summary>
+/// The game content the server sends, one table per kind of record.
+/// </summary>
+public class ContentMap
+{
+    private static readonly ContentMap _instance = new ContentMap();
+
+    public readonly ContentStorage<Items> itemsStorage = new ContentStorage<Items>();
+    public readonly StoreItemsStorageData storeItemsStorage = new StoreItemsStorageData();
+    public readonly ContentStorage<PaymentPositions> paymentPositions = new ContentStorage<PaymentPositions>();
+    public readonly ContentStorage<SaleBundles> saleBundles = new ContentStorage<SaleBundles>();
+    public readonly ContentStorage<MoneyTypes> moneyTypesStorage = new ContentStorage<MoneyTypes>();
+    public readonly ContentStorage<RollGroups> rollGroups = new ContentStorage<RollGroups>();
+    public readonly ContentStorage<ChestDecorations> chestDecorations = new ContentStorage<ChestDecorations>();
+    public readonly ContentStorage<ChestContentItems> chestContentItems = new ContentStorage<ChestContentItems>();
+    public readonly ContentStorage<Spinners> spinners = new ContentStorage<Spinners>();
+    public readonly ContentStorage<ItemSkins> itemSkins = new ContentStorage<ItemSkins>();
+    public readonly ContentStorage<ItemSlots> itemSlotsDataStorage = new ContentStorage<ItemSlots>();
+    public readonly ContentStorage<Events> eventStorage = new ContentStorage<Events>();
+    public readonly ContentStorage<UserTasks> userTasks = new ContentStorage<UserTasks>();
+    public readonly ContentStorage<UserTaskGoals> userTaskGoals = new ContentStorage<UserTaskGoals>();
+    public readonly ContentStorage<UserRatings> userRatings = new ContentStorage<UserRatings>();
+    public readonly ContentStorage<UserLevelSteps> userLevelSteps = new ContentStorage<UserLevelSteps>();
+    public readonly ContentStorage<LeagueLabels> leagueStorage = new ContentStorage<LeagueLabels>();
+    public readonly ContentStorage<LobbyAdverts> lobbyAdverts = new ContentStorage<LobbyAdverts>();
+    public readonly ContentStorage<ClanEmblems> clanEmblems = new ContentStorage<ClanEmblems>();
+    public readonly ContentStorage<Maps> mapsDataStorage = new ContentStorage<Maps>();
+    public readonly ContentStorage<BattleModeTypes> battleModeTypesStorage = new ContentStorage<BattleModeTypes>();
+    public readonly ContentStorage<FightEffect> fightEffects = new ContentStorage<FightEffect>();
+    public readonly ContentValue<Settings> settings = new ContentValue<Settings>();
+    public readonly ContentValue<ChatSettings> chatSettings = new ContentValue<ChatSettings>();
+    public readonly ContentValue<ClanSettings> clanSettings = new ContentValue<ClanSettings>();
+    public readonly ContentValue<TutorialSettings> tutorialSettings = new ContentValue<TutorialSettings>();
+
+    public static ContentMap Instance
+    {
+        get { return _instance; }
+    }
+
+    public static ContentMap Get
+    {
+        get { return _instance; }
+    }
+
+    /// <summary>
+    /// Fills every table from the content tree: a dictionary of tables named by their record type
+    /// ("Items", "StoreItems", "Settings", ...). A table is a dictionary of records by id (or a
+    /// list, by position); a standalone record (Settings, ChatSettings, ClanSettings,
+    /// TutorialSettings) stands as it is. A table missing from the tree is emptied.
+    /// </summary>
+    public void Load(TreeNode contentTree)
+    {
+        Load(itemsStorage, contentTree);
+        Load(storeItemsStorage, contentTree);
+        Load(paymentPositions, contentTree);
+        Load(saleBundles, contentTree);
+        Load(moneyTypesStorage, contentTree);
+        Load(rollGroups, contentTree);
+        Load(chestDecorations, contentTree);
+        Load(chestContentItems, contentTree);
+        Load(spinners, contentTree);
+        Load(itemSkins, contentTree);
+        Load(itemSlotsDataStorage, contentTree);
+        Load(eventStorage, contentTree);
+        Load(userTasks, contentTree);
+        Load(userTaskGoals, contentTree);
+        Load(userRatings, contentTree);
+        Load(userLevelSteps, contentTree);
+        Load(leagueStorage, contentTree);
+        Load(lobbyAdverts, contentTree);
+        Load(clanEmblems, contentTree);
+        Load(mapsDataStorage, contentTree);
+        Load(battleModeTypesStorage, contentTree);
+        Load(fightEffects, contentTree);
+        settings.Load(contentTree.ExtractNode(typeof(Settings).Name));
+        chatSettings.Load(contentTree.ExtractNode(typeof(ChatSettings).Name));
+        clanSettings.Load(contentTree.ExtractNode(typeof(ClanSettings).Name));
+        tutorialSettings.Load(contentTree.ExtractNode(typeof(TutorialSettings).Name));
+    }
+
+    private static void Load<T>(ObjectStorage<int, T> table, TreeNode contentTree) where T : class
+    {
+        table.Load(contentTree.ExtractNode(typeof(T).Name));
+    }
+}

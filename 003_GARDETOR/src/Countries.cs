@@ -1,0 +1,7 @@
+public class Countries
+{
+    public int id;
+    public string code;
+    public string title;
+    public string flagPicture;
+}

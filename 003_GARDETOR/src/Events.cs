@@ -1,0 +1,17 @@
+using PrideRen.AmfModule.NewJsTree;
+
+public class Events
+{
+    public int id;
+    public string title;
+    public int eventGroupId;
+    public int validity;
+    public string description;
+    public string pictureAssetName;
+    public bool hidden;
+    public int eventSettings;
+    public JsMethod visibleCondition;
+    public JsMethod applyCondition;
+    public JsMethod startImpact;
+    public JsMethod finishImpact;
+}

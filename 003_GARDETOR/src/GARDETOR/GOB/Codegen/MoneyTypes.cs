@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+
+namespace GARDETOR.GOB.Codegen
+{
+    public class MoneyTypes
+    {
+        public int id;
+        public string title;
+        public int code;
+        public string label;
+        public int itemId;
+        public Dictionary<int, int> exchangeItemId;
+        public Dictionary<int, int> buyInItemId;
+        public string pictureAssetName;
+        public int storeGroupId;
+    }
+}

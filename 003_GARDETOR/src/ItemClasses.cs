@@ -1,0 +1,5 @@
+public class ItemClasses
+{
+    public int id;
+    public string title;
+}

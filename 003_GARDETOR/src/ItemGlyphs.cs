@@ -1,0 +1,6 @@
+public class ItemGlyphs
+{
+    public int id;
+    public int itemId;
+    public int charCode;
+}

@@ -1,0 +1,11 @@
+public class ItemSlots
+{
+    public string title;
+    public int code;
+    public int uniqueCacheId;
+    public int rotationOrder;
+    public bool hideInUI;
+    public int defaultTplId;
+    public int visualKindLink;
+    public int changePriority;
+}

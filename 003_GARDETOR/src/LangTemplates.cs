@@ -1,0 +1,6 @@
+public class LangTemplates
+{
+    public int id;
+    public string code;
+    public string text;
+}

@@ -1,0 +1,6 @@
+public class LevelSteps
+{
+    public int id;
+    public int level;
+    public int exp;
+}

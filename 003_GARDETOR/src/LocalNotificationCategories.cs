@@ -1,0 +1,4 @@
+public class LocalNotificationCategories
+{
+    public string label;
+}

@@ -1,0 +1,5 @@
+public class MapAdvice
+{
+    public int id;
+    public string title;
+}

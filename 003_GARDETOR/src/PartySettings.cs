@@ -1,0 +1,9 @@
+using PrideRen.AmfModule.NewJsTree;
+
+public class PartySettings
+{
+    public int id;
+    public int maxMembers;
+    public int inviteValidity;
+    public JsMethod joinCondition;
+}

@@ -1,0 +1,6 @@
+namespace PrideRen.AmfModule.NewJsTree.Conditions
+{
+    public abstract class JsCondition : JsMethod<bool>
+    {
+    }
+}

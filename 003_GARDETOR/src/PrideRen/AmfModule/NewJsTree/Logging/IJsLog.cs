@@ -1,0 +1,7 @@
+namespace PrideRen.AmfModule.NewJsTree.Logging
+{
+    public interface IJsLog
+    {
+        void Add(string message);
+    }
+}

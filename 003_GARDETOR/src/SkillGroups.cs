@@ -1,0 +1,5 @@
+public class SkillGroups
+{
+    public int code;
+    public bool tracked;
+}

@@ -1,0 +1,6 @@
+public class TaskGroups
+{
+    public int id;
+    public string title;
+    public string offerReward;
+}

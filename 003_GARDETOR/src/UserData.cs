@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+
+public class UserData
+{
+    public int id;
+    public int accountId;
+    public string nick;
+    public string vkId;
+    public string fbId;
+    public string regLang;
+    public string country;
+    public string regCountry;
+    public string regPlatform;
+    public int regTime;
+    public string queueId;
+    public int loginTime;
+    public string selectedCountry;
+    public Dictionary<string, bool> flags;
+    public Dictionary<string, int> attrs;
+
+    /// <summary>
+    /// True once the signed-in user's data has been loaded.
+    /// </summary>
+    public bool IsValidUser
+    {
+        get { return id > 0; }
+    }
+
+    public bool HaveFlag(string flag)
+    {
+        bool value;
+        return flags != null && flags.TryGetValue(flag, out value) && value;
+    }
+
+    /// <summary>
+    /// The base level: the highest step of that level type in UserLevelSteps whose experience the
+    /// user's attribute of the type (keyed by the type's id) has reached; 0 before any step.
+    /// </summary>
+    public int GetLevel()
+    {
+        int exp;
+        if (attrs == null || !attrs.TryGetValue(((int)UserLevelTypes.BASE_LEVEL).ToString(), out exp))
+        {
+            exp = 0;
+        }
+        int level = 0;
+        foreach (UserLevelSteps step in ContentMap.Instance.userLevelSteps.GetObjects())
+        {
+            if (step.levelTypeId == (int)UserLevelTypes.BASE_LEVEL && step.exp <= exp && step.level > level)
+            {
+                level = step.level;
+            }
+        }
+        return level;
+    }
+}

@@ -1,0 +1,40 @@
+using GARDETOR.GOB.Codegen;
+using PrideRen.StreamSerialization.TreeNodeContainer;
+
+/// <summary>
+/// The signed-in user's own data: their items, tasks, buffs and events.
+/// </summary>
+public class UserDataMap
+{
+    private static readonly UserDataMap _instance = new UserDataMap();
+
+    public readonly UserItemsStorage userItemsStorage = new UserItemsStorage();
+    /// <summary>
+    /// Keyed by the task's template id.
+    /// </summary>
+    public readonly ObjectStorage<int, UserTaskData> userTaskStorage = new ObjectStorage<int, UserTaskData>((key, task) => task.tplId);
+    public readonly UserBuffStorage userBuffStorage = new UserBuffStorage();
+    /// <summary>
+    /// Keyed by the event's id, which is the content event's.
+    /// </summary>
+    public readonly ObjectStorage<int, UserEventData> userEventStorage = new ObjectStorage<int, UserEventData>((key, userEvent) => userEvent.id);
+
+    public static UserDataMap Instance
+    {
+        get { return _instance; }
+    }
+
+    /// <summary>
+    /// Fills UserStorage.Get.CurrentUser from the user's data tree and the storages from its
+    /// collections "itemsCL", "tasksCL", "buffsCL" and "eventsCL" (each a dictionary or a list of
+    /// records); a missing collection empties its storage.
+    /// </summary>
+    public void Load(TreeNode userTree)
+    {
+        ValueObjectSerializer.Update(UserStorage.Get.CurrentUser, userTree);
+        userItemsStorage.Load(userTree.ExtractNode("itemsCL"));
+        userTaskStorage.Load(userTree.ExtractNode("tasksCL"));
+        userBuffStorage.Load(userTree.ExtractNode("buffsCL"));
+        userEventStorage.Load(userTree.ExtractNode("eventsCL"));
+    }
+}

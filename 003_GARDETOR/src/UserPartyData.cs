@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+public class UserPartyData
+{
+    public string id;
+    public int leaderId;
+    public int memberId;
+    public int typeTplId;
+    public double queueTime;
+    public Dictionary<int, GARDETOR.GOB.Codegen.PartyMember> partyMembersMap;
+}

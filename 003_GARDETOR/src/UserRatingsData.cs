@@ -1,0 +1,7 @@
+public class UserRatingsData
+{
+    public int id;
+    public string chunk;
+    public int value;
+    public double eventStarted;
+}

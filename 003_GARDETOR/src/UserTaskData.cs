@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+
+public class UserTaskData
+{
+    public int id;
+    public List<GoalData> goals;
+    public int tplId;
+    public double finished;
+    public double cdTime;
+    public bool cancelled;
+    public double expireTime;
+    public double reachTime;
+
+    public UserTasks UserTask
+    {
+        get { return ContentMap.Instance.userTasks.GetObjectByKey(tplId); }
+    }
+
+    public bool IsFinished
+    {
+        get { return finished > 0; }
+    }
+
+    /// <summary>
+    /// Finished and waiting until cdTime before it can be given again.
+    /// </summary>
+    public bool IsCooldown
+    {
+        get { return cdTime > Utils.TimeStampServer(); }
+    }
+
+    /// <summary>
+    /// Its goals are reached, so it may be finished.
+    /// </summary>
+    public bool IsFinishable
+    {
+        get { return reachTime > 0; }
+    }
+
+    public class GoalData
+    {
+        public int id;
+        public double count;
+        public bool reached;
+        public int tplId;
+    }
+}

@@ -1,0 +1,7 @@
+public class WeaponSights
+{
+    public int id;
+    public string title;
+    public int type;
+    public float fov;
+}
