@@ -17,18 +17,18 @@ public class ContentTests
         Engine.Reset();
         ValueObjectSerializer.Refresh();
         ContentMap.Instance.Load(Tree(@"{
-            'Items': {'1': {'id': 1, 'title': 'Rifle'}, '2': {'id': 2, 'title': 'Key'}},
-            'StoreItems': {'10': {'id': 10, 'itemId': 1}, '11': {'id': 11, 'itemId': 1, 'groupItemId': 10}, '12': {'id': 12, 'itemId': 2}},
-            'UserTasks': {'7': {'id': 7, 'groups': [3]}, '8': {'id': 8, 'groups': [4]}},
-            'UserTaskGoals': {'70': {'id': 70, 'taskId': 7}, '71': {'id': 71, 'taskId': 7}},
-            'UserLevelSteps': {'1': {'levelTypeId': 100, 'level': 1, 'exp': 0}, '2': {'levelTypeId': 100, 'level': 2, 'exp': 50}, '3': {'levelTypeId': 1661, 'level': 9, 'exp': 0}},
-            'Settings': {'dailyQuestsLimit': 3}}"));
+            'items': {'1': {'id': 1, 'title': 'Rifle'}, '2': {'id': 2, 'title': 'Key'}},
+            'storeItems': {'10': {'id': 10, 'itemId': 1}, '11': {'id': 11, 'itemId': 1, 'groupItemId': 10}, '12': {'id': 12, 'itemId': 2}},
+            'userTasks': {'7': {'id': 7, 'groups': [3]}, '8': {'id': 8, 'groups': [4]}},
+            'userTaskGoals': {'70': {'id': 70, 'taskId': 7}, '71': {'id': 71, 'taskId': 7}},
+            'userLevelSteps': {'1': {'levelTypeId': 100, 'level': 1, 'exp': 0}, '2': {'levelTypeId': 100, 'level': 2, 'exp': 50}, '3': {'levelTypeId': 1661, 'level': 9, 'exp': 0}},
+            'settings': {'1': {'dailyQuestsLimit': 3}}}"));
         UserDataMap.Instance.Load(Tree(@"{
-            'id': 42, 'nick': 'Ann', 'country': 'RU', 'regCountry': 'DE', 'flags': {'tester': true, 'vip': false}, 'attrs': {'100': 60},
-            'itemsCL': {'a': {'id': 'a', 'tpl': {'id': 5, 'gradeId': 2}}, 'b': {'id': 'b', 'tpl': {'id': 5, 'gradeId': 1}}},
-            'tasksCL': [{'id': 900, 'tpl': {'id': 7}, 'reachTime': 10, 'taskGoalsCL': [{'tpl': {'id': 70}, 'reached': true}, {'tpl': {'id': 71}}]},
+            'user': {'id': 42, 'nick': 'Ann', 'country': 'RU', 'regCountry': 'DE', 'flags': {'tester': true, 'vip': false}, 'attrs': {'100': 60}},
+            'userItems': {'a': {'id': 'a', 'tpl': {'id': 5, 'gradeId': 2}}, 'b': {'id': 'b', 'tpl': {'id': 5, 'gradeId': 1}}},
+            'userTasks': [{'id': 900, 'tpl': {'id': 7}, 'reachTime': 10, 'taskGoalsCL': [{'tpl': {'id': 70}, 'reached': true}, {'tpl': {'id': 71}}]},
                         {'id': 901, 'tpl': {'id': 8}, 'finished': 5, 'cdTime': 4102444800.0}],
-            'buffsCL': [{'id': 1, 'tpl': {'id': 33}}]}"));
+            'userBuffs': [{'id': 1, 'tpl': {'id': 33}}]}"));
     }
 
     private static TreeNode Tree(string json)
@@ -161,7 +161,7 @@ public class ContentTests
         Assert.Equal(3, content.settings.Value.dailyQuestsLimit);
         Assert.Equal(new[] { 3 }, content.userTaskGoals.GetObjectByKey(71).Task.groups);
 
-        ContentMap.Instance.Load(Tree("{'Items': {'1': {'id': 1, 'title': 'Carbine'}}}"));
+        ContentMap.Instance.Load(Tree("{'items': {'1': {'id': 1, 'title': 'Carbine'}}}"));
 
         Assert.Same(rifle, content.itemsStorage.GetObjectByKey(1));
         Assert.Equal(("Carbine", 1), (rifle.title, content.itemsStorage.GetObjects().Count));

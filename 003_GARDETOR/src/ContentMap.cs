@@ -50,9 +50,8 @@ public class ContentMap
 
     /// <summary>
     /// Fills every table from the content tree: a dictionary of tables named by their record type
-    /// ("Items", "StoreItems", "Settings", ...). A table is a dictionary of records by id (or a
-    /// list, by position); a standalone record (Settings, ChatSettings, ClanSettings,
-    /// TutorialSettings) stands as it is. A table missing from the tree is emptied.
+    /// starting in lower case ("items", "storeItems", "settings", ...). A table is a dictionary of
+    /// records by id, or a list of them by position; a table missing from the tree is emptied.
     /// </summary>
     public void Load(TreeNode contentTree)
     {
@@ -78,14 +77,19 @@ public class ContentMap
         Load(mapsDataStorage, contentTree);
         Load(battleModeTypesStorage, contentTree);
         Load(fightEffects, contentTree);
-        settings.Load(contentTree.ExtractNode(typeof(Settings).Name));
-        chatSettings.Load(contentTree.ExtractNode(typeof(ChatSettings).Name));
-        clanSettings.Load(contentTree.ExtractNode(typeof(ClanSettings).Name));
-        tutorialSettings.Load(contentTree.ExtractNode(typeof(TutorialSettings).Name));
+        settings.Load(Table<Settings>(contentTree));
+        chatSettings.Load(Table<ChatSettings>(contentTree));
+        clanSettings.Load(Table<ClanSettings>(contentTree));
+        tutorialSettings.Load(Table<TutorialSettings>(contentTree));
     }
 
     private static void Load<T>(ObjectStorage<int, T> table, TreeNode contentTree) where T : class
     {
-        table.Load(contentTree.ExtractNode(typeof(T).Name));
+        table.Load(Table<T>(contentTree));
+    }
+
+    private static TreeNode Table<T>(TreeNode contentTree)
+    {
+        return contentTree.ExtractNode(char.ToLowerInvariant(typeof(T).Name[0]) + typeof(T).Name.Substring(1));
     }
 }

@@ -25,16 +25,16 @@ public class UserDataMap
     }
 
     /// <summary>
-    /// Fills UserStorage.Get.CurrentUser from the user's data tree and the storages from its
-    /// collections "itemsCL", "tasksCL", "buffsCL" and "eventsCL" (each a dictionary or a list of
-    /// records); a missing collection empties its storage.
+    /// Fills UserStorage.Get.CurrentUser from the "user" record of the user's data tree and the
+    /// storages from its collections "userItems", "userTasks", "userBuffs" and "userEvents" (each a
+    /// dictionary or a list of records); a missing collection empties its storage.
     /// </summary>
     public void Load(TreeNode userTree)
     {
-        ValueObjectSerializer.Update(UserStorage.Get.CurrentUser, userTree);
-        userItemsStorage.Load(userTree.ExtractNode("itemsCL"));
-        userTaskStorage.Load(userTree.ExtractNode("tasksCL"));
-        userBuffStorage.Load(userTree.ExtractNode("buffsCL"));
-        userEventStorage.Load(userTree.ExtractNode("eventsCL"));
+        ValueObjectSerializer.Update(UserStorage.Get.CurrentUser, userTree.ExtractNodeSafe("user"));
+        userItemsStorage.Load(userTree.ExtractNode("userItems"));
+        userTaskStorage.Load(userTree.ExtractNode("userTasks"));
+        userBuffStorage.Load(userTree.ExtractNode("userBuffs"));
+        userEventStorage.Load(userTree.ExtractNode("userEvents"));
     }
 }
