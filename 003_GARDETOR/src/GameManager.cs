@@ -33,6 +33,9 @@ public class GameManager : MonoBehaviour
         Logs.Add("GameManager: logging started", LoggerLevel.SYSTEM);
 
         _dispatcher = Dispatcher.Current;
+        GARDETOR.GOB.Codegen.ValueObjectSerializer.Refresh();
+        PrideRen.EventModel.GlobalEvents.GetEvent<ContentTreeLoadedEvent>().Subscribe(ContentMap.Instance.Load, true);
+        PrideRen.EventModel.GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Subscribe(UserDataMap.Instance.Load, true);
 
         var settings = CommandLineCustomArgsReader.GetCustomArguments();
         string cacheFolder, bundlesUrl, manifestUrl;
