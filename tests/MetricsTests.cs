@@ -1,130 +1,125 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Metrics;
+using PrideRen.EventModel;
 using UnityEngine;
 using Xunit;
 
-public class MetricsTests
+public class MetricsTests : IDisposable
 {
-    private class Source : GameEventsAdapter
-    {
-        public override void Start()
-        {
-        }
-
-        public override void Stop()
-        {
-        }
-
-        public void Raise(MetricEvent metricEvent)
-        {
-            OnMetricEventCreated(metricEvent);
-        }
-    }
-
-    private readonly IntegrationDevToDev _d2d = new IntegrationDevToDev();
-    private readonly IntegrationFacebook _fb = new IntegrationFacebook();
-    private readonly IntegrationAppsFlyer _af = new IntegrationAppsFlyer();
-    private readonly Source _source = new Source();
-
     public MetricsTests()
     {
         Engine.Reset();
         Engine.DataPath = Path.Combine(Path.GetTempPath(), "MetricsTests", Guid.NewGuid().ToString("N"));
-        new GameObject("GameManager").AddComponent<GameManager>();
-
-        MetricsManager manager = MetricsManager.Get;
-        manager.Clear();
-        manager.RegisterAdapter(_source);
-        manager.RegisterService(new FacebookServiceBuilder(_fb).Build());
-        manager.RegisterService(new D2DServiceBuilder(_d2d).Build());
-        manager.RegisterService(new AppsFlyerServiceBuilder(_af).Build());
-        manager.Start();
     }
 
-    private void InitializeAll()
+    public void Dispose()
     {
-        _fb.Initialize();
-        _d2d.Initialize();
-        _af.Initialize();
+        Engine.Reset();
+    }
+
+    private static T Started<T>() where T : RecordingIntegration
+    {
+        new GameObject("GameManager").AddComponent<GameManager>();
+        return GameManager.Get.Integrations.GetIntegration<T>();
     }
 
     /// <summary>
-    /// Raises the event off the main thread, as a game event may be, and runs one frame.
+    /// Publishes off the main thread, as game events may be, and runs one frame.
     /// </summary>
-    private void RaiseAndStep(MetricEvent metricEvent)
+    private static void PublishAndStep(Action publish)
     {
-        var thread = new Thread(() => _source.Raise(metricEvent));
+        var thread = new Thread(() => publish());
         thread.Start();
         thread.Join();
         Engine.Step();
     }
 
     [Fact]
-    public void PurchaseReachesAllThreeServicesOnTheNextFrame()
+    public void StartReportsTheFirstLaunchAndALevelUpReachesDevToDevAndFacebookOnTheNextFrame()
     {
-        InitializeAll();
-        var purchase = new Purchase(4.99f, "USD", "gems_100", "order-1");
+        var d2d = Started<IntegrationDevToDev>();
+        var fb = GameManager.Get.Integrations.GetIntegration<IntegrationFacebook>();
+        Engine.Step();
+        Assert.Contains("CustomEvent Install_custom", d2d.Calls[1]);
+        d2d.Calls.Clear();
+        fb.Calls.Clear();
 
-        var thread = new Thread(() => _source.Raise(purchase));
+        var thread = new Thread(() => GlobalEvents.GetEvent<LevelUpEvent>().Publish(new LevelUpArgs { levelType = UserLevelTypes.BASE_LEVEL, oldLevel = 3, newLevel = 4 }));
         thread.Start();
         thread.Join();
-        Assert.Equal(new[] { "Initialize" }, _d2d.Calls);
-
+        Assert.Empty(d2d.Calls);
         Engine.Step();
 
-        Assert.Equal(new[] { "Initialize", "RealPayment order-1 4.99 gems_100 USD" }, _d2d.Calls);
-        Assert.Equal(new[] { "Initialize", "LogPurchase 4.99 USD {price=4.99, name=gems_100, currency=USD, orderId=order-1}" }, _fb.Calls);
-        Assert.Equal(new[] { "Initialize", "SendPayment USD 4.99" }, _af.Calls);
+        Assert.Equal(new[] { "LevelUp 4" }, d2d.Calls);
+        Assert.StartsWith("LogAppEvent fb_mobile_level_achieved {fb_level=4}", fb.Calls.Single());
     }
 
     [Fact]
-    public void EventWaitsForInitializationAndKeepsItsTimestamp()
+    public void PurchaseReachesAllThreeServices()
     {
-        var levelup = new Levelup(5);
-        var finish = new TutorialFinish();
-        string[] facebookExpected =
-        {
-            "Initialize",
-            $"LogAppEvent fb_mobile_level_achieved {{fb_level=5}} {levelup.Timestamp}",
-            $"LogAppEvent fb_mobile_tutorial_completion {{fb_success=True}} {finish.Timestamp}"
-        };
-        RaiseAndStep(levelup);
-        RaiseAndStep(finish);
-        Assert.Empty(_d2d.Calls);
-        Assert.Empty(_fb.Calls);
+        var d2d = Started<IntegrationDevToDev>();
+        var fb = GameManager.Get.Integrations.GetIntegration<IntegrationFacebook>();
+        var af = GameManager.Get.Integrations.GetIntegration<IntegrationAppsFlyer>();
+        Engine.Step();
+
+        PublishAndStep(() => GlobalEvents.GetEvent<GameServicesInAppPurchasedEvent>().Publish(new GameServicesInAppPurchasedEvent.Args { price = 4.99f, priceCurrencyCode = "USD", productId = "gems_100", orderId = "order-1" }));
+
+        Assert.Equal("RealPayment order-1 4.99 gems_100 USD", d2d.Calls.Last());
+        Assert.Equal("LogPurchase 4.99 USD {price=4.99, name=gems_100, currency=USD, orderId=order-1}", fb.Calls.Last());
+        Assert.Equal("SendPayment USD 4.99", af.Calls.Last());
+    }
+
+    [Fact]
+    public void EventsWaitForTheirServiceToInitializeAndKeepTheirTimestamp()
+    {
+        Started<IntegrationDevToDev>();
+        MetricsManager.Get.Clear();
+        var d2d = new IntegrationDevToDev();
+        var fb = new IntegrationFacebook();
+        MetricsManagerInitializer.InitializeManager(new IntegrationHub(fb, d2d));
+        PublishAndStep(() => GlobalEvents.GetEvent<LevelUpEvent>().Publish(new LevelUpArgs { levelType = UserLevelTypes.BASE_LEVEL, oldLevel = 1, newLevel = 2 }));
+        long raisedAt = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        Assert.Empty(fb.Calls);
 
         Thread.Sleep(1100);
-        InitializeAll();
+        fb.Initialize();
 
-        Assert.Equal(new[] { "Initialize", "LevelUp 5", "TutorialFinish" }, _d2d.Calls);
-        Assert.Equal(facebookExpected, _fb.Calls);
-        Assert.Equal(new[] { "Initialize", "SendTutorialFinished" }, _af.Calls);
-    }
-
-    [Fact]
-    public void DisabledIntegrationGetsNothingEvenOnceInitialized()
-    {
-        _d2d.SetDisabled();
-        RaiseAndStep(new Levelup(2));
-        InitializeAll();
-        RaiseAndStep(new Levelup(3));
-
-        Assert.Equal(new[] { "Initialize" }, _d2d.Calls);
-        Assert.Equal(3, _fb.Calls.Count);
-    }
-
-    [Fact]
-    public void NullOrUnlistenedEventReachesNoServiceAndClearStopsDelivery()
-    {
-        InitializeAll();
-        RaiseAndStep(null);
-        RaiseAndStep(new AppLaunch());
+        string levelUp = fb.Calls.Single(c => c.Contains("fb_mobile_level_achieved"));
+        long stamp = long.Parse(levelUp.Split(' ').Last());
+        Assert.InRange(stamp, raisedAt - 1, raisedAt);
+        Assert.Empty(d2d.Calls);
         MetricsManager.Get.Clear();
-        RaiseAndStep(new Levelup(2));
+    }
 
-        Assert.Equal(new[] { "Initialize" }, _d2d.Calls);
-        Assert.Equal(new[] { "Initialize" }, _fb.Calls);
+    [Fact]
+    public void DisabledIntegrationGetsNothing()
+    {
+        Started<IntegrationDevToDev>();
+        MetricsManager.Get.Clear();
+        var d2d = new IntegrationDevToDev();
+        d2d.SetDisabled();
+        MetricsManagerInitializer.InitializeManager(new IntegrationHub(d2d));
+        d2d.Initialize();
+        PublishAndStep(() => GlobalEvents.GetEvent<LevelUpEvent>().Publish(new LevelUpArgs { levelType = UserLevelTypes.BASE_LEVEL, oldLevel = 1, newLevel = 2 }));
+
+        Assert.Equal(new[] { "Initialize" }, d2d.Calls);
+        MetricsManager.Get.Clear();
+    }
+
+    [Fact]
+    public void RewardedVideoAndIgnoredLevelChangesReachOnlyWhatTheAdapterMaps()
+    {
+        var d2d = Started<IntegrationDevToDev>();
+        Engine.Step();
+        d2d.Calls.Clear();
+
+        PublishAndStep(() => GlobalEvents.GetEvent<LevelUpEvent>().Publish(new LevelUpArgs { levelType = UserLevelTypes.BASE_LEVEL, oldLevel = 0, newLevel = 1 }));
+        PublishAndStep(() => GlobalEvents.GetEvent<RewardedVideoEvent>().Publish(new RewardedVideoEvent.Args { EventType = RewardedVideoEvent.EventType.VideoAdvertFinish, AdvertType = "dailyChest", RewardItem = "chest" }));
+
+        Assert.StartsWith("CustomEvent VideoAdvertFinish", d2d.Calls.Single());
+        Assert.Contains("dailyChest", d2d.Calls.Single());
     }
 }

@@ -6,6 +6,7 @@ using PrideRen.Threading;
 using PrideRen.Threading.Dispatching;
 using PrideRen.ResourceSystem;
 using PrideRen.Utils;
+using Metrics;
 using UnityEngine;
 
 /// <summary>
@@ -17,6 +18,8 @@ public class GameManager : MonoBehaviour
     public static readonly bool IS_DEBUG = Debug.isDebugBuild;
 
     public static GameManager Get { get; private set; }
+
+    public IntegrationHub Integrations { get; private set; }
 
     private ElmenexLoggerForUnity _loggingModule;
     private IDispatcher _dispatcher;
@@ -36,6 +39,13 @@ public class GameManager : MonoBehaviour
         GARDETOR.GOB.Codegen.ValueObjectSerializer.Refresh();
         PrideRen.EventModel.GlobalEvents.GetEvent<ContentTreeLoadedEvent>().Subscribe(ContentMap.Instance.Load, true);
         PrideRen.EventModel.GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Subscribe(UserDataMap.Instance.Load, true);
+
+        Integrations = new IntegrationHub(new IntegrationFacebook(), new IntegrationDevToDev(), new IntegrationAppsFlyer());
+        MetricsManagerInitializer.InitializeManager(Integrations);
+        foreach (var integration in Integrations.Integrations)
+        {
+            integration.Initialize();
+        }
 
         var settings = CommandLineCustomArgsReader.GetCustomArguments();
         string cacheFolder, bundlesUrl, manifestUrl;
@@ -69,6 +79,7 @@ public class GameManager : MonoBehaviour
     private void OnDestroy()
     {
         Logs.Add("GameManager: shutting down", LoggerLevel.SYSTEM);
+        MetricsManager.Get.Clear();
         _loggingModule?.Dispose();
         if (Get == this)
         {

@@ -1,15 +1,7 @@
 #region
 
-using Assets.GameContent.Scripts.controllers.MainInitialization;
 using PrideRen.EventModel;
 using IntegrationSDK;
-using IntegrationSDK.dev2dev;
-using IntegrationSDK.watcher;
-using evbenia.IAP;
-using evbenia.Log;
-using evbenia.Transport;
-using evbenia.Transport.client;
-using evbenia.Transport.client.dataStructs;
 using evbenia.UI;
 
 #endregion

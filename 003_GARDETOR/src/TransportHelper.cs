@@ -1,0 +1,13 @@
+/// <summary>
+/// The battle client's view of the fight. The battle client that sets the local player is not part
+/// of this repo, so outside a fight (and here always) the local player is null.
+/// </summary>
+public static class TransportHelper
+{
+    public class Player
+    {
+        public int Id;
+    }
+
+    public static Player LocalPlayer { get; set; }
+}
