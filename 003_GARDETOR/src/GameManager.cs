@@ -1,9 +1,13 @@
+using System.Collections.Generic;
 using System.IO;
 using evbenia.UI;
 using PrideRen.EventModelUtils;
 using PrideRen.LoggingModule.ElmenexLogging;
 using PrideRen.Threading;
 using PrideRen.Threading.Dispatching;
+using PrideRen.ResourceSystem;
+using PrideRen.Utils;
+using Metrics;
 using UnityEngine;
 
 /// <summary>
@@ -16,8 +20,11 @@ public class GameManager : MonoBehaviour
 
     public static GameManager Get { get; private set; }
 
+    public IntegrationHub Integrations { get; private set; }
+
     private ElmenexLoggerForUnity _loggingModule;
     private IDispatcher _dispatcher;
+    private GameSession _session;
 
     private void Awake()
     {
@@ -30,6 +37,32 @@ public class GameManager : MonoBehaviour
         Logs.Add("GameManager: logging started", LoggerLevel.SYSTEM);
 
         _dispatcher = Dispatcher.Current;
+        GARDETOR.GOB.Codegen.ValueObjectSerializer.Refresh();
+        PrideRen.EventModel.GlobalEvents.GetEvent<ContentTreeLoadedEvent>().Subscribe(ContentMap.Instance.Load, true);
+        PrideRen.EventModel.GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Subscribe(UserDataMap.Instance.Load, true);
+
+        Integrations = new IntegrationHub(new IntegrationFacebook(), new IntegrationDevToDev(), new IntegrationAppsFlyer());
+        MetricsManagerInitializer.InitializeManager(Integrations);
+        foreach (var integration in Integrations.Integrations)
+        {
+            integration.Initialize();
+        }
+
+        var settings = CommandLineCustomArgsReader.GetCustomArguments();
+        string cacheFolder, bundlesUrl, manifestUrl;
+        settings.TryGetValue("bundlesUrl", out bundlesUrl);
+        RSHelper.Init(settings.TryGetValue("cacheFolder", out cacheFolder) ? cacheFolder : Path.Combine(Application.persistentDataPath, "FileCache"), bundlesUrl ?? string.Empty);
+        if (settings.TryGetValue("manifestUrl", out manifestUrl))
+        {
+            RSHelper.LoadManifest(manifestUrl);
+        }
+
+        string authUrl;
+        if (settings.TryGetValue("authUrl", out authUrl))
+        {
+            _session = new GameSession(authUrl, settings.GetValueOrDefault("lang", "en"), settings.GetValueOrDefault("platform", "pc"), settings.GetValueOrDefault("resolution", "1280x720"));
+            _session.Start();
+        }
     }
 
     private void Update()
@@ -44,9 +77,16 @@ public class GameManager : MonoBehaviour
         WindowManager.Get.TryShowQueue();
     }
 
+    private void OnApplicationQuit()
+    {
+        RSHelper.Shutdown();
+        _session?.Stop();
+    }
+
     private void OnDestroy()
     {
         Logs.Add("GameManager: shutting down", LoggerLevel.SYSTEM);
+        MetricsManager.Get.Clear();
         _loggingModule?.Dispose();
         if (Get == this)
         {
