@@ -25,8 +25,14 @@ public class UIButton : MonoBehaviour
         if (current == null && isEnabled)
         {
             current = this;
-            EventDelegate.Execute(onClick);
-            current = null;
+            try
+            {
+                EventDelegate.Execute(onClick);
+            }
+            finally
+            {
+                current = null;
+            }
         }
     }
 }

@@ -119,6 +119,7 @@ namespace UnityEngine
             Time.timeScale = 1f;
             _fixedAccumulator = 0f;
             SceneManager.ResetScenes();
+            Input.DownFrames.Clear();
         }
 
         /// <summary>Runs an action on the main thread at the start of the next frame.</summary>
