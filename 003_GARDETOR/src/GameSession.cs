@@ -94,17 +94,15 @@ public class GameSession
             return;
         }
         Logs.Add("GameSession: signed in " + enter, LoggerLevel.INFO);
-        _pushes = GlobalEvents.GetEvent<StreamLuasrvMessage>().Subscribe(OnPushed, true);
-        _connect = Service.Builder.SocketConnection(enter);
-        _connect.AddStateChangedHandler(r => Logs.Add("GameSession: game server " + (r.Resolved ? "entered" : "refused"), r.Error, r.Resolved ? LoggerLevel.INFO : LoggerLevel.ERROR), AsyncRequestState.Finished);
-        _connect.Start();
-
         IAsyncRequest content = new RequestSender(Service.Settings, Service.Cookie).Request<TreeNode>(enter.configInfo.contentDomain, tree => tree, false);
-        content.AddStateChangedHandler(r => Dispatcher.Current.PostTask(() => OnContent(r)), AsyncRequestState.Finished);
+        content.AddStateChangedHandler(r => Dispatcher.Current.PostTask(() => OnContent(r, enter)), AsyncRequestState.Finished);
         content.Start();
     }
 
-    private static void OnContent(IAsyncRequest request)
+    /// <summary>
+    /// The game server is entered once the content is in, so the user's data always finds it.
+    /// </summary>
+    private void OnContent(IAsyncRequest request, EnterInfo enter)
     {
         var answer = request.Data as RequestAnswer<TreeNode>;
         if (answer == null || !answer.NoError)
@@ -115,6 +113,11 @@ public class GameSession
         Logs.Add("GameSession: content loaded", LoggerLevel.INFO);
         GlobalEvents.GetEvent<ContentTreeLoadedEvent>().Publish(answer.Data);
         GlobalEvents.GetEvent<AmfContentParsedEvent>().Publish();
+
+        _pushes = GlobalEvents.GetEvent<StreamLuasrvMessage>().Subscribe(OnPushed, true);
+        _connect = Service.Builder.SocketConnection(enter);
+        _connect.AddStateChangedHandler(r => Logs.Add("GameSession: game server " + (r.Resolved ? "entered" : "refused"), r.Error, r.Resolved ? LoggerLevel.INFO : LoggerLevel.ERROR), AsyncRequestState.Finished);
+        _connect.Start();
     }
 
     private static void OnPushed(TreeNode message)
