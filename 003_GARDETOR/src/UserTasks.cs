@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using PrideRen.AmfModule.NewJsTree;
 
-public class UserTasks
+public class UserTasks : GenericTasks
 {
     public int order;
     public int grouping;
@@ -18,17 +18,6 @@ public class UserTasks
     public Dictionary<int, string> rewards;
     public string pictureBackgroundLastDay;
     public Dictionary<int, int> rerollCost;
-    public int id;
-    public string title;
-    public int typeId;
-    public int validity;
-    public int reachValidity;
-    public bool cancelable;
-    public string assignedText;
-    public string reachedText;
-    public string impactDescription;
-    public int localNotificationId;
-    public List<int> groups;
     public JsMethod visibleCondition;
     public JsMethod cancelCondition;
 }
