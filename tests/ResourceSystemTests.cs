@@ -16,6 +16,7 @@ using GARDETOR.ResourceSystem.Models;
 using GARDETOR.ResourceSystem.Monitor;
 using PrideRen.ResourceSystem;
 using PrideRen.ResourceSystem.InitializeSystem;
+using ResourceSystem.InstantiateSystem;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -57,11 +58,13 @@ public class ResourceSystemTests : IDisposable
         AddBundle(manifest, "textures", Zip("textures", "icons/star.png", StarPng), "star");
         AddBundle(manifest, "ui", Zip("ui", "panel.txt", Encoding.UTF8.GetBytes("panel text")), "panel", "ghost");
         AddBundle(manifest, "scenes", Zip("scenes", "arena.unity", new byte[0]), "arena");
+        AddBundle(manifest, "props", Zip("props", "crate.prefab", new byte[0]), "crate");
         AddBundle(manifest, "huge", null, "big").Size = long.MaxValue / 4;
         AddBundle(manifest, "lost", null, "gone").Size = 10;
         AddAsset(manifest, "star");
         AddAsset(manifest, "panel", "star");
         AddAsset(manifest, "ghost");
+        AddAsset(manifest, "crate");
         AddAsset(manifest, "big");
         AddAsset(manifest, "gone");
         manifest.SceneInfos.Add("arena", new SceneInfo("arena") { SceneCategory = "battle", Dependencies = { "star" } });
@@ -196,6 +199,47 @@ public class ResourceSystemTests : IDisposable
 
         Assert.True(loaded.Success);
         Assert.Equal("panel text", initializer.Initialized.text);
+    }
+
+    [Fact]
+    public void InstantiateSystemCopiesTheStoragePrefabAndHandsReleasedCopiesOutAgain()
+    {
+        var made = new List<GameObject>();
+        var initializer = new CountingInitializer();
+        var system = new InstantiateSystem(new StorageAssetProvider(_referrer), 10);
+        system.CreatePool(new GameObjectRequest("crate"), 0, null);
+        system.Instantiate("crate", initializer, args => made.Add(args.Object));
+        system.Instantiate("crate", initializer, args => made.Add(args.Object));
+        RunUntil(() => made.Count == 2);
+
+        system.Release(made[0]);
+        Assert.False(made[0].activeSelf);
+        system.Instantiate("crate", initializer, args => made.Add(args.Object));
+        RunUntil(() => made.Count == 3);
+
+        Assert.Equal("crate(Clone)", made[1].name);
+        Assert.NotSame(made[0], made[1]);
+        Assert.Same(made[0], made[2]);
+        Assert.True(made[2].activeSelf);
+        Assert.Equal(3, initializer.Count);
+    }
+
+    [Fact]
+    public void ImageLoaderSetsTheBundlePictureAndKeepsItWhenTheNextCannotBeLoaded()
+    {
+        var texture = new GameObject("icon").AddComponent<UITexture>();
+        evbenia.ImageLoader.SetImage(texture, "star", true, true, new Vector2(64, 64), true);
+        RunUntil(() => texture.mainTexture != null);
+        Texture star = texture.mainTexture;
+
+        evbenia.ImageLoader.SetImage(texture, "nothing", true, true, Vector2.zero);
+        Engine.Run(5);
+
+        Assert.Same(star, texture.mainTexture);
+        Assert.Equal((64, 32), (texture.width, texture.height));
+        evbenia.ImageLoader.Cleanup(texture);
+        Assert.Null(texture.mainTexture);
+        Assert.False(Storage.AssetsCache.InCache("star"));
     }
 
     [Fact]
@@ -347,6 +391,16 @@ public class ResourceSystemTests : IDisposable
                 context.Response.StatusCode = 404;
             }
             context.Response.Close();
+        }
+    }
+
+    private class CountingInitializer : IGameObjectInitializer
+    {
+        public int Count;
+
+        public void Initialize(GameObject gameObject)
+        {
+            Count++;
         }
     }
 

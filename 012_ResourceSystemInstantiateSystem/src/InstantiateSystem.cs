@@ -305,8 +305,8 @@ namespace ResourceSystem.InstantiateSystem
         }
 
         /// <summary>
-        /// Objects handed out by this system whose key has a pool are deactivated and kept; any
-        /// other object is destroyed.
+        /// Objects handed out by this system whose key has a pool are deactivated and kept for the
+        /// next request of that key; any other object is destroyed.
         /// </summary>
         public void Release(GameObject gameObject)
         {
@@ -323,10 +323,9 @@ namespace ResourceSystem.InstantiateSystem
                 if (_objectPools.ContainsKey(poolKey))
                 {
                     Pool pool = _objectPools[poolKey];
-                    // The object is not put back into the pool's stack here, so Get does not
-                    // return it again.
                     gameObject.transform.parent = pool.Holder.transform;
                     gameObject.SetActive(false);
+                    pool.Put(gameObject);
 
                     return;
                 }

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's Resources and ResourceRequest: assets are plain files in the
 // Resources folder beside the program (text and bytes as TextAsset, PNG and JPEG as Texture2D),
 // named by their path without extension; async loads finish on the next frame. A prefab that is
-// not there is a blank placeholder (Prefabs).
+// not there, or a .prefab file (also in an AssetBundle), is a blank placeholder (Prefabs).
 using System;
 using System.IO;
 
@@ -82,6 +82,10 @@ namespace UnityEngine
             {
                 var texture = new Texture2D(2, 2);
                 asset = texture.LoadImage(bytes) ? texture : null;
+            }
+            else if (extension == ".prefab")
+            {
+                asset = Prefabs.Placeholder(Path.ChangeExtension(fileName, null), type);
             }
             else
             {

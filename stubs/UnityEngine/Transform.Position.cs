@@ -29,6 +29,7 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return parent == null ? _localRotation : parent.rotation * _localRotation; }
+            set { _localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value; }
         }
 
         public Vector3 lossyScale

@@ -1,4 +1,5 @@
 using UnityEngine;
+using GARDETOR.ResourceSystem.Universal;
 
 namespace GARDETOR.GOB.UI.Event
 {
