@@ -175,7 +175,7 @@ public class SignInTests : IDisposable
         Assert.Equal(("userData", scout.Id), (_pushes[0].ExtractString("cmd"), _pushes[0].ExtractNode("data").ExtractNode("user").ExtractInt("id")));
 
         var answers = new List<string>();
-        new FinishTaskLuasrvCommand(501).PrepareAndSend(a => answers.Add("first " + a.ExtractNode("userTask").ExtractBool("finished")), e => answers.Add("first " + e));
+        new FinishTaskLuasrvCommand(501).PrepareAndSend(a => answers.Add("first " + (a.ExtractNode("userTask").ExtractDouble("finished") > 0)), e => answers.Add("first " + e));
         new FinishTaskLuasrvCommand(501).PrepareAndSend(a => answers.Add("second ok"), e => answers.Add("second " + e));
         var stored = new StoreCustomDataCmd().Send(false);
         stored.PrepareAndSend(() => answers.Add("stored"), e => answers.Add(e));

@@ -9,6 +9,9 @@ public class StartTests
         {
             Assert.True(UserStorage.Get.CurrentUser.IsValidUser);
             Assert.NotEmpty(ContentMap.Instance.itemsStorage.GetObjects());
+            Assert.Equal("1", UserDataMap.Instance.userItemsStorage.itemTplIdIndex.Search(101).id);
+            UserTaskData task = UserDataMap.Instance.userTaskStorage.GetObjectByKey(501);
+            Assert.Equal(("Win a fight", false), (task.UserTask.title, task.IsFinished));
         }
     }
 }

@@ -183,12 +183,12 @@ namespace StandInServers
         private TreeNode FinishTask(Client client, TreeNode command)
         {
             TreeNode task = client.User.Data.ExtractNodeSafe("userTasks").DictionaryValue?.Values
-                .FirstOrDefault(t => t.ExtractInt("tplId") == command.ExtractInt("taskId"));
-            if (task == null || task.ExtractBool("finished"))
+                .FirstOrDefault(t => t.ExtractNodeSafe("tpl").ExtractInt("id") == command.ExtractInt("taskId"));
+            if (task == null || task.ExtractDouble("finished") > 0)
             {
                 return Error(task == null ? "Unknown task" : "Task is finished");
             }
-            task.DictionaryValue["finished"] = new TreeNode(true);
+            task.DictionaryValue["finished"] = new TreeNode((double)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
             return ServerState.Map(("userTask", task));
         }
 
