@@ -22,6 +22,11 @@ public class GameManager : MonoBehaviour
 
     public IntegrationHub Integrations { get; private set; }
 
+    /// <summary>
+    /// The local player's object while in a fight.
+    /// </summary>
+    public GameObject selfPlayerGO;
+
     private ElmenexLoggerForUnity _loggingModule;
     private IDispatcher _dispatcher;
     private GameSession _session;
