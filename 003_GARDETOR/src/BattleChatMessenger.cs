@@ -78,8 +78,8 @@ public class BattleChatMessenger : MonoBehaviour
             if (!_toTeam)
                 channel = 1;
 
-            var cmd = new SendChatMessageCmd(message, channel);
-            cmd.Send();
+            var cmd = new SendChatMessageLuasrvCommand(message, channel);
+            cmd.PrepareAndSend();
         }
         
         // Empty or whitespace-only input reaches this point without sending and still closes the

@@ -35,6 +35,8 @@ public class ContentMap
     public readonly ContentStorage<FightEffect> fightEffects = new ContentStorage<FightEffect>();
     public readonly ContentValue<Settings> settings = new ContentValue<Settings>();
     public readonly ContentValue<ChatSettings> chatSettings = new ContentValue<ChatSettings>();
+    public readonly ContentStorage<ChatChannels> chatChannels = new ContentStorage<ChatChannels>();
+    public readonly ContentStorage<ChatDecorations> chatDecorations = new ContentStorage<ChatDecorations>();
     public readonly ContentValue<ClanSettings> clanSettings = new ContentValue<ClanSettings>();
     public readonly ContentValue<TutorialSettings> tutorialSettings = new ContentValue<TutorialSettings>();
 
@@ -79,6 +81,8 @@ public class ContentMap
         Load(fightEffects, contentTree);
         settings.Load(Table<Settings>(contentTree));
         chatSettings.Load(Table<ChatSettings>(contentTree));
+        Load(chatChannels, contentTree);
+        Load(chatDecorations, contentTree);
         clanSettings.Load(Table<ClanSettings>(contentTree));
         tutorialSettings.Load(Table<TutorialSettings>(contentTree));
     }

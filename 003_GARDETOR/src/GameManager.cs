@@ -14,7 +14,7 @@ using UnityEngine;
 /// The game's start: the MonoBehaviour of the first scene. Awake sets the game's parts going in the
 /// order they need each other.
 /// </summary>
-public class GameManager : MonoBehaviour
+public partial class GameManager : MonoBehaviour
 {
     public static readonly bool IS_DEBUG = Debug.isDebugBuild;
 
@@ -40,6 +40,7 @@ public class GameManager : MonoBehaviour
         GARDETOR.GOB.Codegen.ValueObjectSerializer.Refresh();
         PrideRen.EventModel.GlobalEvents.GetEvent<ContentTreeLoadedEvent>().Subscribe(ContentMap.Instance.Load, true);
         PrideRen.EventModel.GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Subscribe(UserDataMap.Instance.Load, true);
+        GlobalChatController.Get.Init();
 
         Integrations = new IntegrationHub(new IntegrationFacebook(), new IntegrationDevToDev(), new IntegrationAppsFlyer());
         MetricsManagerInitializer.InitializeManager(Integrations);
@@ -87,6 +88,7 @@ public class GameManager : MonoBehaviour
     {
         Logs.Add("GameManager: shutting down", LoggerLevel.SYSTEM);
         MetricsManager.Get.Clear();
+        GlobalChatController.Get.Stop();
         _loggingModule?.Dispose();
         if (Get == this)
         {

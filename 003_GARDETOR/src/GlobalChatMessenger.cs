@@ -110,8 +110,8 @@ public class GlobalChatMessenger : MonoBehaviour
                 if (parts.Length >= 4 && int.TryParse(parts[2], out time)) 
                 { 
                     time = RoundTime(time); 
-                    var cmd = new MuteCmd(parts[1], time, parts[3]);
-                    cmd.Send();
+                    var cmd = new MuteLuasrvCommand(parts[1], time, parts[3]);
+                    cmd.PrepareAndSend();
                 }
                 
                 // A moderator's /mute never reaches chat, even when malformed or when the time is
@@ -123,7 +123,7 @@ public class GlobalChatMessenger : MonoBehaviour
         // When CheckSend fails the message is dropped without any notice.
         if (CurrentPreset.CheckSend()) 
         { 
-            SendChatMessageCmd.PrepareAndSend(message, CurrentPreset.MainChannel, null); 
+            new SendChatMessageLuasrvCommand(message, CurrentPreset.MainChannel).PrepareAndSend(); 
         }
     }
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-public class UserData
+public partial class UserData
 {
     public int id;
     public int accountId;

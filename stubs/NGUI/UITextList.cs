@@ -12,6 +12,7 @@ public class UITextList : MonoBehaviour
     }
 
     public UILabel textLabel;
+    public UIProgressBar scrollBar;
     public int paragraphHistory = 100;
     public bool invert;
 

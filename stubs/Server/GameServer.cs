@@ -48,6 +48,7 @@ namespace StandInServers
                 { "selectCountry", SelectCountry },
                 { "finishTask", FinishTask },
                 { "sendChatMessage", SendChatMessage },
+                { "mute", Mute },
                 { "getUserPubData", GetUser },
                 { "getUserMiniData", GetUser },
             };
@@ -120,7 +121,12 @@ namespace StandInServers
                     {
                         lock (_state.Sync)
                         {
-                            client.Write(ServerState.Map(("cmd", "userData"), ("data", client.User.Data)));
+                            var data = new Dictionary<string, TreeNode>(client.User.Data.DictionaryValue)
+                            {
+                                ["chatHistory"] = new TreeNode(_state.Chat.ToList()),
+                                ["muted"] = MuteState(client.User),
+                            };
+                            client.Write(ServerState.Map(("cmd", "userData"), ("data", new TreeNode(data))));
                         }
                     }
                 }
@@ -193,7 +199,8 @@ namespace StandInServers
         }
 
         /// <summary>
-        /// Everyone entered gets the message as a push.
+        /// Everyone entered gets the message as a push; the latest chatSettings.universalKeepMessages
+        /// are kept for the history sent after enter. A muted user is refused.
         /// </summary>
         private TreeNode SendChatMessage(Client client, TreeNode command)
         {
@@ -202,15 +209,55 @@ namespace StandInServers
             {
                 return Error("Empty message");
             }
+            if (client.User.MutedUntil > Now())
+            {
+                return Error("Muted");
+            }
             TreeNode message = ServerState.Map(("cmd", "chatMessage"), ("channel", command.ExtractInt("channel")), ("text", text),
-                ("userId", client.User.Id), ("nick", client.User.Nick));
-            List<Client> clients;
+                ("userId", client.User.Id), ("nick", client.User.Nick), ("time", Now()));
+            _state.Chat.Add(message);
+            int keep = _state.Content.ExtractNodeSafe("chatSettings").DictionaryValue?.Values.First().ExtractInt("universalKeepMessages") ?? 0;
+            _state.Chat.RemoveRange(0, Math.Max(0, _state.Chat.Count - keep));
+            Clients(c => c.User != null).ForEach(c => c.Write(message));
+            return ServerState.Map(("status", true));
+        }
+
+        /// <summary>
+        /// A chat moderator mutes a user by nick for duration seconds; the user's clients are told.
+        /// </summary>
+        private TreeNode Mute(Client client, TreeNode command)
+        {
+            if (!client.User.Profile.GetValueOrDefault("flags").ExtractBool("chatModerator"))
+            {
+                return Error("Not a moderator");
+            }
+            User user = _state.Users.Find(u => u.Nick == command.ExtractString("nick"));
+            if (user == null)
+            {
+                return Error("Unknown user");
+            }
+            user.MutedUntil = Now() + command.ExtractInt("duration");
+            user.MuteReason = command.ExtractString("reason");
+            Clients(c => c.User == user).ForEach(c => c.Write(MuteState(user)));
+            return ServerState.Map(("status", true));
+        }
+
+        private static TreeNode MuteState(User user)
+        {
+            return ServerState.Map(("cmd", "muted"), ("expireTime", user.MutedUntil), ("reason", user.MuteReason));
+        }
+
+        private static double Now()
+        {
+            return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0;
+        }
+
+        private List<Client> Clients(Func<Client, bool> which)
+        {
             lock (_clients)
             {
-                clients = _clients.Where(c => c.User != null).ToList();
+                return _clients.Where(which).ToList();
             }
-            clients.ForEach(c => c.Write(message));
-            return ServerState.Map(("status", true));
         }
 
         private TreeNode GetUser(Client client, TreeNode command)

@@ -19,6 +19,12 @@ namespace StandInServers
         public Account Account;
 
         /// <summary>
+        /// Until when (Unix seconds) a moderator muted the user, and why.
+        /// </summary>
+        public double MutedUntil;
+        public string MuteReason;
+
+        /// <summary>
         /// The user's records, as the game server sends them after enter; "user" holds the profile.
         /// </summary>
         public TreeNode Data;
@@ -58,6 +64,11 @@ namespace StandInServers
         public readonly List<User> Users = new List<User>();
         public readonly List<Account> Accounts = new List<Account>();
         public readonly Dictionary<string, Session> Sessions = new Dictionary<string, Session>();
+
+        /// <summary>
+        /// The latest chat messages, oldest first.
+        /// </summary>
+        public readonly List<TreeNode> Chat = new List<TreeNode>();
         public TreeNode Content;
         public TreeNode NewUser;
         public int Env;
@@ -74,6 +85,7 @@ namespace StandInServers
                 Content = data.ExtractNode("content"),
                 NewUser = data.ExtractNode("newUser"),
             };
+            state.Chat.AddRange(data.ExtractNodeSafe("chat").ListValue ?? new List<TreeNode>());
             foreach (TreeNode item in data.ExtractNode("accounts").ListValue)
             {
                 var account = state.AddAccount(item.ExtractString("email"), item.ExtractString("password"), null);
