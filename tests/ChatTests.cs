@@ -110,6 +110,7 @@ public class ChatTests
             StartedGame.RunUntil(() => Lines(chat).Length == 1);
             Assert.Equal((InputTypes.Enabled, CursorLockMode.Locked), (GameManager.Get.AllowedInput, Cursor.lockState));
 
+            // The closed input loses the selection, which its ChatInput reports.
             chat.OnLineSelect(false);
             Run(0.2f);
             battle.Accept(false);
