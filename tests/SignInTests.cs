@@ -180,12 +180,13 @@ public class SignInTests : IDisposable
         var stored = new StoreCustomDataCmd().Send(false);
         stored.PrepareAndSend(() => answers.Add("stored"), e => answers.Add(e));
         new SendChatMessageLuasrvCommand("hello", 3).PrepareAndSend();
-        RunUntil(() => answers.Count == 3 && _pushes.Count == 2);
+        RunUntil(() => answers.Count == 3 && _pushes.Count == 3);
 
         Assert.Equal(new[] { "first True", "second Task is finished", "stored" }, answers);
         Assert.Equal(true, stored.AnswerData["status"]);
         Assert.Equal(3, scout.Profile["customData"].ExtractInt("tutorial"));
-        Assert.Equal(("chatMessage", "hello", scout.Nick), (_pushes[1].ExtractString("cmd"), _pushes[1].ExtractString("text"), _pushes[1].ExtractString("nick")));
+        Assert.Equal("userDataChanged", _pushes[1].ExtractString("cmd"));
+        Assert.Equal(("chatMessage", "hello", scout.Nick), (_pushes[2].ExtractString("cmd"), _pushes[2].ExtractString("text"), _pushes[2].ExtractString("nick")));
     }
 
     [Fact]

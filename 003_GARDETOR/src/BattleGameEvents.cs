@@ -23,3 +23,8 @@ public class ScreenLoadedArgs
 }
 
 public class ScreenLoaded : CompositeEvent<ScreenLoadedArgs> {}
+
+/// <summary>
+/// Payload: the member id of the fight member that respawned.
+/// </summary>
+public class MemberRespawnedEvent : CompositeEvent<int> {}

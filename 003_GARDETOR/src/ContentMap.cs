@@ -33,6 +33,13 @@ public class ContentMap
     public readonly ContentStorage<Maps> mapsDataStorage = new ContentStorage<Maps>();
     public readonly ContentStorage<BattleModeTypes> battleModeTypesStorage = new ContentStorage<BattleModeTypes>();
     public readonly ContentStorage<FightEffect> fightEffects = new ContentStorage<FightEffect>();
+    public readonly ContentStorage<ItemGrades> itemGrades = new ContentStorage<ItemGrades>();
+    public readonly ContentStorage<ItemQualities> itemQualities = new ContentStorage<ItemQualities>();
+    public readonly ContentStorage<ItemKinds> itemKinds = new ContentStorage<ItemKinds>();
+    public readonly ContentStorage<ItemVisualKind> itemVisualKinds = new ContentStorage<ItemVisualKind>();
+    public readonly ContentStorage<ItemVisualCategory> itemVisualCategories = new ContentStorage<ItemVisualCategory>();
+    public readonly ContentStorage<StoreGroups> storeGroups = new ContentStorage<StoreGroups>();
+    public readonly ContentStorage<PlayItem> playItems = new ContentStorage<PlayItem>();
     public readonly ContentValue<Settings> settings = new ContentValue<Settings>();
     public readonly ContentValue<ChatSettings> chatSettings = new ContentValue<ChatSettings>();
     public readonly ContentValue<ClanSettings> clanSettings = new ContentValue<ClanSettings>();
@@ -77,6 +84,13 @@ public class ContentMap
         Load(mapsDataStorage, contentTree);
         Load(battleModeTypesStorage, contentTree);
         Load(fightEffects, contentTree);
+        Load(itemGrades, contentTree);
+        Load(itemQualities, contentTree);
+        Load(itemKinds, contentTree);
+        Load(itemVisualKinds, contentTree);
+        Load(itemVisualCategories, contentTree);
+        Load(storeGroups, contentTree);
+        Load(playItems, contentTree);
         settings.Load(Table<Settings>(contentTree));
         chatSettings.Load(Table<ChatSettings>(contentTree));
         clanSettings.Load(Table<ClanSettings>(contentTree));

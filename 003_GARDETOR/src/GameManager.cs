@@ -40,6 +40,7 @@ public class GameManager : MonoBehaviour
         GARDETOR.GOB.Codegen.ValueObjectSerializer.Refresh();
         PrideRen.EventModel.GlobalEvents.GetEvent<ContentTreeLoadedEvent>().Subscribe(ContentMap.Instance.Load, true);
         PrideRen.EventModel.GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Subscribe(UserDataMap.Instance.Load, true);
+        PrideRen.EventModel.GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Subscribe(CustomDataController.Get.Load, true);
 
         Integrations = new IntegrationHub(new IntegrationFacebook(), new IntegrationDevToDev(), new IntegrationAppsFlyer());
         MetricsManagerInitializer.InitializeManager(Integrations);

@@ -17,7 +17,7 @@ using UnityEngine;
 /// connection with the EnterInfo, the content tree from the reply's contentDomain and the user's
 /// data that the game server sends after enter. Each tree is published as it arrives
 /// (ContentTreeLoadedEvent, UserDataTreeLoadedEvent), then AmfContentParsedEvent and
-/// UserInfoLoadedEvent.
+/// UserInfoLoadedEvent. Later changes of the user's data ("userDataChanged" pushes) go to UserDataMap.Change.
 /// </summary>
 public class GameSession
 {
@@ -127,6 +127,10 @@ public class GameSession
             Logs.Add("GameSession: user data loaded", LoggerLevel.INFO);
             GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Publish(message.ExtractNodeSafe("data"));
             GlobalEvents.GetEvent<UserInfoLoadedEvent>().Publish();
+        }
+        else if (message.ExtractString("cmd") == "userDataChanged")
+        {
+            UserDataMap.Instance.Change(message.ExtractNodeSafe("data"));
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using PrideRen.AmfModule.NewJsTree;
+using UnityEngine;
 
 public class Items
 {
@@ -62,4 +63,58 @@ public class Items
     public JsMethod useCondition;
     public JsMethod fightUseCondition;
     public JsMethod instVisibleCondition;
+
+    /// <summary>
+    /// Money is held as items: those that a money type names.
+    /// </summary>
+    public bool isMoney()
+    {
+        return ContentMap.Instance.moneyTypesStorage.GetObjects().Exists(money => money.itemId == id);
+    }
+
+    public bool isWeapon()
+    {
+        return MetaItemVisualContentUtility.GetCategory(this) == ArsenalCategory.Weapon;
+    }
+
+    public ItemQualities Quality
+    {
+        get { return ContentMap.Instance.itemQualities.GetObjectByKey(quality); }
+    }
+
+    /// <summary>
+    /// The colour of the item's quality; white without one.
+    /// </summary>
+    public Color QualityColor
+    {
+        get
+        {
+            ItemQualities itemQuality = Quality;
+            return itemQuality == null || string.IsNullOrEmpty(itemQuality.color) ? Color.white : NGUIText.ParseColor(itemQuality.color);
+        }
+    }
+
+    /// <summary>
+    /// The quality's background sprite.
+    /// </summary>
+    public void SetupItemBackgroundIcon(UISprite sprite)
+    {
+        ItemQualities itemQuality = Quality;
+        if (itemQuality != null)
+        {
+            sprite.spriteName = itemQuality.spriteName;
+        }
+    }
+
+    /// <summary>
+    /// The tier icon in the quality's tier colour.
+    /// </summary>
+    public void SetupItemTierIcon(UISprite sprite)
+    {
+        ItemQualities itemQuality = Quality;
+        if (itemQuality != null && !string.IsNullOrEmpty(itemQuality.colorTier))
+        {
+            sprite.color = NGUIText.ParseColor(itemQuality.colorTier);
+        }
+    }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using PrideRen.EventModel;
-using PrideRen.GameContent;
 using evbenia.UI;
 
 public class NTVUpgradeWindowParams : BaseWindowShowParams
@@ -84,10 +83,10 @@ public class NTVUpgradeWindow : BaseWindow
         // Categories other than Weapon and Equipment leave the carousel unfilled.
         switch (itemCategory)
         {
-            case ItemVisualCategory.ArsenalCategory.Weapon:
+            case ArsenalCategory.Weapon:
                 HandleWeaponStuff(upgradableMetaItem);
                 break;
-            case ItemVisualCategory.ArsenalCategory.Equipment:
+            case ArsenalCategory.Equipment:
                 // Only equipment with slot id 64 gets the two-state view. Other equipment lists
                 // every grade, the same as a weapon.
                 if (upgradableMetaItem.Item.slotId == 64)
@@ -195,7 +194,7 @@ public class NTVUpgradeWindow : BaseWindow
 
         // Only a non-removal change to this item rebuilds the view. Any other money change just
         // refreshes the labels and the chart.
-        if (args.EventType != UserItemDataChangedEvent.Type.ItemRemoved && preUserItem.Item.id == _upgradableMetaItem.Item.id)
+        if (args.EventType != UserItemDataChangedEvent.Types.Removed && preUserItem.Item.id == _upgradableMetaItem.Item.id)
         {
             _upgradableMetaItem = new MetaItem(args.UserItem);
             

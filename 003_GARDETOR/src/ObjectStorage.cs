@@ -64,6 +64,51 @@ public class ObjectStorage<TKey, T> where T : class
         {
             _objects.Add(pair.Key, pair.Value);
         }
+        RebuildIndexes();
+    }
+
+    /// <summary>
+    /// Takes one changed record from the server: a node adds the record, or updates the one held
+    /// under its key in place; an empty node removes the record held under treeKey. Returns the
+    /// record (null if nothing was held to remove) and whether it was added, updated or removed.
+    /// </summary>
+    public T Change(string treeKey, TreeNode node, out UserItemDataChangedEvent.Types change)
+    {
+        if (node == null || node.IsEmptyOrDefault())
+        {
+            change = UserItemDataChangedEvent.Types.Removed;
+            foreach (KeyValuePair<TKey, T> pair in _objects)
+            {
+                if (pair.Key.ToString() == treeKey)
+                {
+                    _objects.Remove(pair.Key);
+                    RebuildIndexes();
+                    return pair.Value;
+                }
+            }
+            return null;
+        }
+        T record = ValueObjectSerializer.Deserialize<T>(node);
+        if (record == null)
+        {
+            change = UserItemDataChangedEvent.Types.Changed;
+            return null;
+        }
+        TKey key = _keyOf(treeKey, record);
+        T held;
+        change = _objects.TryGetValue(key, out held) ? UserItemDataChangedEvent.Types.Changed : UserItemDataChangedEvent.Types.Added;
+        if (held != null)
+        {
+            ValueObjectSerializer.Update(held, node);
+            record = held;
+        }
+        _objects[key] = record;
+        RebuildIndexes();
+        return record;
+    }
+
+    private void RebuildIndexes()
+    {
         foreach (IStorageIndex<T> index in _indexes)
         {
             index.Rebuild(_objects.Values);

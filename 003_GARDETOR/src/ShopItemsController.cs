@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using PrideRen.EventModel;
 using PrideRen.Store.Events;
-using ItemStore.ViewModels;
-using ResourceSystem.Product.Items;
 
 public class ShopItemsController : UIBaseController
 {

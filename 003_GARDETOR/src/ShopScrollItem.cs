@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Linq;
 using evbenia;
-using SimpleJson;
 
 public class ShopScrollItem : MonoBehaviour
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using PrideRen.AmfModule.NewJsTree;
 
 public class StoreItems
@@ -40,4 +41,30 @@ public class StoreItems
     public JsMethod visibleCondition;
     public JsMethod buyCondition;
     public JsMethod discountValue;
+
+    public bool CheckVisibleCond()
+    {
+        return ElmenexHelpers.IsConditionValid(visibleCondition);
+    }
+
+    /// <summary>
+    /// An upgrade shows only to those who hold the item it upgrades.
+    /// </summary>
+    public bool CheckVisibleUpgradeCond()
+    {
+        return upgradeForItemId <= 0 || UserItemsController.Get.HasUserItem(upgradeForItemId);
+    }
+
+    /// <summary>
+    /// The money item the price is paid in: the first of the costs; 0 when it is free.
+    /// </summary>
+    public int GetPriceType()
+    {
+        return cost == null || cost.Count == 0 ? 0 : cost.Keys.First();
+    }
+
+    public int GetPrice()
+    {
+        return cost == null || cost.Count == 0 ? 0 : cost.Values.First();
+    }
 }

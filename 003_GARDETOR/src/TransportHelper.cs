@@ -7,6 +7,7 @@ public static class TransportHelper
     public class Player
     {
         public int Id;
+        public BeltItemsHelper beltItemsHelper;
     }
 
     public static Player LocalPlayer { get; set; }

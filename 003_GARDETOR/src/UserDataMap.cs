@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using GARDETOR.GOB.Codegen;
+using PrideRen.EventModel;
 using PrideRen.StreamSerialization.TreeNodeContainer;
 
 /// <summary>
@@ -36,5 +38,44 @@ public class UserDataMap
         userTaskStorage.Load(userTree.ExtractNode("userTasks"));
         userBuffStorage.Load(userTree.ExtractNode("userBuffs"));
         userEventStorage.Load(userTree.ExtractNode("userEvents"));
+    }
+
+    /// <summary>
+    /// Takes what the game server changed, in the shape of the user's data tree: a "user" record
+    /// updates CurrentUser (UpdateUserAttrEvent); in "userItems" and "userTasks" each record is added
+    /// or updated, and a null one removed (UserItemDataChangedEvent for each item, then
+    /// UserTaskListUpdatedEvent once).
+    /// </summary>
+    public void Change(TreeNode changes)
+    {
+        TreeNode user = changes.ExtractNode("user");
+        if (user != null)
+        {
+            ValueObjectSerializer.Update(UserStorage.Get.CurrentUser, user);
+            GlobalEvents.GetEvent<UpdateUserAttrEvent>().Publish(UserStorage.Get.CurrentUser);
+        }
+        UserItemDataChangedEvent.Types change;
+        foreach (var pair in Records(changes.ExtractNode("userItems")))
+        {
+            UserItemData item = userItemsStorage.Change(pair.Key, pair.Value, out change);
+            if (item != null)
+            {
+                GlobalEvents.GetEvent<UserItemDataChangedEvent>().Publish(new UserItemDataChangedEvent.Args(item, change));
+            }
+        }
+        TreeNode tasks = changes.ExtractNode("userTasks");
+        if (tasks != null)
+        {
+            foreach (var pair in Records(tasks))
+            {
+                userTaskStorage.Change(pair.Key, pair.Value, out change);
+            }
+            GlobalEvents.GetEvent<UserTaskListUpdatedEvent>().Publish();
+        }
+    }
+
+    private static IEnumerable<KeyValuePair<string, TreeNode>> Records(TreeNode collection)
+    {
+        return collection != null && collection.DictionaryValue != null ? collection.DictionaryValue : new Dictionary<string, TreeNode>();
     }
 }

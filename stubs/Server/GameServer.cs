@@ -50,6 +50,11 @@ namespace StandInServers
                 { "sendChatMessage", SendChatMessage },
                 { "getUserPubData", GetUser },
                 { "getUserMiniData", GetUser },
+                { "storeBuyItem", StoreBuyItem },
+                { "replaceItem", ReplaceItem },
+                { "skinItem", SkinItem },
+                { "useItem", UseItem },
+                { "payment", (client, command) => Error("Payment not verified") },
             };
         }
 
@@ -178,18 +183,19 @@ namespace StandInServers
         }
 
         /// <summary>
-        /// The client names the task by its template id.
+        /// The client names the task by its template id; the finished task is pushed as a change.
         /// </summary>
         private TreeNode FinishTask(Client client, TreeNode command)
         {
-            TreeNode task = client.User.Data.ExtractNodeSafe("userTasks").DictionaryValue?.Values
-                .FirstOrDefault(t => t.ExtractInt("tplId") == command.ExtractInt("taskId"));
-            if (task == null || task.ExtractBool("finished"))
+            var task = (client.User.Data.ExtractNodeSafe("userTasks").DictionaryValue ?? new Dictionary<string, TreeNode>())
+                .FirstOrDefault(t => Template(t.Value) == command.ExtractInt("taskId"));
+            if (task.Value == null || task.Value.ExtractBool("finished"))
             {
-                return Error(task == null ? "Unknown task" : "Task is finished");
+                return Error(task.Value == null ? "Unknown task" : "Task is finished");
             }
-            task.DictionaryValue["finished"] = new TreeNode(true);
-            return ServerState.Map(("userTask", task));
+            task.Value.DictionaryValue["finished"] = new TreeNode(true);
+            ChangeUserData(client.User, ServerState.Map(("userTasks", ServerState.Map((task.Key, task.Value)))));
+            return ServerState.Map(("userTask", task.Value));
         }
 
         /// <summary>
@@ -211,6 +217,183 @@ namespace StandInServers
             }
             clients.ForEach(c => c.Write(message));
             return ServerState.Map(("status", true));
+        }
+
+        /// <summary>
+        /// Changes the user's data (in the shape of the user's data tree: fields of "user", and
+        /// records by key in the collections, null to remove one) and pushes the change to the
+        /// user's clients as "userDataChanged", with the whole user record if it changed.
+        /// </summary>
+        public void ChangeUserData(User user, TreeNode changes)
+        {
+            lock (_state.Sync)
+            {
+                foreach (var collection in changes.DictionaryValue.ToList())
+                {
+                    if (collection.Key == "user")
+                    {
+                        foreach (var field in collection.Value.DictionaryValue)
+                        {
+                            user.Profile[field.Key] = field.Value;
+                        }
+                        changes.DictionaryValue["user"] = user.Data.DictionaryValue["user"];
+                        continue;
+                    }
+                    TreeNode records = user.Data.ExtractNode(collection.Key);
+                    if (records == null || records.DictionaryValue == null)
+                    {
+                        user.Data.DictionaryValue[collection.Key] = records = ServerState.Map();
+                    }
+                    foreach (var record in collection.Value.DictionaryValue)
+                    {
+                        if (record.Value.IsEmptyOrDefault())
+                        {
+                            records.DictionaryValue.Remove(record.Key);
+                        }
+                        else
+                        {
+                            records.DictionaryValue[record.Key] = record.Value;
+                        }
+                    }
+                }
+                TreeNode message = ServerState.Map(("cmd", "userDataChanged"), ("data", changes));
+                List<Client> clients;
+                lock (_clients)
+                {
+                    clients = _clients.Where(c => c.User == user).ToList();
+                }
+                clients.ForEach(c => c.Write(message));
+            }
+        }
+
+        /// <summary>
+        /// The client names store items and counts; their costs (money item to amount, for one) are
+        /// taken from the bag, where the bought items go.
+        /// </summary>
+        private TreeNode StoreBuyItem(Client client, TreeNode command)
+        {
+            var delta = new Dictionary<int, int>();
+            foreach (var bought in command.ExtractNodeSafe("items").DictionaryValue ?? new Dictionary<string, TreeNode>())
+            {
+                TreeNode offer = _state.Content.ExtractNodeSafe("storeItems").ExtractNode(bought.Key);
+                if (offer == null || bought.Value.IntValue < 1)
+                {
+                    return Error("Unknown store item");
+                }
+                foreach (var price in offer.ExtractNodeSafe("cost").DictionaryValue ?? new Dictionary<string, TreeNode>())
+                {
+                    delta[int.Parse(price.Key)] = delta.GetValueOrDefault(int.Parse(price.Key)) - price.Value.IntValue * bought.Value.IntValue;
+                }
+                delta[offer.ExtractInt("itemId")] = delta.GetValueOrDefault(offer.ExtractInt("itemId")) + bought.Value.IntValue;
+            }
+            if (delta.Any(d => d.Value < 0 && Items(client.User).Where(r => Template(r) == d.Key).Sum(r => Count(r, "bag")) < -d.Value))
+            {
+                return Error("Not enough money");
+            }
+            var changed = new Dictionary<string, TreeNode>();
+            foreach (var d in delta)
+            {
+                TreeNode record = Items(client.User).FirstOrDefault(r => Template(r) == d.Key);
+                if (record == null)
+                {
+                    string id = (Items(client.User).Select(r => int.Parse(r.ExtractString("id"))).DefaultIfEmpty(0).Max() + 1).ToString();
+                    record = ServerState.Map(("id", id), ("tpl", ServerState.Map(("id", d.Key))), ("place", ServerState.Map()));
+                    client.User.Data.ExtractNode("userItems").DictionaryValue[id] = record;
+                }
+                Put(changed, record, "bag", Count(record, "bag") + d.Value);
+            }
+            ChangeUserData(client.User, ServerState.Map(("userItems", new TreeNode(changed))));
+            return ServerState.Map(("status", true));
+        }
+
+        /// <summary>
+        /// Moves cnt of an item from one place to another; what is put on the doll sends the
+        /// items worn in the same slot back to the bag.
+        /// </summary>
+        private TreeNode ReplaceItem(Client client, TreeNode command)
+        {
+            TreeNode record = Item(client.User, command);
+            string from = command.ExtractString("from"), to = command.ExtractString("to");
+            int count = command.ExtractInt("cnt");
+            if (record == null || count < 1 || Count(record, from) < count)
+            {
+                return Error("No such item there");
+            }
+            var changed = new Dictionary<string, TreeNode>();
+            if (to == "doll")
+            {
+                foreach (TreeNode worn in Items(client.User).Where(r => r != record && Count(r, "doll") > 0 && Slot(r) == Slot(record)).ToList())
+                {
+                    Put(changed, worn, "bag", Count(worn, "bag") + Count(worn, "doll"));
+                    Put(changed, worn, "doll", 0);
+                }
+            }
+            Put(changed, record, from, Count(record, from) - count);
+            Put(changed, record, to, Count(record, to) + count);
+            ChangeUserData(client.User, ServerState.Map(("userItems", new TreeNode(changed))));
+            return ServerState.Map(("status", true));
+        }
+
+        private TreeNode SkinItem(Client client, TreeNode command)
+        {
+            TreeNode record = Item(client.User, command);
+            if (record == null)
+            {
+                return Error("Unknown item");
+            }
+            record.DictionaryValue["skinId"] = new TreeNode(command.ExtractInt("itemSkinId"));
+            ChangeUserData(client.User, ServerState.Map(("userItems", ServerState.Map((record.ExtractString("id"), record)))));
+            return ServerState.Map(("status", true));
+        }
+
+        private TreeNode UseItem(Client client, TreeNode command)
+        {
+            TreeNode record = Item(client.User, command);
+            string place = command.ExtractString("place");
+            if (record == null || Count(record, place) < 1)
+            {
+                return Error("No such item there");
+            }
+            var changed = new Dictionary<string, TreeNode>();
+            Put(changed, record, place, Count(record, place) - 1);
+            ChangeUserData(client.User, ServerState.Map(("userItems", new TreeNode(changed))));
+            return ServerState.Map(("status", true));
+        }
+
+        private static IEnumerable<TreeNode> Items(User user)
+        {
+            return user.Data.ExtractNodeSafe("userItems").DictionaryValue?.Values ?? Enumerable.Empty<TreeNode>();
+        }
+
+        private static TreeNode Item(User user, TreeNode command)
+        {
+            return user.Data.ExtractNodeSafe("userItems").ExtractNode(command.ExtractString("itemId") ?? string.Empty);
+        }
+
+        private static int Template(TreeNode record)
+        {
+            return record.ExtractNodeSafe("tpl").ExtractInt("id");
+        }
+
+        private int Slot(TreeNode record)
+        {
+            return _state.Content.ExtractNodeSafe("items").ExtractNodeSafe(Template(record).ToString()).ExtractInt("slotId");
+        }
+
+        private static int Count(TreeNode record, string place)
+        {
+            return record.ExtractNodeSafe("place").ExtractInt(place ?? string.Empty);
+        }
+
+        /// <summary>
+        /// Sets the count in the place and notes the record as changed; a record left with nothing
+        /// anywhere is noted as removed.
+        /// </summary>
+        private static void Put(Dictionary<string, TreeNode> changed, TreeNode record, string place, int count)
+        {
+            record.ExtractNode("place").DictionaryValue[place] = new TreeNode(count);
+            bool held = record.ExtractNode("place").DictionaryValue.Values.Any(c => c.IntValue > 0);
+            changed[record.ExtractString("id")] = held ? record : new TreeNode();
         }
 
         private TreeNode GetUser(Client client, TreeNode command)

@@ -1,5 +1,4 @@
 using PrideRen;
-using PrideRen.UI;
 using evbenia;
 using UnityEngine;
 

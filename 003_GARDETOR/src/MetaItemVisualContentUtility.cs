@@ -1,0 +1,24 @@
+/// <summary>
+/// Where an item stands in the arsenal: its kind's visual kind names the visual category, whose
+/// code is the ArsenalCategory.
+/// </summary>
+public static class MetaItemVisualContentUtility
+{
+    /// <summary>
+    /// Without a kind, visual kind or category in the content the result is (ArsenalCategory)(-1),
+    /// which no category matches.
+    /// </summary>
+    public static ArsenalCategory GetCategory(Items item)
+    {
+        ContentMap content = ContentMap.Instance;
+        ItemKinds kind = item == null ? null : content.itemKinds.GetObjectByKey(item.kindId);
+        ItemVisualKind visualKind = kind == null ? null : content.itemVisualKinds.GetObjectByKey(kind.visualKindId);
+        ItemVisualCategory category = visualKind == null ? null : content.itemVisualCategories.GetObjectByKey(visualKind.categoryId);
+        return category == null ? (ArsenalCategory)(-1) : (ArsenalCategory)category.code;
+    }
+
+    public static ArsenalCategory GetCategoryByMetaItem(MetaItem metaItem)
+    {
+        return GetCategory(metaItem.Item);
+    }
+}

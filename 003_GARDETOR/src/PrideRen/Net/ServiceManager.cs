@@ -1,0 +1,18 @@
+namespace PrideRen.Net
+{
+    /// <summary>
+    /// The services the client talks to; the main one is the game server.
+    /// </summary>
+    public class ServiceManager
+    {
+        public static readonly ServiceManager MainService = new ServiceManager();
+
+        /// <summary>
+        /// Now on the game server's clock, in Unix seconds.
+        /// </summary>
+        public double GetServerTime()
+        {
+            return global::Utils.TimestampServer();
+        }
+    }
+}

@@ -1,0 +1,109 @@
+using System.Linq;
+using evbenia.UI;
+using GARDETOR.GOB.Store;
+using PrideRen.StreamSerialization.TreeNodeContainer;
+using StandInServers;
+using UnityEngine;
+using Xunit;
+
+public class StoreTests
+{
+    public static T Child<T>(Component root, string path)
+    {
+        return root.transform.Find(path).GetComponent<T>();
+    }
+
+    public static void Click(Component button)
+    {
+        button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+    }
+
+    public static BaseWindow Shown(int windowType)
+    {
+        return WindowManager.Get.GetFirstShownWindowOfType(windowType);
+    }
+
+    public static User Player(StartedGame game)
+    {
+        return game.State.Users.Find(user => user.Id == UserStorage.Get.CurrentUser.id);
+    }
+
+    /// <summary>
+    /// The user's item with this id, as the server holds it, replaced by one of the template with
+    /// this many in the bag.
+    /// </summary>
+    public static void SetBag(StartedGame game, string id, int tplId, int count)
+    {
+        TreeNode record = ServerState.Map(("id", id), ("tpl", ServerState.Map(("id", tplId))), ("place", ServerState.Map(("bag", count))));
+        game.Game.ChangeUserData(Player(game), ServerState.Map(("userItems", ServerState.Map((id, record)))));
+    }
+
+    private static int ServerBag(StartedGame game, int tplId)
+    {
+        return Player(game).Data.ExtractNode("userItems").DictionaryValue.Values
+            .Where(r => r.ExtractNode("tpl").ExtractInt("id") == tplId).Sum(r => r.ExtractNode("place").ExtractInt("bag"));
+    }
+
+    [Fact]
+    public void ConsumablesWidgetCountsTheInventoryAndBuysOneOnClick()
+    {
+        using (var game = new StartedGame())
+        {
+            var widget = Object.Instantiate(Resources.Load<GameObject>("LobbyConsumablesWidget")).GetComponent<LobbyConsumablesWidget>();
+            widget.Init(false);
+            Assert.Equal(("2", "0"), (widget.MedkitLabel.text, widget.GrenadeLabel.text));
+
+            Click(widget.GrenadeButton);
+            Click(widget.MedkitButton);
+            StartedGame.RunUntil(() => widget.MedkitLabel.text == "3" && widget.GrenadeLabel.text == "1");
+
+            Assert.Equal((410, 410), (UserMoneyController.Get.GetGameMoney(), ServerBag(game, 1)));
+        }
+    }
+
+    [Fact]
+    public void StoreListShowsItsOffersInOrderAndBuysAfterTheConfirmationUnlessTheOfferSkipsIt()
+    {
+        using (var game = new StartedGame())
+        {
+            NTVStoreWindow.ShowRealBankWindow();
+            var bank = Shown(HalloStoreWindow.windowType);
+            Assert.Equal("Gold bank", Child<UILabel>(bank, "_title").text);
+            Assert.Equal("100 gold  $1.99", bank.GetComponentsInChildren<FastAndFuriousButton>().Single(b => b.gameObject.activeSelf && b.name != "_closeButton").Title);
+            Click(Child<FastAndFuriousButton>(bank, "_closeButton"));
+
+            HalloStoreWindow.Show(new HalloStoreWindowParams(new StoreGroupViewModel(ContentMap.Instance.storeGroups.GetObjectByKey(12)), false));
+            var rows = Child<UIGrid>(Shown(HalloStoreWindow.windowType), "_grid").GetComponentsInChildren<FastAndFuriousButton>();
+            Assert.Equal(new[] { "Grenade  40 Credits", "Field kit  50 Credits" }, rows.Select(row => row.Title));
+
+            Click(rows[1]);
+            var confirmation = (BasicInfoWindow)WindowManager.Get.TopWindow.Window;
+            Assert.Equal("Buy Field kit for 50 Credits?", confirmation.TextLabel.text);
+            Click(confirmation.OkButton);
+            Click(rows[0]);
+            StartedGame.RunUntil(() => UserItemsController.Get.GetUserItemCount(102, "bag") == 3 && UserItemsController.Get.HasUserItem(103));
+
+            Assert.Equal(410, ServerBag(game, 1));
+        }
+    }
+
+    [Fact]
+    public void WithTooLittleMoneyTheBankOffersSomeAndItsRealMoneyPurchaseIsAnsweredUnpaid()
+    {
+        using (var game = new StartedGame())
+        {
+            SetBag(game, "2", 1, 30);
+            StartedGame.RunUntil(() => UserMoneyController.Get.GetGameMoney() == 30);
+
+            new MetaItem(UserItemsController.Get.GetUserItemDataByItemId(102)).TryBuy(1);
+            var offer = Child<FastAndFuriousButton>(Shown(NTVBankThinInfoWindow.windowType), "_buyButton");
+            Assert.Equal("1000 credits  $0.99", offer.Title);
+            Click(offer);
+
+            var error = (BasicInfoWindow)WindowManager.Get.TopWindow.Window;
+            Assert.Equal("The payment was not completed", error.TextLabel.text);
+            Assert.False(WindowManager.Get.HasWindow(NTVBankThinInfoWindow.windowType));
+            Assert.Equal((30, 2), (ServerBag(game, 1), ServerBag(game, 102)));
+        }
+    }
+}
