@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using System.Linq;
+using PrideRen.EventModel;
+using StandInServers;
+using UnityEngine;
+using Xunit;
+
+public class VideoHubTests
+{
+    [Fact]
+    public void VideoHubShowsWhenItsConditionHoldsThenListsFocusesAndOpensItsVideos()
+    {
+        using (var game = new StartedGame())
+        {
+            NTVVideoHubWindow.Show();
+            Assert.False(evbenia.UI.WindowManager.Get.HasWindow(NTVVideoHubWindow.windowType));
+
+            game.Game.ChangeUserData(StoreTests.Player(game), ServerState.Map(("user", ServerState.Map(("flags", ServerState.Map(("videohub", true)))))));
+            StartedGame.RunUntil(NTVVideoHubWindow.CanShow);
+            string picture = Path.Combine(Engine.DataPath, "v1.png");
+            File.WriteAllBytes(picture, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAIAAAABCAYAAAD0In+KAAAAC0lEQVR4nGNggAIAAAkAAftSuKkAAAAASUVORK5CYII="));
+            ContentMap.Instance.playItems.GetObjectByKey(1).Url = picture;
+            string watched = null;
+            bool opened = false;
+            GlobalEvents.GetEvent<VideoHubWatchedEvent>().Subscribe(id => watched = id, true);
+            GlobalEvents.GetEvent<VideoHubOpenEvent>().Subscribe(() => opened = true, true);
+
+            NTVVideoHubWindow.Show();
+            var window = StoreTests.Shown(NTVVideoHubWindow.windowType);
+            var rows = StoreTests.Child<NTVVerticalLayout>(window, "_videoList/_content").GetComponentsInChildren<VideoItem>();
+            var main = StoreTests.Child<VideoMain>(window, "_videoMain");
+            StartedGame.RunUntil(() => StoreTests.Child<UITexture>(main, "_videoPicture").mainTexture != null);
+
+            Assert.True(opened);
+            Assert.Equal(new[] { "v1", "v2" }, rows.Select(row => row.VideoData.VideoId));
+            Assert.Equal(new[] { 0f, 1f }, rows.Select(row => StoreTests.Child<UIBadgeWidget>(row, "_videoNewBadge").alpha));
+            Assert.Equal(("Studio", 2), (StoreTests.Child<UILabel>(main, "_videoChannel").text, StoreTests.Child<UITexture>(main, "_videoPicture").mainTexture.width));
+
+            StoreTests.Click(StoreTests.Child<FastAndFuriousButton>(main, "_videoButton"));
+            StoreTests.Click(StoreTests.Child<FastAndFuriousButton>(window, "_videoButton"));
+            window.TryHide();
+            StartedGame.RunUntil(() => StoreTests.Player(game).Profile["customData"].ExtractString("seenNotifications") == "video.v1");
+
+            Assert.Equal(("v1", "https://example.org/videohub"), (watched, Engine.OpenedUrl));
+        }
+    }
+}
