@@ -129,8 +129,16 @@ public class MetaItem
         get
         {
             return PaymentPosition != null ? Lang.Format("window.store.price.real", PaymentPosition.price / 100.0)
-                : string.Join(", ", Cost.Select(cost => cost.Value + " " + ContentMap.Instance.itemsStorage.GetObjectByKey(cost.Key)?.title));
+                : CostText(Cost);
         }
+    }
+
+    /// <summary>
+    /// Each cost's amount and money item title: "50 Credits, 2 Gold".
+    /// </summary>
+    public static string CostText(Dictionary<int, int> cost)
+    {
+        return string.Join(", ", cost.Select(price => price.Value + " " + ContentMap.Instance.itemsStorage.GetObjectByKey(price.Key)?.title));
     }
 
     public int GradeNumber

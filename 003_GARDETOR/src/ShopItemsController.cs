@@ -283,7 +283,7 @@ public class ShopItemsController : UIBaseController
             {
                 StoreItems item = StoreItemsController.Get.GetValidStoreItemByItemId(selectedItem);
                 // An item from another store group is ignored, so a refresh never jumps tabs.
-                if (item == null || tabs[_currentTab] != item.storeGroup) 
+                if (item == null || tabs[_currentTab] != item.storeGroupId) 
                 {
                     return;
                 }

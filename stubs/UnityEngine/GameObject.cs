@@ -99,8 +99,16 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
+        /// <summary>Adds the components that the type requires (RequireComponent) first, if missing.</summary>
         public Component AddComponent(Type componentType)
         {
+            foreach (RequireComponent required in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                if (GetComponent(required.m_Type0) == null)
+                {
+                    AddComponent(required.m_Type0);
+                }
+            }
             var component = (Component)Activator.CreateInstance(componentType, true);
             component.Attach(this);
             Components.Add(component);
