@@ -30,11 +30,11 @@ public class StoreTests
 
     /// <summary>
     /// The user's item with this id, as the server holds it, replaced by one of the template with
-    /// this many in the bag.
+    /// this many in the bag; with none, removed.
     /// </summary>
     public static void SetBag(StartedGame game, string id, int tplId, int count)
     {
-        TreeNode record = ServerState.Map(("id", id), ("tpl", ServerState.Map(("id", tplId))), ("place", ServerState.Map(("bag", count))));
+        TreeNode record = count < 1 ? new TreeNode() : ServerState.Map(("id", id), ("tpl", ServerState.Map(("id", tplId))), ("place", ServerState.Map(("bag", count))));
         game.Game.ChangeUserData(Player(game), ServerState.Map(("userItems", ServerState.Map((id, record)))));
     }
 
@@ -84,6 +84,32 @@ public class StoreTests
             StartedGame.RunUntil(() => UserItemsController.Get.GetUserItemCount(102, "bag") == 3 && UserItemsController.Get.HasUserItem(103));
 
             Assert.Equal(410, ServerBag(game, 1));
+        }
+    }
+
+    [Fact]
+    public void ServerChangesOfItemsAndTasksReachTheStoragesAndTheirEvents()
+    {
+        using (var game = new StartedGame())
+        {
+            var changes = new System.Collections.Generic.List<string>();
+            bool tasksUpdated = false;
+            PrideRen.EventModel.GlobalEvents.GetEvent<UserItemDataChangedEvent>().Subscribe(args => changes.Add(args.UserItem.id + " " + args.EventType + " " + args.IsMoney), true);
+            PrideRen.EventModel.GlobalEvents.GetEvent<UserTaskListUpdatedEvent>().Subscribe(() => tasksUpdated = true, true);
+
+            UserItemsController.Get.UnequipItemBySlot(ItemSlotType.Primary | ItemSlotType.Hat);
+            StartedGame.RunUntil(() => UserItemsController.Get.HasUserItemInBag(101));
+            Assert.Empty(UserItemsController.Get.GetMetaItemsByPlace("doll"));
+            UserItemsController.Get.EquipItem(UserItemsController.Get.GetUserItemDataByItemId(101));
+            TTDataHelpers.OpenChest(UserItemsController.Get.GetUserItemDataByItemId(102));
+            SetBag(game, "4", 102, 0);
+            SetBag(game, "2", 1, 0);
+            new FinishTaskLuasrvCommand(501).PrepareAndSend();
+            StartedGame.RunUntil(() => tasksUpdated && UserItemsController.Get.GetUserItemData("2") == null);
+
+            Assert.Equal(new[] { "1 Changed False", "1 Changed False", "4 Changed False", "4 Removed False", "2 Removed True" }, changes);
+            Assert.Equal(101, UserItemsController.Get.GetCurrentUserItemBySlot(ItemSlotType.Primary).itemTplId);
+            Assert.Equal(0, UserMoneyController.Get.GetGameMoney());
         }
     }
 

@@ -54,7 +54,7 @@ public class UserItemData
 
     private class UseItemCmd : BaseCommand
     {
-        public string cmd = "useItem";
+        public string cmd = "useIdItem";
         public string itemId;
         public string place;
 

@@ -53,7 +53,7 @@ namespace StandInServers
                 { "storeBuyItem", StoreBuyItem },
                 { "replaceItem", ReplaceItem },
                 { "skinItem", SkinItem },
-                { "useItem", UseItem },
+                { "useIdItem", UseItem },
                 { "payment", (client, command) => Error("Payment not verified") },
             };
         }
