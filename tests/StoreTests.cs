@@ -8,6 +8,12 @@ using Xunit;
 
 public class StoreTests
 {
+    public StoreTests()
+    {
+        Engine.Reset();
+        Engine.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "StoreTests", System.Guid.NewGuid().ToString("N"));
+    }
+
     public static T Child<T>(Component root, string path)
     {
         return root.transform.Find(path).GetComponent<T>();
@@ -84,6 +90,38 @@ public class StoreTests
             StartedGame.RunUntil(() => UserItemsController.Get.GetUserItemCount(102, "bag") == 3 && UserItemsController.Get.HasUserItem(103));
 
             Assert.Equal(410, ServerBag(game, 1));
+
+            var carbine = new MetaItem(UserItemsController.Get.GetUserItemDataByItemId(101));
+            HalloStoreWindow.Show(new HalloStoreWindowParams(new ItemFragmentsViewModel(carbine, ContentMap.Instance.itemsStorage.GetObjectByKey(104)), false));
+            var fragments = WindowManager.Get.TopWindow.Window;
+            Assert.Equal("Carbine", Child<UILabel>(fragments, "_title").text);
+            Assert.Equal(new[] { "50 parts  20 Gold", "10 parts  5 Gold" }, Child<UIGrid>(fragments, "_grid").GetComponentsInChildren<FastAndFuriousButton>().Select(row => row.Title));
+        }
+    }
+
+    [Fact]
+    public void InAFightTheConsumablesWidgetCountsTheBeltAndTheRespawnClosesTheBankOffer()
+    {
+        new GameObject("GameManager").AddComponent<GameManager>();
+        var belt = new BeltItemsHelper();
+        belt.SetBeltItem(ItemSlotType.Medkit, 3);
+        TransportHelper.LocalPlayer = new TransportHelper.Player { Id = 5, beltItemsHelper = belt };
+        try
+        {
+            var widget = Object.Instantiate(Resources.Load<GameObject>("LobbyConsumablesWidget")).GetComponent<LobbyConsumablesWidget>();
+            widget.Init(true);
+            belt.SetBeltItem(ItemSlotType.Grenade, 2);
+            Assert.Equal((true, "3", "2"), (widget.UseFightData, widget.MedkitLabel.text, widget.GrenadeLabel.text));
+
+            NTVBankThinInfoWindow.Show(new MetaItem(new PaymentPositions { title = "Gold" }));
+            PrideRen.EventModel.GlobalEvents.GetEvent<MemberRespawnedEvent>().Publish(4);
+            Assert.True(WindowManager.Get.HasWindow(NTVBankThinInfoWindow.windowType));
+            PrideRen.EventModel.GlobalEvents.GetEvent<MemberRespawnedEvent>().Publish(5);
+            Assert.False(WindowManager.Get.HasWindow(NTVBankThinInfoWindow.windowType));
+        }
+        finally
+        {
+            TransportHelper.LocalPlayer = null;
         }
     }
 
@@ -102,6 +140,7 @@ public class StoreTests
             Assert.Empty(UserItemsController.Get.GetMetaItemsByPlace("doll"));
             UserItemsController.Get.EquipItem(UserItemsController.Get.GetUserItemDataByItemId(101));
             TTDataHelpers.OpenChest(UserItemsController.Get.GetUserItemDataByItemId(102));
+            StartedGame.RunUntil(() => UserItemsController.Get.HasUserItemEquipped(101) && UserItemsController.Get.GetUserItemCount(102, "bag") == 1);
             SetBag(game, "4", 102, 0);
             SetBag(game, "2", 1, 0);
             new FinishTaskLuasrvCommand(501).PrepareAndSend();
