@@ -17,7 +17,8 @@ using UnityEngine;
 /// connection with the EnterInfo, the content tree from the reply's contentDomain and the user's
 /// data that the game server sends after enter. Each tree is published as it arrives
 /// (ContentTreeLoadedEvent, UserDataTreeLoadedEvent), then AmfContentParsedEvent and
-/// UserInfoLoadedEvent. Later changes of the user's data ("userDataChanged" pushes) go to UserDataMap.Change.
+/// UserInfoLoadedEvent. Later changes of the user's data ("userDataChanged" pushes) go to
+/// UserDataMap.Change.
 /// </summary>
 public class GameSession
 {

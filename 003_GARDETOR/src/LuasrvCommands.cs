@@ -474,7 +474,7 @@ public class StartFightLuasrvCommand : StreamCommand
 }
 
 /// <summary>
-/// Buys items, counted by item id.
+/// Buys store items: their ids (as text) to how many of each.
 /// </summary>
 public class StoreBuyItemLuasrvCommand : StreamCommand
 {

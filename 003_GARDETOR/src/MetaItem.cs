@@ -300,7 +300,12 @@ public class MetaItem
             error => BasicInfoWindow.ShowServerError(Lang.Text("window.store.payment_failed")),
             paid =>
             {
-                var payment = new Dictionary<string, TreeNode> { { "cmd", new TreeNode(store.PaymentCommand()) }, { "positionId", new TreeNode(PaymentPosition.id) }, { "productId", new TreeNode(productId) } };
+                var payment = new Dictionary<string, TreeNode>
+                {
+                    { "cmd", new TreeNode(store.PaymentCommand()) },
+                    { "positionId", new TreeNode(PaymentPosition.id) },
+                    { "productId", new TreeNode(productId) },
+                };
                 StreamLuasrv.Get.Send(new TreeNode(payment), answer => onBought?.Invoke(), BasicInfoWindow.ShowServerError);
             }));
     }

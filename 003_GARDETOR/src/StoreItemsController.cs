@@ -15,6 +15,11 @@ public class StoreItemsController
     private HashSet<int> _viewed;
     private bool _viewedChanged;
 
+    private StoreItemsController()
+    {
+        GlobalEvents.GetEvent<UserInfoLoadedEvent>().Subscribe(() => _viewed = null, true);
+    }
+
     public static StoreItemsController Get
     {
         get { return _instance; }

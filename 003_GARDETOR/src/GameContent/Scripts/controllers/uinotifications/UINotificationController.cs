@@ -5,7 +5,8 @@ namespace GameContent.Scripts.controllers.uinotifications
 {
     /// <summary>
     /// The UI's "seen" marks (a video watched, ...): each target's mark is an observable flag, and
-    /// the marks set are kept in the user's custom data when flushed.
+    /// the marks set are kept in the user's custom data when flushed (and read again for a new
+    /// user).
     /// </summary>
     public class UINotificationController : INotificationHub
     {
@@ -15,6 +16,11 @@ namespace GameContent.Scripts.controllers.uinotifications
 
         private readonly Dictionary<string, Mark> _marks = new Dictionary<string, Mark>();
         private bool _dirty;
+
+        private UINotificationController()
+        {
+            PrideRen.EventModel.GlobalEvents.GetEvent<UserInfoLoadedEvent>().Subscribe(() => _marks.Clear(), true);
+        }
 
         public static UINotificationController Get()
         {
