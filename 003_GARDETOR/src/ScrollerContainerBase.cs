@@ -35,6 +35,18 @@ public abstract class ScrollerContainerBase : MonoBehaviour
         HandleShow(content);
     }
 
+    /// <summary>
+    /// Hides the content shown, if any.
+    /// </summary>
+    public void Hide()
+    {
+        if (_content != null)
+        {
+            HandleHide();
+            _content = null;
+        }
+    }
+
     public void OnSelect()
     {
         _selection.SetActive(true);
