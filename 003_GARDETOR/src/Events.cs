@@ -1,3 +1,4 @@
+using Interlace.Amf;
 using PrideRen.AmfModule.NewJsTree;
 
 public class Events
@@ -14,4 +15,8 @@ public class Events
     public JsMethod applyCondition;
     public JsMethod startImpact;
     public JsMethod finishImpact;
+    /// <summary>
+    /// The ids of the items that the event offers.
+    /// </summary>
+    public AmfArray items;
 }

@@ -7,4 +7,9 @@ public static class MSTooltip
     {
         UITooltip.Show(isOver ? text : null);
     }
+
+    public static void Hide()
+    {
+        UITooltip.Show(null);
+    }
 }

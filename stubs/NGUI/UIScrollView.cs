@@ -2,7 +2,7 @@
 // so the content never lies out of bounds.
 using UnityEngine;
 
-public class UIScrollView : MonoBehaviour
+public partial class UIScrollView : MonoBehaviour
 {
     public void InvalidateBounds()
     {

@@ -2,7 +2,7 @@
 // centred on its transform, that its anchors can move and resize. Nothing is drawn.
 using UnityEngine;
 
-public class UIWidget : UIRect
+public partial class UIWidget : UIRect
 {
     [SerializeField]
     protected Color mColor = Color.white;

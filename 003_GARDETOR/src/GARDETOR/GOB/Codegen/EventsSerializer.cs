@@ -100,6 +100,7 @@ namespace GARDETOR.GOB.Codegen
 			PublishAssetName(result.pictureAssetName);
 			result.hidden = ElmenexHelpers.ExtractBool(model, "hidden", false);
 			result.eventSettings = ElmenexHelpers.ExtractInt(model, "eventSettings", 0);
+			result.items = PrideRen.LuasrvMod.LuasrvModel.Create(ElmenexHelpers.ExtractNodeSafe(model, "items"));
 		}
     }
 }
