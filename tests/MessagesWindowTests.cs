@@ -1,0 +1,93 @@
+using System.Linq;
+using evbenia.UI;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The messages window against the stand-in game server: the news tab from the user's mail.
+/// </summary>
+public class MessagesWindowTests
+{
+    public MessagesWindowTests()
+    {
+        Engine.Reset();
+    }
+
+    /// <summary>
+    /// The window's prefab as the game has it: the news and clan chat panels under it, the menu's
+    /// element a messages tab.
+    /// </summary>
+    internal static NTVMessagesWindow ShowMessages()
+    {
+        GameObject prefab = Prefab("UI/Windows/NTVMessagesWindow");
+        if (prefab.GetComponentInChildren<NeoContentWrapper>(true) == null)
+        {
+            var news = Object.Instantiate(Prefab("NTVNewsWrapper"), prefab.transform).GetComponent<NTVNewsWrapper>();
+            news.newsPrefab.gameObject.AddComponent<UIDragScrollView>();
+            prefab.GetComponent<NTVMessagesWindow>().navigationMenu.ElementPrefab = Prefab("MSGWindowMenuItem").GetComponent<MSGWindowMenuItem>();
+        }
+        NTVMessagesWindow.Show();
+        return (NTVMessagesWindow)WindowManager.Get.GetFirstShownWindowOfType(NTVMessagesWindow.windowType);
+    }
+
+    internal static GameObject Prefab(string path)
+    {
+        return Resources.Load<GameObject>(path);
+    }
+
+    internal static void Click(Component button)
+    {
+        button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+    }
+
+    private static NTVNewsBlock[] Blocks(NTVMessagesWindow window)
+    {
+        var anchor = window.GetComponentInChildren<NTVNewsWrapper>().newsAnchor.transform;
+        return window.GetComponentsInChildren<NTVNewsBlock>().Where(b => b.transform.parent == anchor).ToArray();
+    }
+
+    [Fact]
+    public void NewsShowNewestFirstWithTheUnreadCountAndAreThenViewed()
+    {
+        using (new StartedGame())
+        {
+            var window = ShowMessages();
+            var wrapper = window.GetComponentInChildren<NTVNewsWrapper>();
+            var blocks = Blocks(window);
+
+            Assert.Equal(new[] { "[000000]Servers restart at night[-]", "[000000]Season two...[-]" }, blocks.Select(b => b.bodyTrimmed.text));
+            Assert.Equal("Season news", blocks[0].header.text);
+            Assert.Equal("2", wrapper.newMessagesCounter.text);
+            Assert.True(blocks[1].newBadge.gameObject.activeSelf);
+            Assert.Equal("1700100000", CustomDataController.Get.GetValue("newsViewed"));
+
+            window.Hide();
+            window = ShowMessages();
+            Assert.Equal("0", window.GetComponentInChildren<NTVNewsWrapper>().newMessagesCounter.text);
+            Assert.False(Blocks(window)[1].newBadge.gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void NewsExpandsOpensItsLinkAndCollapses()
+    {
+        using (new StartedGame())
+        {
+            var block = Blocks(ShowMessages())[1];
+            Click(block.expandButton);
+            Assert.True(block.bodyExpanded.gameObject.activeSelf);
+            Assert.False(block.bodyTrimmed.gameObject.activeSelf);
+            Assert.Equal(block.layout.Height + block.shiftHeight, block.wrapper.height);
+
+            UICamera.lastHit = new RaycastHit { point = block.bodyExpanded.transform.TransformPoint(new Vector3(-46f, 26f, 0f)) };
+            Click(block.expandButton);
+            Assert.Equal("https://example.org/season", Engine.OpenedUrl);
+            Assert.True(block.bodyExpanded.gameObject.activeSelf);
+
+            UICamera.lastHit = new RaycastHit { point = block.bodyExpanded.transform.TransformPoint(new Vector3(-46f, 42f, 0f)) };
+            Click(block.expandButton);
+            Assert.False(block.bodyExpanded.gameObject.activeSelf);
+            Assert.Equal(block.closedHeight, block.wrapper.height);
+        }
+    }
+}
