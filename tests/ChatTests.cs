@@ -224,7 +224,7 @@ public class ChatTests
     /// <summary>
     /// Waits for the answer to a ping, so that the server has answered all sent before it.
     /// </summary>
-    private static void Flush()
+    internal static void Flush()
     {
         bool answered = false;
         new ManualPingLuasrvCommand().PrepareAndSend(answer => answered = true);

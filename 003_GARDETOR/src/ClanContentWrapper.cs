@@ -1,7 +1,6 @@
 using System.Linq;
 
 using evbenia;
-using evbenia.loader;
 
 using Interlace.Amf;
 

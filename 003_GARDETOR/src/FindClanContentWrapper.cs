@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using evbenia;
-using evbenia.loader;
 
 using Interlace.Amf;
 

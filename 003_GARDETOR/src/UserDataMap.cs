@@ -38,6 +38,8 @@ public class UserDataMap
         userTaskStorage.Load(userTree.ExtractNode("userTasks"));
         userBuffStorage.Load(userTree.ExtractNode("userBuffs"));
         userEventStorage.Load(userTree.ExtractNode("userEvents"));
+        UserStorage.Get.CurrentClan.Load(userTree.ExtractNode("userClan"));
+        UserStorage.Get.CurrentParty.Load(userTree.ExtractNode("userParty"));
     }
 
     /// <summary>
@@ -71,6 +73,14 @@ public class UserDataMap
                 userTaskStorage.Change(pair.Key, pair.Value, out change);
             }
             GlobalEvents.GetEvent<UserTaskListUpdatedEvent>().Publish();
+        }
+        if (changes.ExtractNode("userClan") != null)
+        {
+            UserStorage.Get.CurrentClan.Load(changes.ExtractNode("userClan"));
+        }
+        if (changes.ExtractNode("userParty") != null)
+        {
+            UserStorage.Get.CurrentParty.Load(changes.ExtractNode("userParty"));
         }
     }
 

@@ -8,4 +8,14 @@ public class UserPartyData
     public int typeTplId;
     public double queueTime;
     public Dictionary<int, GARDETOR.GOB.Codegen.PartyMember> partyMembersMap;
+
+    public bool IsLocalPlayerLeader()
+    {
+        return leaderId == UserStorage.Get.CurrentUser.id;
+    }
+
+    public int GetPartyMembersCount()
+    {
+        return partyMembersMap.Count;
+    }
 }

@@ -12,7 +12,7 @@ using PrideRen.StreamSerialization.TreeNodeContainer;
 
 namespace StandInServers
 {
-    public class GameServer : IDisposable
+    public partial class GameServer : IDisposable
     {
         private readonly TcpListener _listener;
         private readonly ServerState _state;
@@ -57,6 +57,7 @@ namespace StandInServers
                 { "useIdItem", UseItem },
                 { "payment", (client, command) => Error("Payment not verified") },
             };
+            AddSocialCommands();
         }
 
         public string Address { get; private set; }
@@ -130,6 +131,8 @@ namespace StandInServers
                             {
                                 ["chatHistory"] = new TreeNode(_state.Chat.ToList()),
                                 ["muted"] = MuteState(client.User),
+                                ["userClan"] = ClanRecord(client.User),
+                                ["userParty"] = PartyRecord(client.User),
                             };
                             client.Write(ServerState.Map(("cmd", "userData"), ("data", new TreeNode(data))));
                         }

@@ -58,7 +58,7 @@ namespace StandInServers
     /// Content, the new user's records and the accounts come from the data file; everything else
     /// lives in memory. Callers hold Sync while they read or change it.
     /// </summary>
-    public class ServerState
+    public partial class ServerState
     {
         public readonly object Sync = new object();
         public readonly List<User> Users = new List<User>();
@@ -86,6 +86,7 @@ namespace StandInServers
                 NewUser = data.ExtractNode("newUser"),
             };
             state.Chat.AddRange(data.ExtractNodeSafe("chat").ListValue ?? new List<TreeNode>());
+            state.Clans.AddRange(data.ExtractNodeSafe("clans").ListValue ?? new List<TreeNode>());
             foreach (TreeNode item in data.ExtractNode("accounts").ListValue)
             {
                 var account = state.AddAccount(item.ExtractString("email"), item.ExtractString("password"), null);
@@ -98,6 +99,10 @@ namespace StandInServers
                     user.Profile["id"] = new TreeNode(user.Id);
                     user.Profile["level"] = new TreeNode(userItem.ExtractInt("level"));
                     user.LoginTime = userItem.ExtractDouble("loginTime");
+                    foreach (var stat in userItem.ExtractNodeSafe("stats").DictionaryValue ?? new Dictionary<string, TreeNode>())
+                    {
+                        user.Profile[stat.Key] = stat.Value;
+                    }
                 }
             }
             return state;

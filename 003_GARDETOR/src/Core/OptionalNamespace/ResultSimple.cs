@@ -56,6 +56,14 @@ namespace Core.OptionalNamespace
         {
             return new Result<E>(value);
         }
+
+        /// <summary>
+        /// True for a success.
+        /// </summary>
+        public static implicit operator bool(Result<E> result)
+        {
+            return result.IsOk && result.Ok.Value;
+        }
     }
 
     public static class Result
