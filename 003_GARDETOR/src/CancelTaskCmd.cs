@@ -1,7 +1,5 @@
 using System;
 
-using evbenia.loader;
-using PrideRen.Commands.Net;
 using PrideRen.Data.Commands;
 
 using Interlace.Amf;

@@ -18,6 +18,15 @@ public class ChestRoyaleWindowParams : BaseWindowShowParams
     }
 
     /// <summary>
+    /// Rewards already listed (an instant roll) go straight to the reveal too.
+    /// </summary>
+    public ChestRoyaleWindowParams(RewardEntry rewardEntry)
+    {
+        DoOpen = true;
+        RewardEntry = rewardEntry;
+    }
+
+    /// <summary>
     /// Chest items start at the opening stage.
     /// </summary>
     public ChestRoyaleWindowParams(Dictionary<UserItemData, int> chestItems, bool doOpen, bool isEndless)
@@ -30,6 +39,7 @@ public class ChestRoyaleWindowParams : BaseWindowShowParams
     public bool DoOpen { get; private set; }
     public bool IsEndless { get; private set; }
     public ChatMessageVO RewardMessage { get; private set; }
+    public RewardEntry RewardEntry { get; private set; }
     public Dictionary<UserItemData, int> ChestItems { get; private set; }
 }
 
@@ -88,16 +98,27 @@ public class ChestRoyaleWindow : BaseWindow
     {
         var chestWindow = WindowManager.Get.GetFirstShownWindowOfType(windowType) as ChestRoyaleWindow;
         if (chestWindow != null) {
-            var viewPayload = new ViewPayload(chatMessageVO);
-            // A reward message is applied only while a chest is waiting in the Open state and its
-            // prefab matches. Otherwise the message is dropped while the window is shown.
-            if (chestWindow.OpenState == OpenStates.Open && chestWindow._currentOpenPayload.Prefab == viewPayload.Prefab)
-            {
-                chestWindow._currentViewPayload = viewPayload;
-                chestWindow.SetupViewState();
-            }
+            chestWindow.TryView(new ViewPayload(chatMessageVO));
         }
         else Show(new ChestRoyaleWindowParams(chatMessageVO));
+    }
+
+    public static void Show(RewardEntry rewardEntry)
+    {
+        var chestWindow = WindowManager.Get.GetFirstShownWindowOfType(windowType) as ChestRoyaleWindow;
+        if (chestWindow != null) chestWindow.TryView(new ViewPayload(rewardEntry));
+        else Show(new ChestRoyaleWindowParams(rewardEntry));
+    }
+
+    private void TryView(ViewPayload viewPayload)
+    {
+        // A reward is applied only while a chest is waiting in the Open state and its prefab
+        // matches. Otherwise the reward is dropped while the window is shown.
+        if (OpenState == OpenStates.Open && _currentOpenPayload.Prefab == viewPayload.Prefab)
+        {
+            _currentViewPayload = viewPayload;
+            SetupViewState();
+        }
     }
     
     public static void Show(UserItemData chestItem, bool doOpen, bool isEndless)
@@ -151,6 +172,10 @@ public class ChestRoyaleWindow : BaseWindow
         if (chestRoyaleParams.RewardMessage != null) {
             OpenState = OpenStates.View;
             _currentViewPayload = new ViewPayload(chestRoyaleParams.RewardMessage);
+        }
+        else if (chestRoyaleParams.RewardEntry != null) {
+            OpenState = OpenStates.View;
+            _currentViewPayload = new ViewPayload(chestRoyaleParams.RewardEntry);
         }
         else if (chestRoyaleParams.ChestItems != null) {
             OpenState = OpenStates.Open;
@@ -514,6 +539,10 @@ public class ChestRoyaleWindow : BaseWindow
         if (OpenState != OpenStates.View) {
             return;
         }
+        if (_currentViewPayload.Entry != null) {
+            _rewards = new Queue<ChestRewardVO>(_currentViewPayload.Entry.Rewards);
+            return;
+        }
         
         // Prepare offer and refund data
         var refunds = new Dictionary<Items, int>();
@@ -621,8 +650,15 @@ public class ChestRoyaleWindow : BaseWindow
             // PrefabGO stays null for an empty name, and InitChest then rejects the payload.
             if (!string.IsNullOrEmpty(Prefab)) PrefabGO = Resources.Load<GameObject>(Prefab);
         }
+
+        public ViewPayload(RewardEntry rewardEntry) {
+            Entry = rewardEntry;
+            Prefab = rewardEntry.PrefabName;
+            PrefabGO = Resources.Load<GameObject>(Prefab);
+        }
         
         public string Prefab { get; private set; }
+        public RewardEntry Entry { get; private set; }
         public string OpenMessage { get; private set; }
         public FightStatReward Reward { get; private set; }
         public GameObject PrefabGO { get; private set; }

@@ -25,6 +25,7 @@ public class ContentMap
     public readonly ContentStorage<Events> eventStorage = new ContentStorage<Events>();
     public readonly ContentStorage<UserTasks> userTasks = new ContentStorage<UserTasks>();
     public readonly ContentStorage<UserTaskGoals> userTaskGoals = new ContentStorage<UserTaskGoals>();
+    public readonly ContentStorage<TaskTypes> taskTypes = new ContentStorage<TaskTypes>();
     public readonly ContentStorage<UserRatings> userRatings = new ContentStorage<UserRatings>();
     public readonly ContentStorage<UserLevelSteps> userLevelSteps = new ContentStorage<UserLevelSteps>();
     public readonly ContentStorage<LeagueLabels> leagueStorage = new ContentStorage<LeagueLabels>();
@@ -69,6 +70,7 @@ public class ContentMap
         Load(eventStorage, contentTree);
         Load(userTasks, contentTree);
         Load(userTaskGoals, contentTree);
+        Load(taskTypes, contentTree);
         Load(userRatings, contentTree);
         Load(userLevelSteps, contentTree);
         Load(leagueStorage, contentTree);

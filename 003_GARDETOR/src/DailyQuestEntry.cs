@@ -186,7 +186,7 @@ public partial class DailyQuestEntry : PlainCacheWidget {
     }
 
     private void OnFinishClick() {
-        FinishTaskCmd.PrepareAndSend(BoundUserTask);
+        new FinishTaskLuasrvCommand(BoundUserTask.tplId).PrepareAndSend();
         FinishButton.isEnabled = false;
     }
 

@@ -1,4 +1,5 @@
 using System;
+using Core.OptionalNamespace;
 using GARDETOR.GOB.JsTree;
 using PrideRen.AmfModule.NewJsTree;
 using PrideRen.AmfModule.NewJsTree.Service;
@@ -39,5 +40,17 @@ public static partial class ElmenexHelpers
                 GoBJsContext.Release(evaluation);
             }
         }
+    }
+
+    /// <summary>
+    /// Ok when the condition holds (as IsConditionValid); otherwise the text to show why not.
+    /// </summary>
+    public static Result<string> EvaluateCondition(JsMethod condition)
+    {
+        if (IsConditionValid(condition))
+        {
+            return Result.Ok();
+        }
+        return Lang.Text("ui.condition.not_met");
     }
 }

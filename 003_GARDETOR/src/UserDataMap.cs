@@ -12,7 +12,7 @@ public class UserDataMap
     /// <summary>
     /// Keyed by the task's template id.
     /// </summary>
-    public readonly ObjectStorage<int, UserTaskData> userTaskStorage = new ObjectStorage<int, UserTaskData>((key, task) => task.tplId);
+    public readonly UserTaskStorage userTaskStorage = new UserTaskStorage();
     public readonly UserBuffStorage userBuffStorage = new UserBuffStorage();
     /// <summary>
     /// Keyed by the event's id, which is the content event's.

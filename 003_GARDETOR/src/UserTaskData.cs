@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 public class UserTaskData
 {
@@ -37,11 +39,58 @@ public class UserTaskData
         get { return reachTime > 0; }
     }
 
+    /// <summary>
+    /// The first goal not yet reached, in the order of the goals' templates; null when none is left.
+    /// </summary>
+    public GoalData ActiveGoal
+    {
+        get { return goals.Where(goal => !goal.reached && goal.UserTaskGoal != null).OrderBy(goal => goal.UserTaskGoal.order).FirstOrDefault(); }
+    }
+
+    /// <summary>
+    /// Its template lets it be cancelled (cancelable and cancelCondition) and it is not finished.
+    /// </summary>
+    public bool IsCancelable
+    {
+        get { return !IsFinished && UserTask.cancelable && ElmenexHelpers.IsConditionValid(UserTask.cancelCondition); }
+    }
+
     public class GoalData
     {
         public int id;
         public double count;
         public bool reached;
         public int tplId;
+
+        public UserTaskGoals UserTaskGoal
+        {
+            get { return ContentMap.Instance.userTaskGoals.GetObjectByKey(tplId); }
+        }
+
+        public double CurrentCount
+        {
+            get { return count; }
+        }
+
+        /// <summary>
+        /// The count that reaches the goal (its template's hintCounter).
+        /// </summary>
+        public int MaxCount
+        {
+            get { return UserTaskGoal.hintCounter; }
+        }
+
+        public float Progress
+        {
+            get { return MaxCount > 0 ? (float)Math.Min(1d, count / MaxCount) : 0f; }
+        }
+
+        /// <summary>
+        /// "count/target".
+        /// </summary>
+        public string HintText
+        {
+            get { return string.Format("{0}/{1}", Math.Min(count, MaxCount), MaxCount); }
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using GARDETOR.GOB;
 using PrideRen.AmfModule.NewJsTree;
 
 public class UserTasks : GenericTasks
@@ -20,4 +21,9 @@ public class UserTasks : GenericTasks
     public Dictionary<int, int> rerollCost;
     public JsMethod visibleCondition;
     public JsMethod cancelCondition;
+
+    public TaskTypes TaskType
+    {
+        get { return ContentMap.Instance.taskTypes.GetObjectByKey(typeId); }
+    }
 }

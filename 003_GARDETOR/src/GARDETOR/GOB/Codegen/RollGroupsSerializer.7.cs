@@ -5,7 +5,7 @@ namespace GARDETOR.GOB.Codegen
 {
     /// <summary>
     /// Fills RollGroups with the id, the opening money type and cost, the restItems map and four
-    /// picture asset names. When the object already has its collections, they are cleared and
+    /// picture asset names and the chest prefab. When the object already has its collections, they are cleared and
     /// refilled rather than replaced.
     /// </summary>
     public sealed class RollGroupsSerializer : global::PrideRen.StreamSerialization.LuasrvModel.ValueObjectSerializer
@@ -86,6 +86,7 @@ namespace GARDETOR.GOB.Codegen
             result.pictureAssetWhite = global::ElmenexHelpers.GetContainer( model["pictureAssetWhite"] ).StringValue;
             result.pictureAssetOpenChest = global::ElmenexHelpers.GetContainer( model["pictureAssetOpenChest"] ).StringValue;
             result.pictureAssetOpenChestWhite = global::ElmenexHelpers.GetContainer( model["pictureAssetOpenChestWhite"] ).StringValue;
+            result.chestPrefab = global::ElmenexHelpers.GetContainer( model["chestPrefab"] ).StringValue;
         }
 
         public override object Deserialize( global::PrideRen.StreamSerialization.TreeNodeContainer.TreeNode model )
@@ -171,6 +172,7 @@ namespace GARDETOR.GOB.Codegen
             result.pictureAssetWhite = global::ElmenexHelpers.ExtractString( model, "pictureAssetWhite" );
             result.pictureAssetOpenChest = global::ElmenexHelpers.ExtractString( model, "pictureAssetOpenChest" );
             result.pictureAssetOpenChestWhite = global::ElmenexHelpers.ExtractString( model, "pictureAssetOpenChestWhite" );
+            result.chestPrefab = global::ElmenexHelpers.ExtractString( model, "chestPrefab" );
         }
     }
 }

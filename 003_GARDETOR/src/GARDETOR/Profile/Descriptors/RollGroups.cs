@@ -12,5 +12,6 @@ namespace GARDETOR.Profile.Descriptors
         public string pictureAssetWhite;
         public string pictureAssetOpenChest;
         public string pictureAssetOpenChestWhite;
+        public string chestPrefab;
     }
 }
