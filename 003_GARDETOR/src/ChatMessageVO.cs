@@ -13,6 +13,11 @@ public class ChatMessageVO
     public int chatDecorationId;
 
     /// <summary>
+    /// What an opened chest gave, when the message tells of one ("reward"); otherwise null.
+    /// </summary>
+    public FightStatReward ChestReward;
+
+    /// <summary>
     /// A null message gives an empty one.
     /// </summary>
     public ChatMessageVO(TreeNode message)
@@ -23,6 +28,8 @@ public class ChatMessageVO
         time = message.ExtractDouble("time");
         channel = message.ExtractInt("channel");
         chatDecorationId = message.ExtractInt("chatDecorationId");
+        TreeNode reward = message.ExtractNode("reward");
+        ChestReward = reward == null ? null : new FightStatReward("chest", PrideRen.LuasrvMod.LuasrvModel.Create(reward));
     }
 
     /// <summary>
