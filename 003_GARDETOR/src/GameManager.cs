@@ -47,6 +47,7 @@ public partial class GameManager : MonoBehaviour
         PrideRen.EventModel.GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Subscribe(UserDataMap.Instance.Load, true);
         GlobalChatController.Get.Init();
         PrideRen.EventModel.GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Subscribe(CustomDataController.Get.Load, true);
+        RewardController.Get.Init();
 
         Integrations = new IntegrationHub(new IntegrationFacebook(), new IntegrationDevToDev(), new IntegrationAppsFlyer());
         MetricsManagerInitializer.InitializeManager(Integrations);

@@ -117,4 +117,40 @@ public class Items
             sprite.color = NGUIText.ParseColor(itemQuality.colorTier);
         }
     }
+
+    /// <summary>
+    /// A chest: opening it gives what its chestItemList names.
+    /// </summary>
+    public bool IsChest
+    {
+        get { return chestItemList != null && chestItemList.Count > 0; }
+    }
+
+    /// <summary>
+    /// What the item is worth back (a refund of it pays this): item to count, from destroyCost.
+    /// </summary>
+    public Dictionary<Items, int> DestroyCost
+    {
+        get
+        {
+            var cost = new Dictionary<Items, int>();
+            foreach (var price in destroyCost ?? new Dictionary<int, int>())
+            {
+                Items item = ContentMap.Instance.itemsStorage.GetObjectByKey(price.Key);
+                if (item != null)
+                {
+                    cost[item] = price.Value;
+                }
+            }
+            return cost;
+        }
+    }
+
+    /// <summary>
+    /// The title in its quality's colour ([RRGGBB]..[-] markup).
+    /// </summary>
+    public string TitleColored
+    {
+        get { return "[" + NGUIText.EncodeColor(QualityColor) + "]" + title + "[-]"; }
+    }
 }

@@ -24,6 +24,7 @@ public sealed class RewardController {
 		GlobalEvents.GetEvent<UserInfoLoadedEvent>().Subscribe(OnUserInfoLoadedEvent);
 		GlobalEvents.GetEvent<UserItemDataChangedEvent>().Subscribe(OnUserItemDataChangedEvent);
 		GlobalEvents.GetEvent<ShowedLobbyEvent>().Subscribe(OnShowedLobbyEvent);
+		GlobalEvents.GetEvent<ChatMessageEvent>().Subscribe(OnChatMessageEvent);
 	}
 
 	//= Singleton start method
@@ -50,6 +51,10 @@ public sealed class RewardController {
 	private void OnShowedLobbyEvent() {
 		_didShowLobby = true;
 		TryShowChests();
+	}
+
+	private void OnChatMessageEvent(ChatMessageEventArgs args) {
+		AddReward(args.ChatMessage);
 	}
 
 	private void OnUserInfoLoadedEvent() {

@@ -48,7 +48,7 @@ public class UserItemsController
     /// <summary>
     /// How many of the template the user holds in the place; in all places for an empty place.
     /// </summary>
-    public int GetUserItemCount(int itemTplId, string place)
+    public int GetUserItemCount(int itemTplId, string place = null)
     {
         int count = 0;
         foreach (UserItemData item in GetUserItemDataList(itemTplId))

@@ -11,4 +11,9 @@ public class UserItemsStorage : ObjectStorage<string, UserItemData>
         itemTplIdIndex = AddIndex(new UniqueIndex<int, UserItemData>(item => item.itemTplId));
         itemTplIdIndexMult = AddIndex(new MultiIndex<int, UserItemData>(item => item.itemTplId));
     }
+
+    public static UserItemsStorage Get
+    {
+        get { return UserDataMap.Instance.userItemsStorage; }
+    }
 }

@@ -30,6 +30,13 @@ public static class NGUIText
         return new Color((rgb >> 16 & 0xFF) / 255f, (rgb >> 8 & 0xFF) / 255f, (rgb & 0xFF) / 255f);
     }
 
+    /// <summary>The colour as six hex digits (RRGGBB), as [..] markup takes it.</summary>
+    public static string EncodeColor(Color c)
+    {
+        Color32 c32 = c;
+        return c32.r.ToString("X2") + c32.g.ToString("X2") + c32.b.ToString("X2");
+    }
+
     public static string StripSymbols(string text)
     {
         return text == null ? null : Symbol.Replace(text, string.Empty);

@@ -47,6 +47,7 @@ namespace StandInServers
                 { "storeCustomData", StoreCustomData },
                 { "selectCountry", SelectCountry },
                 { "finishTask", FinishTask },
+                { "cancelTask", CancelTask },
                 { "sendChatMessage", SendChatMessage },
                 { "mute", Mute },
                 { "getUserPubData", GetUser },
@@ -205,6 +206,24 @@ namespace StandInServers
         }
 
         /// <summary>
+        /// The client names the task by its template id; a task whose template is cancelable is
+        /// marked canceled, and the change is pushed.
+        /// </summary>
+        private TreeNode CancelTask(Client client, TreeNode command)
+        {
+            var task = (client.User.Data.ExtractNodeSafe("userTasks").DictionaryValue ?? new Dictionary<string, TreeNode>())
+                .FirstOrDefault(t => Template(t.Value) == command.ExtractInt("taskId"));
+            if (task.Value == null || task.Value.ExtractDouble("finished") > 0 || task.Value.ExtractBool("canceled")
+                || !_state.Content.ExtractNodeSafe("userTasks").ExtractNodeSafe(Template(task.Value).ToString()).ExtractBool("cancelable"))
+            {
+                return Error("Task cannot be cancelled");
+            }
+            task.Value.DictionaryValue["canceled"] = new TreeNode(true);
+            ChangeUserData(client.User, ServerState.Map(("userTasks", ServerState.Map((task.Key, task.Value)))));
+            return ServerState.Map(("status", true));
+        }
+
+        /// <summary>
         /// Everyone entered gets the message as a push; the latest chatSettings.universalKeepMessages
         /// are kept for the history sent after enter. A muted user is refused.
         /// </summary>
@@ -338,19 +357,27 @@ namespace StandInServers
                 return Error("Not enough money");
             }
             var changed = new Dictionary<string, TreeNode>();
+            AddToBag(client.User, delta, changed);
+            ChangeUserData(client.User, ServerState.Map(("userItems", new TreeNode(changed))));
+            return ServerState.Map(("status", true));
+        }
+
+        /// <summary>
+        /// Adds the counts (item id to count) to the user's bag, making the records missing.
+        /// </summary>
+        private static void AddToBag(User user, Dictionary<int, int> delta, Dictionary<string, TreeNode> changed)
+        {
             foreach (var d in delta)
             {
-                TreeNode record = Items(client.User).FirstOrDefault(r => Template(r) == d.Key);
+                TreeNode record = Items(user).FirstOrDefault(r => Template(r) == d.Key);
                 if (record == null)
                 {
-                    string id = (Items(client.User).Select(r => int.Parse(r.ExtractString("id"))).DefaultIfEmpty(0).Max() + 1).ToString();
+                    string id = (Items(user).Select(r => int.Parse(r.ExtractString("id"))).DefaultIfEmpty(0).Max() + 1).ToString();
                     record = ServerState.Map(("id", id), ("tpl", ServerState.Map(("id", d.Key))), ("place", ServerState.Map()));
-                    client.User.Data.ExtractNode("userItems").DictionaryValue[id] = record;
+                    user.Data.ExtractNode("userItems").DictionaryValue[id] = record;
                 }
                 Put(changed, record, "bag", Count(record, "bag") + d.Value);
             }
-            ChangeUserData(client.User, ServerState.Map(("userItems", new TreeNode(changed))));
-            return ServerState.Map(("status", true));
         }
 
         /// <summary>
@@ -403,8 +430,81 @@ namespace StandInServers
             }
             var changed = new Dictionary<string, TreeNode>();
             Put(changed, record, place, Count(record, place) - 1);
+            TreeNode reward = _state.ChestDrops.ExtractNode(Template(record).ToString()) == null ? null : OpenChest(client.User, Template(record), changed);
             ChangeUserData(client.User, ServerState.Map(("userItems", new TreeNode(changed))));
+            if (reward != null)
+            {
+                string prefab = ContentItem(Template(record)).ExtractString("prefab");
+                TreeNode decoration = _state.Content.ExtractNodeSafe("chatDecorations").DictionaryValue?.Values.FirstOrDefault(d => d.ExtractString("prefab") == prefab);
+                TreeNode message = ServerState.Map(("cmd", "chatMessage"), ("text", ContentItem(Template(record)).ExtractString("title")), ("time", Now()),
+                    ("chatDecorationId", decoration.ExtractInt("id")), ("reward", reward));
+                Clients(c => c.User == client.User).ForEach(c => c.Write(message));
+            }
             return ServerState.Map(("status", true));
+        }
+
+        /// <summary>
+        /// Gives what the chest drops (chestDrops): a drop whose time-limited copy (content validity)
+        /// the user holds is prolonged by its validity for each one, a drop the user holds and that
+        /// has a destroyCost is refunded by it, the rest go to the bag. Returns the reward's parts:
+        /// "items" gained (refunds' pay included), "refunds" and "prolongationItems" (seconds).
+        /// </summary>
+        private TreeNode OpenChest(User user, int chest, Dictionary<string, TreeNode> changed)
+        {
+            var gained = new Dictionary<int, int>();
+            var refunds = new Dictionary<string, TreeNode>();
+            var prolonged = new Dictionary<string, TreeNode>();
+            foreach (var drop in _state.ChestDrops.ExtractNode(chest.ToString()).DictionaryValue)
+            {
+                int itemId = int.Parse(drop.Key), count = drop.Value.IntValue;
+                TreeNode held = Items(user).FirstOrDefault(r => Template(r) == itemId);
+                int validity = ContentItem(itemId).ExtractInt("validity");
+                Dictionary<string, TreeNode> destroyCost = ContentItem(itemId).ExtractNodeSafe("destroyCost").DictionaryValue;
+                if (held != null && validity > 0)
+                {
+                    held.DictionaryValue["expireTime"] = new TreeNode(Math.Max(held.ExtractDouble("expireTime"), Now()) + validity * count);
+                    changed[held.ExtractString("id")] = held;
+                    prolonged[drop.Key] = new TreeNode(validity * count);
+                }
+                else if (held != null && destroyCost != null)
+                {
+                    refunds[drop.Key] = new TreeNode(count);
+                    foreach (var cost in destroyCost)
+                    {
+                        gained[int.Parse(cost.Key)] = gained.GetValueOrDefault(int.Parse(cost.Key)) + cost.Value.IntValue * count;
+                    }
+                }
+                else
+                {
+                    gained[itemId] = gained.GetValueOrDefault(itemId) + count;
+                }
+            }
+            AddToBag(user, gained, changed);
+            return ServerState.Map(("items", new TreeNode(gained.ToDictionary(g => g.Key.ToString(), g => new TreeNode(g.Value)))),
+                ("refunds", new TreeNode(refunds)), ("prolongationItems", new TreeNode(prolonged)));
+        }
+
+        /// <summary>
+        /// Rolls the roll group's restItems for the user at once: they go to the bag, and the user's
+        /// clients get the change and an "instantRoll" with them as one chunk.
+        /// </summary>
+        public void InstantRoll(User user, int rollGroupId)
+        {
+            lock (_state.Sync)
+            {
+                TreeNode items = _state.Content.ExtractNodeSafe("rollGroups").ExtractNodeSafe(rollGroupId.ToString()).ExtractNodeSafe("restItems");
+                var changed = new Dictionary<string, TreeNode>();
+                AddToBag(user, (items.DictionaryValue ?? new Dictionary<string, TreeNode>()).ToDictionary(i => int.Parse(i.Key), i => i.Value.IntValue), changed);
+                ChangeUserData(user, ServerState.Map(("userItems", new TreeNode(changed))));
+                TreeNode message = ServerState.Map(("cmd", "instantRoll"), ("groupId", rollGroupId),
+                    ("chunks", new TreeNode(new List<TreeNode> { ServerState.Map(("items", items)) })));
+                Clients(c => c.User == user).ForEach(c => c.Write(message));
+            }
+        }
+
+        private TreeNode ContentItem(int itemId)
+        {
+            return _state.Content.ExtractNodeSafe("items").ExtractNodeSafe(itemId.ToString());
         }
 
         private static IEnumerable<TreeNode> Items(User user)
@@ -424,7 +524,7 @@ namespace StandInServers
 
         private int Slot(TreeNode record)
         {
-            return _state.Content.ExtractNodeSafe("items").ExtractNodeSafe(Template(record).ToString()).ExtractInt("slotId");
+            return ContentItem(Template(record)).ExtractInt("slotId");
         }
 
         private static int Count(TreeNode record, string place)

@@ -71,6 +71,10 @@ namespace StandInServers
         public readonly List<TreeNode> Chat = new List<TreeNode>();
         public TreeNode Content;
         public TreeNode NewUser;
+        /// <summary>
+        /// What each chest gives when opened: chest item id to (item id to count).
+        /// </summary>
+        public TreeNode ChestDrops;
         public int Env;
         public bool Maintenance;
         public string AuthUrl;
@@ -84,6 +88,7 @@ namespace StandInServers
                 Env = data.ExtractInt("env"),
                 Content = data.ExtractNode("content"),
                 NewUser = data.ExtractNode("newUser"),
+                ChestDrops = data.ExtractNodeSafe("chestDrops"),
             };
             state.Chat.AddRange(data.ExtractNodeSafe("chat").ListValue ?? new List<TreeNode>());
             foreach (TreeNode item in data.ExtractNode("accounts").ListValue)
