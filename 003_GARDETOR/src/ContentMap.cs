@@ -23,6 +23,9 @@ public class ContentMap
     public readonly ContentStorage<ItemSkins> itemSkins = new ContentStorage<ItemSkins>();
     public readonly ContentStorage<ItemSlots> itemSlotsDataStorage = new ContentStorage<ItemSlots>();
     public readonly ContentStorage<Events> eventStorage = new ContentStorage<Events>();
+    public readonly ContentStorage<EventDecorations> eventDecorations = new ContentStorage<EventDecorations>();
+    public readonly ContentStorage<EventRewards> eventRewards = new ContentStorage<EventRewards>();
+    public readonly ContentStorage<Countries> countries = new ContentStorage<Countries>();
     public readonly ContentStorage<UserTasks> userTasks = new ContentStorage<UserTasks>();
     public readonly ContentStorage<UserTaskGoals> userTaskGoals = new ContentStorage<UserTaskGoals>();
     public readonly ContentStorage<UserRatings> userRatings = new ContentStorage<UserRatings>();
@@ -67,6 +70,9 @@ public class ContentMap
         Load(itemSkins, contentTree);
         Load(itemSlotsDataStorage, contentTree);
         Load(eventStorage, contentTree);
+        Load(eventDecorations, contentTree);
+        Load(eventRewards, contentTree);
+        Load(countries, contentTree);
         Load(userTasks, contentTree);
         Load(userTaskGoals, contentTree);
         Load(userRatings, contentTree);

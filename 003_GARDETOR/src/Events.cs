@@ -14,4 +14,12 @@ public class Events
     public JsMethod applyCondition;
     public JsMethod startImpact;
     public JsMethod finishImpact;
+
+    /// <summary>
+    /// The event's decorations for the event window (named by eventSettings), or null.
+    /// </summary>
+    public EventDecorations Decoration
+    {
+        get { return ContentMap.Instance.eventDecorations.GetObjectByKey(eventSettings); }
+    }
 }

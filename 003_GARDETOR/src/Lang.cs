@@ -58,6 +58,17 @@ public static class Lang
         return number.ToString("#,0", format);
     }
 
+    /// <summary>A clan tag as the game shows it, in brackets.</summary>
+    public static string PrettifyClanTag(string tag)
+    {
+        return "[" + tag + "]";
+    }
+
+    public static string PrettifyClanName(string name)
+    {
+        return name ?? string.Empty;
+    }
+
     private static Dictionary<string, string> Load()
     {
         var strings = new Dictionary<string, string>();

@@ -199,6 +199,22 @@ public class GetRatingListCommand : StreamCommand
     public GetRatingListCommand() : base("getRatingList")
     {
     }
+
+    /// <param name="topSize">How many places from the top.</param>
+    public GetRatingListCommand(int ratingId, bool myPlace, int topSize) : this()
+    {
+        this.ratingId = ratingId;
+        this.myPlace = myPlace;
+        this.topSize = topSize;
+    }
+
+    /// <summary>
+    /// The rating's rows (data), and the user's own place and row when asked for, from the answer.
+    /// </summary>
+    public static UserRatingsResponse Parse(TreeNode answer)
+    {
+        return GARDETOR.GOB.Codegen.ValueObjectSerializer.Deserialize<UserRatingsResponse>(answer);
+    }
 }
 
 public class GetUserMiniDataLuasrvCommand : StreamCommand

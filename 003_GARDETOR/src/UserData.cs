@@ -26,6 +26,15 @@ public class UserData
         get { return id > 0; }
     }
 
+    /// <summary>
+    /// The user's attribute of the name, or defaultValue when the user has none.
+    /// </summary>
+    public int GetAttributeOr(string name, int defaultValue)
+    {
+        int value;
+        return attrs != null && attrs.TryGetValue(name, out value) ? value : defaultValue;
+    }
+
     public bool HaveFlag(string flag)
     {
         bool value;

@@ -2,7 +2,7 @@ using GARDETOR.GOB.Codegen;
 using PrideRen.StreamSerialization.TreeNodeContainer;
 
 /// <summary>
-/// The signed-in user's own data: their items, tasks, buffs and events.
+/// The signed-in user's own data: their items, tasks, buffs, events and friends.
 /// </summary>
 public class UserDataMap
 {
@@ -17,7 +17,8 @@ public class UserDataMap
     /// <summary>
     /// Keyed by the event's id, which is the content event's.
     /// </summary>
-    public readonly ObjectStorage<int, UserEventData> userEventStorage = new ObjectStorage<int, UserEventData>((key, userEvent) => userEvent.id);
+    public readonly UserEventStorage userEventStorage = new UserEventStorage();
+    public readonly UserFriendStorage userFriendStorage = new UserFriendStorage();
 
     public static UserDataMap Instance
     {
@@ -26,8 +27,8 @@ public class UserDataMap
 
     /// <summary>
     /// Fills UserStorage.Get.CurrentUser from the "user" record of the user's data tree and the
-    /// storages from its collections "userItems", "userTasks", "userBuffs" and "userEvents" (each a
-    /// dictionary or a list of records); a missing collection empties its storage.
+    /// storages from its collections "userItems", "userTasks", "userBuffs", "userEvents" and
+    /// "userFriends" (each a dictionary or a list of records); a missing collection empties its storage.
     /// </summary>
     public void Load(TreeNode userTree)
     {
@@ -36,5 +37,6 @@ public class UserDataMap
         userTaskStorage.Load(userTree.ExtractNode("userTasks"));
         userBuffStorage.Load(userTree.ExtractNode("userBuffs"));
         userEventStorage.Load(userTree.ExtractNode("userEvents"));
+        userFriendStorage.Load(userTree.ExtractNode("userFriends"));
     }
 }

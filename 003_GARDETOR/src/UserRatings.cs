@@ -11,4 +11,17 @@ public class UserRatings
     public string title;
     public string picture;
     public string hudAssetName;
+
+    /// <summary>
+    /// The last place that its finish rewards reward, 0 without any.
+    /// </summary>
+    public int GetMaxPlace()
+    {
+        int maxPlace = 0;
+        foreach (EventRewards reward in EventsController.Get.GetEventRewards(finishRewards))
+        {
+            maxPlace = System.Math.Max(maxPlace, reward.positionTo);
+        }
+        return maxPlace;
+    }
 }

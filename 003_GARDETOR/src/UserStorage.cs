@@ -7,6 +7,8 @@ public class UserStorage
     private static readonly UserStorage _instance = new UserStorage();
 
     private readonly UserData _currentUser = new UserData();
+    private readonly PartyLocator _currentParty = new PartyLocator();
+    private readonly ClanViewController _currentClan = new ClanViewController();
 
     public static UserStorage Get
     {
@@ -16,5 +18,15 @@ public class UserStorage
     public UserData CurrentUser
     {
         get { return _currentUser; }
+    }
+
+    public PartyLocator CurrentParty
+    {
+        get { return _currentParty; }
+    }
+
+    public ClanViewController CurrentClan
+    {
+        get { return _currentClan; }
     }
 }

@@ -37,11 +37,37 @@ public class UserTaskData
         get { return reachTime > 0; }
     }
 
+    /// <summary>
+    /// The first goal not reached yet, or null when all are.
+    /// </summary>
+    public GoalData ActiveGoal
+    {
+        get { return goals != null ? goals.Find(goal => !goal.reached) : null; }
+    }
+
     public class GoalData
     {
         public int id;
         public double count;
         public bool reached;
         public int tplId;
+
+        public UserTaskGoals UserTaskGoal
+        {
+            get { return ContentMap.Instance.userTaskGoals.GetObjectByKey(tplId); }
+        }
+
+        public double CurrentCount
+        {
+            get { return count; }
+        }
+
+        /// <summary>
+        /// The count that reaches the goal (its hintCounter), 0 for an unknown goal.
+        /// </summary>
+        public int MaxCount
+        {
+            get { return UserTaskGoal != null ? UserTaskGoal.hintCounter : 0; }
+        }
     }
 }

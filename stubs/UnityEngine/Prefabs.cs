@@ -51,9 +51,14 @@ namespace UnityEngine
         private static readonly Dictionary<string, GameObject> Cache = new Dictionary<string, GameObject>();
         private static GameObject _holder;
 
-        /// <summary>The blank prefab for a path that has no file, or null when a GameObject is not asked for.</summary>
+        /// <summary>The blank prefab for a path that has no file (for a component type, its component of
+        /// the type), or null when neither a GameObject nor a component is asked for.</summary>
         internal static Object Placeholder(string path, Type type)
         {
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                return ((GameObject)Placeholder(path, typeof(GameObject))).GetComponent(type);
+            }
             if (!type.IsAssignableFrom(typeof(GameObject)))
             {
                 return null;

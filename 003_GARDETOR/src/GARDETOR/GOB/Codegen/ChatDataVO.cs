@@ -8,6 +8,8 @@ namespace GARDETOR.GOB.Codegen
         public int userId;
         public string nick;
         public string selectedCountry;
+        public int avatarId;
+        public ClanChatDataVO clanInfo;
 
         public ChatDataVO()
         {

@@ -13,6 +13,9 @@ namespace GARDETOR.GOB.Codegen
             result.userId = read("id").IntValue;
             result.nick = read("nick").StringValue;
             result.selectedCountry = read("selectedCountry").StringValue;
+            result.avatarId = read("avatarId").IntValue;
+            TreeNode clanInfo = read("clanInfo");
+            result.clanInfo = ElmenexHelpers.IsEmptyOrDefault(clanInfo) ? null : ValueObjectSerializer.Deserialize<ClanChatDataVO>(clanInfo);
         }
     }
 }
