@@ -1,3 +1,4 @@
+using Interlace.Amf;
 using PrideRen.AmfModule.NewJsTree;
 
 public class Events
@@ -14,6 +15,10 @@ public class Events
     public JsMethod applyCondition;
     public JsMethod startImpact;
     public JsMethod finishImpact;
+    /// <summary>
+    /// The ids of the items that the event offers.
+    /// </summary>
+    public AmfArray items;
 
     /// <summary>
     /// The event's decorations for the event window (named by eventSettings), or null.

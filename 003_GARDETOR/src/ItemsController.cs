@@ -1,5 +1,5 @@
 /// <summary>
-/// The content's items.
+/// The item templates of the content.
 /// </summary>
 public class ItemsController
 {
@@ -10,11 +10,8 @@ public class ItemsController
         get { return _instance; }
     }
 
-    /// <summary>
-    /// The item of the id, or null.
-    /// </summary>
-    public Items GetItem(int id)
+    public Items GetItem(int itemId)
     {
-        return ContentMap.Instance.itemsStorage.GetObjectByKey(id);
+        return ContentMap.Instance.itemsStorage.GetObjectByKey(itemId);
     }
 }
