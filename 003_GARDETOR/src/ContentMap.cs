@@ -26,6 +26,8 @@ public class ContentMap
     public readonly ContentStorage<EventDecorations> eventDecorations = new ContentStorage<EventDecorations>();
     public readonly ContentStorage<EventRewards> eventRewards = new ContentStorage<EventRewards>();
     public readonly ContentStorage<Countries> countries = new ContentStorage<Countries>();
+    public readonly ContentStorage<SpinnerItems> spinnerItems = new ContentStorage<SpinnerItems>();
+    public readonly ContentStorage<OfferRewards> offerRewards = new ContentStorage<OfferRewards>();
     public readonly ContentStorage<UserTasks> userTasks = new ContentStorage<UserTasks>();
     public readonly ContentStorage<UserTaskGoals> userTaskGoals = new ContentStorage<UserTaskGoals>();
     public readonly ContentStorage<UserRatings> userRatings = new ContentStorage<UserRatings>();
@@ -82,6 +84,8 @@ public class ContentMap
         Load(eventDecorations, contentTree);
         Load(eventRewards, contentTree);
         Load(countries, contentTree);
+        Load(spinnerItems, contentTree);
+        Load(offerRewards, contentTree);
         Load(userTasks, contentTree);
         Load(userTaskGoals, contentTree);
         Load(userRatings, contentTree);

@@ -69,4 +69,12 @@ public class EventDecorations
     {
         get { return ContentMap.Instance.paymentPositions.GetObjectByKey(buyKeys); }
     }
+
+    /// <summary>
+    /// The reward for watching a video at the free chest (the offer reward coded rewardVideoChest).
+    /// </summary>
+    public OfferRewards RewardVideoChest
+    {
+        get { return ContentMap.Instance.offerRewards.GetObjects().Find(reward => reward.code == rewardVideoChest); }
+    }
 }

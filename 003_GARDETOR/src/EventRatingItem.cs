@@ -1,10 +1,6 @@
 using System;
-using Common.Controllers;
-using Common.EventModels;
-using Common.Services;
 using GI.ControlTools;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 /// <summary>
 /// One leaderboard row; an instance with no player data is a separator rather than a player.

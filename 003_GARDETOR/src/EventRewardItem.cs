@@ -1,4 +1,3 @@
-using Common.EventModels;
 using GI.ControlTools;
 using UnityEngine;
 

@@ -54,6 +54,7 @@ public partial class GameManager : MonoBehaviour
         {
             integration.Initialize();
         }
+        GameEventsController.Get.Init();
 
         var settings = CommandLineCustomArgsReader.GetCustomArguments();
         string cacheFolder, bundlesUrl, manifestUrl;
@@ -95,6 +96,7 @@ public partial class GameManager : MonoBehaviour
         Logs.Add("GameManager: shutting down", LoggerLevel.SYSTEM);
         MetricsManager.Get.Clear();
         GlobalChatController.Get.Stop();
+        GameEventsController.Get.Deinit();
         _loggingModule?.Dispose();
         if (Get == this)
         {

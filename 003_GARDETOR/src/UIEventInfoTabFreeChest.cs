@@ -1,4 +1,5 @@
 using PrideRen;
+using PrideRen.EventModel;
 using UnityEngine;
 
 /// <summary>

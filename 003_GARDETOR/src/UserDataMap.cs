@@ -46,7 +46,7 @@ public class UserDataMap
     /// Takes what the game server changed, in the shape of the user's data tree: a "user" record
     /// updates CurrentUser (UpdateUserAttrEvent); in "userItems" and "userTasks" each record is added
     /// or updated, and a null one removed (UserItemDataChangedEvent for each item, then
-    /// UserTaskListUpdatedEvent once).
+    /// UserTaskListUpdatedEvent once); "userEvents" likewise (UserEventStorage.Change).
     /// </summary>
     public void Change(TreeNode changes)
     {
@@ -74,6 +74,7 @@ public class UserDataMap
             }
             GlobalEvents.GetEvent<UserTaskListUpdatedEvent>().Publish();
         }
+        userEventStorage.Change(changes.ExtractNode("userEvents"));
     }
 
     private static IEnumerable<KeyValuePair<string, TreeNode>> Records(TreeNode collection)

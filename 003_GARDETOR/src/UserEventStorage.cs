@@ -2,8 +2,8 @@ using PrideRen.EventModel;
 using PrideRen.StreamSerialization.TreeNodeContainer;
 
 /// <summary>
-/// The user's events by id. A load tells of each event it holds (addedEvent) and of each held
-/// event it no longer holds (removedEvent), then publishes UpdateNewEvents.
+/// The user's events by id. A load or a change tells of each event it gives (addedEvent) and of
+/// each held event it ends (removedEvent), then publishes UpdateNewEvents.
 /// </summary>
 public class UserEventStorage : ObjectStorage<int, UserEventData>
 {
@@ -33,6 +33,28 @@ public class UserEventStorage : ObjectStorage<int, UserEventData>
         foreach (UserEventData userEvent in GetObjects())
         {
             addedEvent.Publish(userEvent);
+        }
+        GlobalEvents.GetEvent<UpdateNewEvents>().Publish();
+    }
+
+    /// <summary>
+    /// Takes the events the server changed (records by key; an empty one ends the event held under
+    /// the key): tells of each as a load does, then publishes UpdateNewEvents.
+    /// </summary>
+    public void Change(TreeNode events)
+    {
+        if (events == null || events.DictionaryValue == null)
+        {
+            return;
+        }
+        UserItemDataChangedEvent.Types change;
+        foreach (var pair in events.DictionaryValue)
+        {
+            UserEventData userEvent = Change(pair.Key, pair.Value, out change);
+            if (userEvent != null)
+            {
+                (change == UserItemDataChangedEvent.Types.Removed ? removedEvent : addedEvent).Publish(userEvent);
+            }
         }
         GlobalEvents.GetEvent<UpdateNewEvents>().Publish();
     }

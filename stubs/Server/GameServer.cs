@@ -44,6 +44,7 @@ namespace StandInServers
             _commands = new Dictionary<string, Func<Client, TreeNode, TreeNode>>
             {
                 { "ping", (client, command) => ServerState.Map() },
+                { "getRatingList", GetRatingList },
                 { "storeCustomData", StoreCustomData },
                 { "selectCountry", SelectCountry },
                 { "finishTask", FinishTask },
@@ -447,6 +448,48 @@ namespace StandInServers
         {
             User user = _state.Users.Find(u => u.Id == command.ExtractInt("userId"));
             return user == null ? Error("Unknown user") : ServerState.Map(("user", user.Data.DictionaryValue["user"]));
+        }
+
+        /// <summary>
+        /// A rating's rows by value, best first: the data file's players and the users with a value in
+        /// their "ratingValues". The top topSize places, and with myPlace the user's own row (also in
+        /// the rows) and place.
+        /// </summary>
+        private TreeNode GetRatingList(Client client, TreeNode command)
+        {
+            string ratingId = command.ExtractInt("ratingId").ToString();
+            var rows = new List<(TreeNode miniData, int value)>();
+            foreach (TreeNode player in _state.Ratings.ExtractNodeSafe(ratingId).ListValue ?? new List<TreeNode>())
+            {
+                rows.Add((player, player.ExtractInt("value")));
+            }
+            foreach (User user in _state.Users)
+            {
+                TreeNode value = user.Data.ExtractNodeSafe("ratingValues").ExtractNode(ratingId);
+                if (value != null)
+                {
+                    rows.Add((ServerState.Map(("id", user.Id), ("nick", user.Nick)), value.IntValue));
+                }
+            }
+            rows = rows.OrderByDescending(row => row.value).ToList();
+            bool myPlace = command.ExtractBool("myPlace");
+            var data = new List<TreeNode>();
+            TreeNode answer = ServerState.Map(("data", new TreeNode(data)));
+            for (int i = 0; i < rows.Count; i++)
+            {
+                TreeNode item = ServerState.Map(("miniData", rows[i].miniData), ("value", rows[i].value), ("position", i + 1));
+                bool mine = myPlace && rows[i].miniData.ExtractInt("id") == client.User.Id;
+                if (i < command.ExtractInt("topSize") || mine)
+                {
+                    data.Add(item);
+                }
+                if (mine)
+                {
+                    answer.DictionaryValue["place"] = new TreeNode(i + 1);
+                    answer.DictionaryValue["myRatingObject"] = item;
+                }
+            }
+            return answer;
         }
     }
 }

@@ -71,6 +71,11 @@ namespace StandInServers
         public readonly List<TreeNode> Chat = new List<TreeNode>();
         public TreeNode Content;
         public TreeNode NewUser;
+
+        /// <summary>
+        /// The other players of each rating (by rating id): their mini data with their value.
+        /// </summary>
+        public TreeNode Ratings;
         public int Env;
         public bool Maintenance;
         public string AuthUrl;
@@ -84,6 +89,7 @@ namespace StandInServers
                 Env = data.ExtractInt("env"),
                 Content = data.ExtractNode("content"),
                 NewUser = data.ExtractNode("newUser"),
+                Ratings = data.ExtractNode("ratings"),
             };
             state.Chat.AddRange(data.ExtractNodeSafe("chat").ListValue ?? new List<TreeNode>());
             foreach (TreeNode item in data.ExtractNode("accounts").ListValue)
@@ -103,6 +109,9 @@ namespace StandInServers
             return state;
         }
 
+        /// <summary>
+        /// A user with the new user's records of the data file; events there with no start begin now.
+        /// </summary>
         public User AddUser(string nick, Account account)
         {
             var user = new User
@@ -114,6 +123,13 @@ namespace StandInServers
             };
             user.Profile["id"] = new TreeNode(user.Id);
             user.Profile["nick"] = new TreeNode(nick);
+            foreach (TreeNode userEvent in user.Data.ExtractNodeSafe("userEvents").DictionaryValue?.Values ?? Enumerable.Empty<TreeNode>())
+            {
+                if (userEvent.ExtractDouble("started") == 0)
+                {
+                    userEvent.DictionaryValue["started"] = new TreeNode((double)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+                }
+            }
             Users.Add(user);
             Attach(user, account);
             return user;

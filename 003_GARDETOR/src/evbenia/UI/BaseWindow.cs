@@ -24,6 +24,7 @@ namespace evbenia.UI
 
         private readonly Dictionary<KeyCode, Action> _keyActions = new Dictionary<KeyCode, Action>();
         private ContentWrapperController _contentWrapperController;
+        private WindowStyle _style;
 
         public abstract int type { get; }
 
@@ -56,6 +57,12 @@ namespace evbenia.UI
         public ContentWrapperController ContentWrapperController
         {
             get { return _contentWrapperController ?? (_contentWrapperController = new ContentWrapperController(this)); }
+        }
+
+        /// <summary>The window's colours, applied to its IStyleHandler widgets.</summary>
+        public WindowStyle Style
+        {
+            get { return _style ?? (_style = new WindowStyle(this)); }
         }
 
         /// <summary>A window of the type, made from the prefab named like the type.</summary>

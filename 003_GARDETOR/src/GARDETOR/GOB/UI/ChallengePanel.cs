@@ -47,7 +47,7 @@ namespace GARDETOR.GOB.UI
                 }
                 // Reached tasks show the earned widget instead of the progress bar; exactly one of
                 // the two is visible.
-                var showEarnedWidget = _userTaskData.reached;
+                var showEarnedWidget = _userTaskData.reachTime > 0;
                 _earnedWidget.SafeSetActive(showEarnedWidget);
                 _progress.SafeSetActive(!showEarnedWidget);
             }

@@ -1,4 +1,5 @@
 using PrideRen;
+using PrideRen.EventModel;
 using GARDETOR.GOB.UI.Spinner;
 using System.Collections.Generic;
 using System.Linq;

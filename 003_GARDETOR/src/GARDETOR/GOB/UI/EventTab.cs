@@ -1,8 +1,6 @@
-using GARDETOR.GOB.Sound;
 using GARDETOR.GOB.UI.StylizedWidgets;
 
 using evbenia;
-using evbenia.Sounds;
 using UnityEngine;
 
 namespace GARDETOR.GOB.UI

@@ -1,7 +1,4 @@
-using Common;
 using PrideRen;
-using GI.Events.BattlePass;
-using GARDETOR.GOB.Social.Rewards;
 using GARDETOR.ResourceSystem.Universal;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using GARDETOR.GOB.UI.Data;
 using GARDETOR.GOB.UI.Spinner;
 
 namespace GARDETOR.GOB.UI.Spinner

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Controllers.Spinner;
 using PrideRen;
-using PrideRen.Unity;
 using GARDETOR.GOB.Store;
 using UnityEngine;
 
@@ -45,6 +44,11 @@ namespace GARDETOR.GOB.UI.Spinner
 
         public override void Init()
         {
+            // EventTab already ran Init when it loaded the content, so the first show finds it done.
+            if (_changesTrackerAdviser.Active)
+            {
+                return;
+            }
             spinnerCarousel.Allocate();
 
             _changesTrackerAdviser.Active = true;

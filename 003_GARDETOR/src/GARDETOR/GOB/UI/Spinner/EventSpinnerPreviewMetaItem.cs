@@ -1,5 +1,3 @@
-using GARDETOR.GOB.UI.Data;
-
 namespace GARDETOR.GOB.UI.Spinner
 {
 	public class EventSpinnerPreviewMetaItem : MetaContentDataBase
