@@ -25,7 +25,7 @@ public class ContentTests
             'settings': {'1': {'dailyQuestsLimit': 3}}}"));
         UserDataMap.Instance.Load(Tree(@"{
             'user': {'id': 42, 'nick': 'Ann', 'country': 'RU', 'regCountry': 'DE', 'flags': {'tester': true, 'vip': false}, 'attrs': {'100': 60}},
-            'userItems': {'a': {'id': 'a', 'tpl': {'id': 5, 'gradeId': 2}}, 'b': {'id': 'b', 'tpl': {'id': 5, 'gradeId': 1}}},
+            'userItems': {'a': {'id': 'a', 'tpl': {'id': 5, 'gradeId': 2}}, 'b': {'id': 'b', 'tpl': {'id': 5, 'gradeId': 1}, 'expireTime': 4102444800.0}},
             'userTasks': [{'id': 900, 'tpl': {'id': 7}, 'reachTime': 10, 'taskGoalsCL': [{'tpl': {'id': 70}, 'reached': true}, {'tpl': {'id': 71}}]},
                         {'id': 901, 'tpl': {'id': 8}, 'finished': 5, 'cdTime': 4102444800.0}],
             'userBuffs': [{'id': 1, 'tpl': {'id': 33}}]}"));
@@ -136,6 +136,30 @@ public class ContentTests
         Assert.False(Holds("{'haveGradedItem': [5, 3]}") || Holds("{'haveGradedItem': [6, 2]}") || Holds("{'haveBuff': 34}"));
         Assert.True(Holds("{'itemByTplId': [5, {'haveFlag': 'tester'}, false]}"));
         Assert.False(Holds("{'itemByTplId': [6, true, {'haveFlag': 'vip'}]}"));
+    }
+
+    [Fact]
+    public void EffectConditionLooksAtTheLocalPlayersEffects()
+    {
+        Assert.False(Holds("{'haveEffect': 12}"));
+        TransportHelper.LocalPlayer = new TransportHelper.Player();
+        TransportHelper.LocalPlayer.effects["e1"] = new EffectVO(Tree("{'id': 'e1', 'fightEffectId': 12}"));
+        try
+        {
+            Assert.True(Holds("{'haveEffect': 12}"));
+            Assert.False(Holds("{'haveEffect': 13}"));
+        }
+        finally
+        {
+            TransportHelper.LocalPlayer = null;
+        }
+    }
+
+    [Fact]
+    public void ExpireItemConditionComparesTheExpiryWithServerTimeAhead()
+    {
+        Assert.True(Holds("{'haveExpireItem': [5, 0]}") && Holds("{'haveExpireItem': [5, 3000000000.0]}"));
+        Assert.False(Holds("{'haveExpireItem': [5, 60]}") || Holds("{'haveExpireItem': [6, 0]}"));
     }
 
     [Fact]

@@ -23,8 +23,8 @@ public class GroupFightAnaliticsEvent : CompositeEvent<GroupFightAnaliticsEvent.
         /// </summary>
         public Args(GroupFightEventType groupFightEventType) {
             UserLevel = UserStorage.Get.CurrentUser.GetLevel();
-            PartyMembers = UserStorage.Get.CurrentUser.partyData != null
-                ? UserStorage.Get.CurrentUser.partyData.GetPartyMembersCount()
+            PartyMembers = UserStorage.Get.CurrentParty.Party != null
+                ? UserStorage.Get.CurrentParty.Party.GetPartyMembersCount()
                 : 0;
             CurrentGroupFightEventType = groupFightEventType;
         }

@@ -8,6 +8,7 @@ public static class TransportHelper
     {
         public int Id;
         public BeltItemsHelper beltItemsHelper;
+        public System.Collections.Generic.Dictionary<string, EffectVO> effects = new System.Collections.Generic.Dictionary<string, EffectVO>();
     }
 
     public static Player LocalPlayer { get; set; }

@@ -12,7 +12,7 @@ namespace UnityEngine
         KeypadEnter = 271
     }
 
-    public static class Input
+    public static partial class Input
     {
         internal static readonly Dictionary<KeyCode, int> DownFrames = new Dictionary<KeyCode, int>();
 

@@ -20,7 +20,7 @@ namespace GARDETOR.GOB.JsTree
 		/// </summary>
 		public override bool Invoke (IContext context)
 		{
-			var player = TransportWrapper.Get.LocalPlayer;
+			var player = TransportHelper.LocalPlayer;
 
 			if (player == null)
 				return false;

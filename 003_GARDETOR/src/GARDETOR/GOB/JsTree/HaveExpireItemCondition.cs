@@ -27,7 +27,7 @@ namespace GARDETOR.GOB.JsTree
 					double time = ((JsMethod<double>)this.value).Invoke(context);
 					// Zero accepts any expiring item; otherwise, with server time 1000 and time
 					// 60, expireTime 1050 passes and 1060 does not.
-					return time == 0 ? true : item.expireTime < LuasrvDispatcher.Get.GetServerTime() + time;
+					return time == 0 ? true : item.expireTime < PrideRen.Net.ServiceManager.MainService.GetServerTime() + time;
 				}
 
 				return false;

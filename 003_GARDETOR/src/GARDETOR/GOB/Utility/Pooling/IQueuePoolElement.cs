@@ -1,6 +1,5 @@
 using GARDETOR.GOB.UI;
 using UnityEngine;
-using UnityEngine.Events;
 
 namespace GARDETOR.GOB.Utility.Pooling
 {

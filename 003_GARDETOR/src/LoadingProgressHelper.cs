@@ -1,0 +1,9 @@
+/// <summary>
+/// Reports the loading's progress through its stages (StageLoadingEvent, IPreloader).
+/// </summary>
+public class LoadingProgressHelper
+{
+    public enum EStage
+    {
+    }
+}

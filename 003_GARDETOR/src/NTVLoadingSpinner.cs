@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The loading window's spinner (ILoadingWindow).
+/// </summary>
+public class NTVLoadingSpinner : MonoBehaviour
+{
+}
