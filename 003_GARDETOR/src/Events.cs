@@ -19,4 +19,12 @@ public class Events
     /// The ids of the items that the event offers.
     /// </summary>
     public AmfArray items;
+
+    /// <summary>
+    /// The event's decorations for the event window (named by eventSettings), or null.
+    /// </summary>
+    public EventDecorations Decoration
+    {
+        get { return ContentMap.Instance.eventDecorations.GetObjectByKey(eventSettings); }
+    }
 }

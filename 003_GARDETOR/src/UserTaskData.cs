@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 public class UserTaskData
 {
@@ -40,11 +39,11 @@ public class UserTaskData
     }
 
     /// <summary>
-    /// The first goal not yet reached, in the order of the goals' templates; null when none is left.
+    /// The first goal not reached yet, or null when all are.
     /// </summary>
     public GoalData ActiveGoal
     {
-        get { return goals.Where(goal => !goal.reached && goal.UserTaskGoal != null).OrderBy(goal => goal.UserTaskGoal.order).FirstOrDefault(); }
+        get { return goals != null ? goals.Find(goal => !goal.reached) : null; }
     }
 
     /// <summary>
@@ -73,11 +72,11 @@ public class UserTaskData
         }
 
         /// <summary>
-        /// The count that reaches the goal (its template's hintCounter).
+        /// The count that reaches the goal (its hintCounter), 0 for an unknown goal.
         /// </summary>
         public int MaxCount
         {
-            get { return UserTaskGoal.hintCounter; }
+            get { return UserTaskGoal != null ? UserTaskGoal.hintCounter : 0; }
         }
 
         public float Progress

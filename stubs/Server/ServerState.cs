@@ -75,6 +75,11 @@ namespace StandInServers
         /// What each chest gives when opened: chest item id to (item id to count).
         /// </summary>
         public TreeNode ChestDrops;
+
+        /// <summary>
+        /// The other players of each rating (by rating id): their mini data with their value.
+        /// </summary>
+        public TreeNode Ratings;
         public int Env;
         public bool Maintenance;
         public string AuthUrl;
@@ -89,6 +94,7 @@ namespace StandInServers
                 Content = data.ExtractNode("content"),
                 NewUser = data.ExtractNode("newUser"),
                 ChestDrops = data.ExtractNodeSafe("chestDrops"),
+                Ratings = data.ExtractNode("ratings"),
             };
             state.Chat.AddRange(data.ExtractNodeSafe("chat").ListValue ?? new List<TreeNode>());
             foreach (TreeNode item in data.ExtractNode("accounts").ListValue)
@@ -108,6 +114,9 @@ namespace StandInServers
             return state;
         }
 
+        /// <summary>
+        /// A user with the new user's records of the data file; events there with no start begin now.
+        /// </summary>
         public User AddUser(string nick, Account account)
         {
             var user = new User
@@ -119,6 +128,13 @@ namespace StandInServers
             };
             user.Profile["id"] = new TreeNode(user.Id);
             user.Profile["nick"] = new TreeNode(nick);
+            foreach (TreeNode userEvent in user.Data.ExtractNodeSafe("userEvents").DictionaryValue?.Values ?? Enumerable.Empty<TreeNode>())
+            {
+                if (userEvent.ExtractDouble("started") == 0)
+                {
+                    userEvent.DictionaryValue["started"] = new TreeNode((double)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+                }
+            }
             Users.Add(user);
             Attach(user, account);
             return user;
