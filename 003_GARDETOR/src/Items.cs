@@ -127,7 +127,8 @@ public class Items
     }
 
     /// <summary>
-    /// What the item is worth back (a refund of it pays this): item to count, from destroyCost.
+    /// What destroying the item comes to (the keys a chest takes, what a refund of it pays back):
+    /// item to count, from destroyCost.
     /// </summary>
     public Dictionary<Items, int> DestroyCost
     {
