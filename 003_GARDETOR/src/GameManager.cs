@@ -48,6 +48,7 @@ public partial class GameManager : MonoBehaviour
         GlobalChatController.Get.Init();
         MailController.Get.Init();
         PrideRen.EventModel.GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Subscribe(CustomDataController.Get.Load, true);
+        RewardController.Get.Init();
 
         Integrations = new IntegrationHub(new IntegrationFacebook(), new IntegrationDevToDev(), new IntegrationAppsFlyer());
         MetricsManagerInitializer.InitializeManager(Integrations);
@@ -55,6 +56,7 @@ public partial class GameManager : MonoBehaviour
         {
             integration.Initialize();
         }
+        GameEventsController.Get.Init();
 
         var settings = CommandLineCustomArgsReader.GetCustomArguments();
         string cacheFolder, bundlesUrl, manifestUrl;
@@ -96,6 +98,7 @@ public partial class GameManager : MonoBehaviour
         Logs.Add("GameManager: shutting down", LoggerLevel.SYSTEM);
         MetricsManager.Get.Clear();
         GlobalChatController.Get.Stop();
+        GameEventsController.Get.Deinit();
         _loggingModule?.Dispose();
         if (Get == this)
         {

@@ -4,7 +4,7 @@ using PrideRen.EventModel;
 using PrideRen.StreamSerialization.TreeNodeContainer;
 
 /// <summary>
-/// The signed-in user's own data: their items, tasks, buffs and events.
+/// The signed-in user's own data: their items, tasks, buffs, events and friends.
 /// </summary>
 public class UserDataMap
 {
@@ -14,12 +14,13 @@ public class UserDataMap
     /// <summary>
     /// Keyed by the task's template id.
     /// </summary>
-    public readonly ObjectStorage<int, UserTaskData> userTaskStorage = new ObjectStorage<int, UserTaskData>((key, task) => task.tplId);
+    public readonly UserTaskStorage userTaskStorage = new UserTaskStorage();
     public readonly UserBuffStorage userBuffStorage = new UserBuffStorage();
     /// <summary>
     /// Keyed by the event's id, which is the content event's.
     /// </summary>
-    public readonly ObjectStorage<int, UserEventData> userEventStorage = new ObjectStorage<int, UserEventData>((key, userEvent) => userEvent.id);
+    public readonly UserEventStorage userEventStorage = new UserEventStorage();
+    public readonly UserFriendStorage userFriendStorage = new UserFriendStorage();
 
     public static UserDataMap Instance
     {
@@ -28,8 +29,9 @@ public class UserDataMap
 
     /// <summary>
     /// Fills UserStorage.Get.CurrentUser from the "user" record of the user's data tree and the
-    /// storages from its collections "userItems", "userTasks", "userBuffs" and "userEvents" (each a
-    /// dictionary or a list of records); a missing collection empties its storage.
+    /// storages from its collections "userItems", "userTasks", "userBuffs", "userEvents" and
+    /// "userFriends" (each a dictionary or a list of records); a missing collection empties its storage.
+    /// The user's clan and party come from the records "userClan" and "userParty".
     /// </summary>
     public void Load(TreeNode userTree)
     {
@@ -38,6 +40,7 @@ public class UserDataMap
         userTaskStorage.Load(userTree.ExtractNode("userTasks"));
         userBuffStorage.Load(userTree.ExtractNode("userBuffs"));
         userEventStorage.Load(userTree.ExtractNode("userEvents"));
+        userFriendStorage.Load(userTree.ExtractNode("userFriends"));
         UserStorage.Get.CurrentClan.Load(userTree.ExtractNode("userClan"));
         UserStorage.Get.CurrentParty.Load(userTree.ExtractNode("userParty"));
     }
@@ -46,7 +49,8 @@ public class UserDataMap
     /// Takes what the game server changed, in the shape of the user's data tree: a "user" record
     /// updates CurrentUser (UpdateUserAttrEvent); in "userItems" and "userTasks" each record is added
     /// or updated, and a null one removed (UserItemDataChangedEvent for each item, then
-    /// UserTaskListUpdatedEvent once).
+    /// UserTaskListUpdatedEvent once); "userEvents" likewise (UserEventStorage.Change); a "userClan"
+    /// or "userParty" record replaces the user's clan or party.
     /// </summary>
     public void Change(TreeNode changes)
     {
@@ -74,6 +78,7 @@ public class UserDataMap
             }
             GlobalEvents.GetEvent<UserTaskListUpdatedEvent>().Publish();
         }
+        userEventStorage.Change(changes.ExtractNode("userEvents"));
         if (changes.ExtractNode("userClan") != null)
         {
             UserStorage.Get.CurrentClan.Load(changes.ExtractNode("userClan"));

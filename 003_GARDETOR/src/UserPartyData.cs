@@ -14,8 +14,11 @@ public class UserPartyData
         return leaderId == UserStorage.Get.CurrentUser.id;
     }
 
+    /// <summary>
+    /// The members, the leader among them; 0 before they are read.
+    /// </summary>
     public int GetPartyMembersCount()
     {
-        return partyMembersMap.Count;
+        return partyMembersMap == null ? 0 : partyMembersMap.Count;
     }
 }

@@ -5,11 +5,16 @@ namespace GARDETOR.GOB.Utilities
     public static class DateTimeUtils
     {
         /// <summary>
-        /// The local time of a Unix time in seconds.
+        /// Now, in Unix seconds.
         /// </summary>
+        public static double UnixTimeNow()
+        {
+            return (DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds;
+        }
+
         public static DateTime UnixTimestampToLocalDateTime(double timestamp)
         {
-            return DateTimeOffset.FromUnixTimeMilliseconds((long)(timestamp * 1000)).LocalDateTime;
+            return DateTime.UnixEpoch.AddSeconds(timestamp).ToLocalTime();
         }
     }
 }
