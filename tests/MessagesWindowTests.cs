@@ -24,6 +24,9 @@ public class MessagesWindowTests
         {
             var news = Object.Instantiate(Prefab("NTVNewsWrapper"), prefab.transform).GetComponent<NTVNewsWrapper>();
             news.newsPrefab.gameObject.AddComponent<UIDragScrollView>();
+            var clanChat = Object.Instantiate(Prefab("NTVClansWrapper"), prefab.transform).GetComponent<NTVClansWrapper>();
+            clanChat.chatMessagePrefab.gameObject.AddComponent<UIDragScrollView>();
+            clanChat.parentWindow = prefab.GetComponent<NTVMessagesWindow>();
             prefab.GetComponent<NTVMessagesWindow>().navigationMenu.ElementPrefab = Prefab("MSGWindowMenuItem").GetComponent<MSGWindowMenuItem>();
         }
         NTVMessagesWindow.Show();
@@ -88,6 +91,64 @@ public class MessagesWindowTests
             Click(block.expandButton);
             Assert.False(block.bodyExpanded.gameObject.activeSelf);
             Assert.Equal(block.closedHeight, block.wrapper.height);
+        }
+    }
+
+    private static NTVClanChatBlock[] ChatBlocks(NTVClansWrapper chat)
+    {
+        return chat.chatContent.GetComponentsInChildren<NTVClanChatBlock>();
+    }
+
+    private static void Send(NTVClansWrapper chat, string text)
+    {
+        chat.input.value = text;
+        Click(chat.send);
+    }
+
+    [Fact]
+    public void ClanChatShowsTheClansMessagesAndSendsWithinItsLimits()
+    {
+        using (var game = new StartedGame())
+        {
+            UserStorage.Get.CurrentClan.createClan.Do(new ClanCreateCommandData("Iron Wolves", 1, ClanCreateCommandData.JoinModes.None, "IRW", 1, 0));
+            StartedGame.RunUntil(() => UserStorage.Get.CurrentClan.isClanMember);
+            new SendChatMessageLuasrvCommand("first", ChatPreset.Clan.MainChannel).PrepareAndSend();
+            ChatTests.Flush();
+            var window = ShowMessages();
+            window.navigationMenu.SelectElement(1, -1, true);
+            var chat = window.GetComponentInChildren<NTVClansWrapper>();
+            Assert.Equal(new[] { "first" }, ChatBlocks(chat).Select(b => b.typingStuff.text));
+            Assert.Equal("You", ChatBlocks(chat)[0].nick.text);
+
+            StartedGame.RunUntil(() => Time.time > 2f);
+            Send(chat, "");
+            Assert.Equal("This message cannot be sent", NeoNotificationWidget.instance.label.text);
+            Send(chat, "hello clan");
+            StartedGame.RunUntil(() => ChatBlocks(chat).Length == 2);
+            Assert.Equal(new[] { "hello clan", "first" }, ChatBlocks(chat).Select(b => b.typingStuff.text));
+            Assert.Equal(ChatPreset.Clan.MainChannel, game.State.Chat.Last().ExtractInt("channel"));
+
+            Send(chat, "again");
+            Assert.Equal("You are sending messages too often", NeoNotificationWidget.instance.label.text);
+            Assert.Equal("again", chat.input.value);
+        }
+    }
+
+    [Fact]
+    public void ClanChatWithoutAClanOffersToFindOne()
+    {
+        using (new StartedGame())
+        {
+            var window = ShowMessages();
+            window.navigationMenu.SelectElement(1, -1, true);
+            var chat = window.GetComponentInChildren<NTVClansWrapper>();
+            Assert.True(chat.findClanButton.gameObject.activeSelf);
+            Assert.False(chat.input.enabled);
+
+            Click(chat.findClanButton);
+            Engine.Step();
+            Assert.False(WindowManager.Get.HasWindow(NTVMessagesWindow.windowType));
+            Assert.True(WindowManager.Get.WindowOfTypeIsOpen(ClansWindow.windowType));
         }
     }
 }

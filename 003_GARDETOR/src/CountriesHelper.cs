@@ -5,13 +5,13 @@ public static class CountriesHelper
 {
     public enum NoCountryBehaviour
     {
-        Hide,
+        ShowNothing,
         ShowDefault
     }
 
     /// <summary>
     /// Puts the flag of the country code on the texture. For a code with no country, ShowDefault
-    /// leaves the texture blank and Hide hides it.
+    /// leaves the texture blank and ShowNothing hides it.
     /// </summary>
     public static void LoadFlagInTexture(UITexture texture, string countryCode, NoCountryBehaviour noCountryBehaviour)
     {

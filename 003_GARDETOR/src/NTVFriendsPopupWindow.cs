@@ -58,6 +58,25 @@ public class NTVFriendsPopupWindow : BaseWindow
             () => new PartyInviteLuasrvCommand { userId = player.userId, typeTplId = party != null ? party.typeTplId : 0 }.PrepareAndSend());
     }
 
+    /// <summary>
+    /// The party invite the player cannot get; a click tells why (possibleError).
+    /// </summary>
+    public static PopupMetaItem CreateInviteToGroupButtonBlocked(ChatDataVO player)
+    {
+        return new PopupMetaItem(Lang.Text("ui.context.party.invite"), () => NeoNotificationWidget.instance.Show(player.possibleError));
+    }
+
+    public static PopupMetaItem CreateKickFromPartyButton(ChatDataVO player)
+    {
+        return new PopupMetaItem(Lang.Text("ui.context.party.remove"), () => UserStorage.Get.CurrentParty.RemovePlayer(player));
+    }
+
+    public static PopupMetaItem CreateKickFromClanButton(ChatDataVO player)
+    {
+        ClanViewController clan = UserStorage.Get.CurrentClan;
+        return new PopupMetaItem(Lang.Text("ui.context.clan.remove_from_clan"), () => clan.removeMember.Do(clan.GetMemberByUserId(player.userId)));
+    }
+
     public static PopupMetaItem CreateInviteToClanButton(ChatDataVO player)
     {
         return new PopupMetaItem(Lang.Text("ui.context.clan.invite_to_clan"), () => new ClanInviteLuasrvCommand(player.userId).PrepareAndSend());

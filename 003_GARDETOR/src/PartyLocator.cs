@@ -73,15 +73,16 @@ public class PartyLocator
     }
 
     /// <summary>
-    /// Whether the player may be invited: anyone but the user who is not in the party already.
+    /// Whether the player may be invited: anyone but the user who is not in the party already; else
+    /// why not.
     /// </summary>
     public Result<string, bool> CanInviteToParty(ChatDataVO player)
     {
         if (player.IsSelf)
         {
-            return false;
+            return Lang.Text("error.party.self");
         }
-        return Find(player) == null;
+        return Find(player) == null ? (Result<string, bool>)true : Lang.Text("error.party.in_party");
     }
 
     /// <summary>

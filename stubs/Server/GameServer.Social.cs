@@ -261,7 +261,7 @@ namespace StandInServers
         private TreeNode Members(List<int> ids)
         {
             return new TreeNode(ids.ToDictionary(id => id.ToString(), id => ServerState.Map(("id", id), ("online", Clients(c => c.User != null && c.User.Id == id).Count > 0),
-                ("userMiniData", ServerState.Map(("userId", id), ("nick", UserById(id).Nick))))));
+                ("userMiniData", ServerState.Map(("id", id), ("nick", UserById(id).Nick))))));
         }
 
         private void PushClan(TreeNode clan, params User[] left)

@@ -11,6 +11,11 @@ namespace GARDETOR.GOB.Codegen
         public int avatarId;
         public ClanChatDataVO clanInfo;
 
+        /// <summary>
+        /// Why the player cannot be invited to the user's party, when a check said so.
+        /// </summary>
+        public string possibleError;
+
         public ChatDataVO()
         {
         }
