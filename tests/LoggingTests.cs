@@ -46,7 +46,7 @@ public class LoggingTests : IDisposable
         Logs.Add("game says hello", LoggerLevel.INFO);
         Engine.Reset();
 
-        string log = File.ReadAllText(Path.Combine(_folder, "Logs", "game.log"));
+        string log = File.ReadAllText(Path.Combine(_folder, "Logs", "logger.log"));
         Assert.Contains("[UNITY_WARNING] engine says hello", log);
         Assert.Contains("[INFO] game says hello", log);
         Assert.False(Logs.IsInitiated);

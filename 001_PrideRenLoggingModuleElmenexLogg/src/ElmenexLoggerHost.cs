@@ -41,7 +41,7 @@ namespace PrideRen.LoggingModule.ElmenexLogging
             this.initiatorType = initiatorType;
         }
 
-        void LogAction(string condition, string stackTrace, UnityEngine.LogType type)
+        protected void LogAction(string condition, string stackTrace, UnityEngine.LogType type)
         {
             // Drops messages logged while a message is already being forwarded, so a log written
             // during Logs.Add cannot recurse back in here.

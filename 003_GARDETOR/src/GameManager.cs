@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using evbenia.UI;
 using PrideRen.EventModelUtils;
-using PrideRen.LoggingModule.ElmenexLogging;
+using GARDETOR.GOB.Logging;
 using PrideRen.Threading;
 using PrideRen.Threading.Dispatching;
 using PrideRen.ResourceSystem;
@@ -27,7 +27,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public GameObject selfPlayerGO;
 
-    private ElmenexLoggerForUnity _loggingModule;
+    private BoomLogger _loggingModule;
     private IDispatcher _dispatcher;
     private GameSession _session;
 
@@ -36,8 +36,7 @@ public class GameManager : MonoBehaviour
         Get = this;
         DontDestroyOnLoad(gameObject);
 
-        string logFile = Path.Combine(Application.persistentDataPath, "Logs", "game.log");
-        _loggingModule = new ElmenexLoggerForUnity(new ElmenexLogger(logFile, 3, 300, 600, 100, 100, true, null));
+        _loggingModule = new BoomLogger();
         _loggingModule.Init();
         Logs.Add("GameManager: logging started", LoggerLevel.SYSTEM);
 

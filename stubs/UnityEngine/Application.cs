@@ -17,7 +17,7 @@ namespace UnityEngine
         LinuxEditor = 16
     }
 
-    public static class Application
+    public static partial class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
 

@@ -120,6 +120,7 @@ namespace UnityEngine
             _fixedAccumulator = 0f;
             SceneManager.ResetScenes();
             Input.DownFrames.Clear();
+            Application.ClearLogCallbacks();
         }
 
         /// <summary>Runs an action on the main thread at the start of the next frame.</summary>

@@ -7,7 +7,7 @@ namespace GARDETOR.GOB.Logging
     /// <summary>
     /// Unity host for the logger
     /// </summary>
-    public partial class BoomLoggerHost : MonoBehaviour
+    public partial class BoomLoggerHost : PrideRen.LoggingModule.ElmenexLogging.ElmenexLoggerHost
     {
         private int initThreadId = -100;
         private Type initiatorType;
