@@ -10,7 +10,7 @@ namespace GARDETOR.GOB.Ads.RewardedVideo
         string Code { get; }
         bool IsEnabled { get; set; }
         bool IsAvailable { get; }
-        RewardedVideoState State { get; }
+        StateType State { get; }
         IRewardedVideoRequestHandler RequestHandler { get; set; }
 
         event Action<IRewardedVideo, RequestResult<bool>> Requested;
