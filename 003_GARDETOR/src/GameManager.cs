@@ -45,6 +45,7 @@ public partial class GameManager : MonoBehaviour
         PrideRen.EventModel.GlobalEvents.GetEvent<ContentTreeLoadedEvent>().Subscribe(ContentMap.Instance.Load, true);
         PrideRen.EventModel.GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Subscribe(UserDataMap.Instance.Load, true);
         GlobalChatController.Get.Init();
+        SaleBundlesController.Get.Init();
 
         Integrations = new IntegrationHub(new IntegrationFacebook(), new IntegrationDevToDev(), new IntegrationAppsFlyer());
         MetricsManagerInitializer.InitializeManager(Integrations);

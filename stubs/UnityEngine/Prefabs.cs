@@ -263,7 +263,7 @@ namespace UnityEngine
 
         /// <summary>The fields Unity would save: public or [SerializeField], not static, readonly or [NonSerialized],
         /// declared below the engine's own Component classes.</summary>
-        private static IEnumerable<FieldInfo> SerializedFields(Type type)
+        internal static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
             for (var t = type; t != null && t != typeof(object) && t != typeof(Object) && t != typeof(Component)
                 && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
