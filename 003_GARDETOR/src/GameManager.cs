@@ -30,6 +30,7 @@ public partial class GameManager : MonoBehaviour
     private BoomLogger _loggingModule;
     private IDispatcher _dispatcher;
     private GameSession _session;
+    private FightConnectionWatcher _fightConnectionWatcher = new FightConnectionWatcher();
 
     private void Awake()
     {
@@ -46,6 +47,7 @@ public partial class GameManager : MonoBehaviour
         PrideRen.EventModel.GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Subscribe(UserDataMap.Instance.Load, true);
         GlobalChatController.Get.Init();
         SaleBundlesController.Get.Init();
+        _fightConnectionWatcher.Initialize();
 
         Integrations = new IntegrationHub(new IntegrationFacebook(), new IntegrationDevToDev(), new IntegrationAppsFlyer());
         MetricsManagerInitializer.InitializeManager(Integrations);
