@@ -32,7 +32,7 @@ using SceneInfo = GARDETOR.ResourceSystem.Models.SceneInfo;
 /// </summary>
 public class ResourceSystemTests : IDisposable
 {
-    private static readonly byte[] StarPng = { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 32, 0, 0, 0, 16, 8, 6, 0, 0, 0 };
+    internal static readonly byte[] StarPng = { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 32, 0, 0, 0, 16, 8, 6, 0, 0, 0 };
 
     private readonly Dictionary<string, byte[]> _served = new Dictionary<string, byte[]>();
     private readonly Dictionary<string, int> _hits = new Dictionary<string, int>();
@@ -55,10 +55,10 @@ public class ResourceSystemTests : IDisposable
         ThreadPool.QueueUserWorkItem(_ => Serve());
 
         var manifest = new AssetBundleManifest();
-        AddBundle(manifest, "textures", Zip("textures", "icons/star.png", StarPng), "star");
-        AddBundle(manifest, "ui", Zip("ui", "panel.txt", Encoding.UTF8.GetBytes("panel text")), "panel", "ghost");
-        AddBundle(manifest, "scenes", Zip("scenes", "arena.unity", new byte[0]), "arena");
-        AddBundle(manifest, "props", Zip("props", "crate.prefab", new byte[0]), "crate");
+        AddBundle(manifest, "textures", Bundles.Zip("textures", "icons/star.png", StarPng), "star");
+        AddBundle(manifest, "ui", Bundles.Zip("ui", "panel.txt", Encoding.UTF8.GetBytes("panel text")), "panel", "ghost");
+        AddBundle(manifest, "scenes", Bundles.Zip("scenes", "arena.unity", new byte[0]), "arena");
+        AddBundle(manifest, "props", Bundles.Zip("props", "crate.prefab", new byte[0]), "crate");
         AddBundle(manifest, "huge", null, "big").Size = long.MaxValue / 4;
         AddBundle(manifest, "lost", null, "gone").Size = 10;
         AddAsset(manifest, "star");
@@ -343,20 +343,6 @@ public class ResourceSystemTests : IDisposable
         var asset = new AssetInfo { Name = name, GameAssetTypeTag = "test" };
         asset.Dependencies.AddRange(dependencies);
         manifest.AssetInfos.Add(name, asset);
-    }
-
-    private static byte[] Zip(string bundleName, string entryName, byte[] content)
-    {
-        var stream = new MemoryStream();
-        using (var zip = new ZipArchive(stream, ZipArchiveMode.Create, true))
-        {
-            zip.Comment = bundleName;
-            using (var entry = zip.CreateEntry(entryName).Open())
-            {
-                entry.Write(content, 0, content.Length);
-            }
-        }
-        return stream.ToArray();
     }
 
     private void Serve()

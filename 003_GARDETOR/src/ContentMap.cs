@@ -39,6 +39,7 @@ public class ContentMap
     public readonly ContentStorage<ChatDecorations> chatDecorations = new ContentStorage<ChatDecorations>();
     public readonly ContentValue<ClanSettings> clanSettings = new ContentValue<ClanSettings>();
     public readonly ContentValue<TutorialSettings> tutorialSettings = new ContentValue<TutorialSettings>();
+    public readonly ContentStorage<TutorialNodeTips> tutorialNodeTips = new ContentStorage<TutorialNodeTips>();
 
     public static ContentMap Instance
     {
@@ -85,6 +86,7 @@ public class ContentMap
         Load(chatDecorations, contentTree);
         clanSettings.Load(Table<ClanSettings>(contentTree));
         tutorialSettings.Load(Table<TutorialSettings>(contentTree));
+        Load(tutorialNodeTips, contentTree);
     }
 
     private static void Load<T>(ObjectStorage<int, T> table, TreeNode contentTree) where T : class

@@ -21,5 +21,13 @@ namespace GARDETOR.GOB
         public string tipPic;
         public int tipTarget;
         public List<int> tipPics;
+
+        /// <summary>
+        /// The content's tips named by tipPics, in a new list.
+        /// </summary>
+        public List<TutorialNodeTips> Tips
+        {
+            get { return tipPics.ConvertAll(ContentMap.Instance.tutorialNodeTips.GetObjectByKey); }
+        }
     }
 }
