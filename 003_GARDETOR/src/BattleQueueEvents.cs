@@ -20,3 +20,8 @@ public class FightConnectInfoEvent : CompositeEvent {}
 public class LeaveQueueEvent : CompositeEvent {}
 
 public class FightLoaded : CompositeEvent {}
+
+/// <summary>
+/// The player left the battle room.
+/// </summary>
+public class LeaveRoomEvent : CompositeEvent {}
