@@ -48,6 +48,7 @@ public partial class GameManager : MonoBehaviour
         GlobalChatController.Get.Init();
         SaleBundlesController.Get.Init();
         _fightConnectionWatcher.Initialize();
+        new GameObject(typeof(AndroidNativePluginController).Name).AddComponent<AndroidNativePluginController>();
 
         Integrations = new IntegrationHub(new IntegrationFacebook(), new IntegrationDevToDev(), new IntegrationAppsFlyer());
         MetricsManagerInitializer.InitializeManager(Integrations);

@@ -2,7 +2,7 @@
 // text is laid out in cells of half the font size wide and one font size high (NGUIText).
 using UnityEngine;
 
-public class UILabel : UIWidget
+public class UILabel : UIWidget, ITextHolder
 {
     [SerializeField]
     private string mText = string.Empty;
