@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using PrideRen.EventModel;
-using GI.Serialization.CS.Framework;
 using UnityEngine;
 
 /// <summary>

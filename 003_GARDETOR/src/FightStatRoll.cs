@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using PrideRen;
-using PrideRen.Commands.Net;
 using PrideRen.Data.Commands;
 using evbenia.collections.generic;
 using UnityEngine;
@@ -192,7 +191,7 @@ public sealed class FightStatRoll {
 
 					if (buyItem != null) {
 						ElmenexHelpers.SafeAction(() => {
-							BankThinInfoWindow.Show(buyItem);
+							NTVBankThinInfoWindow.Show(buyItem);
 						}, true);
 					}
 				});

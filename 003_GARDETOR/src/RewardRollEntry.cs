@@ -125,9 +125,9 @@ public partial class RewardRollEntry : PlainCacheWidget {
         // Money always shows its count with a sign, for example "+50" with a currency suffix.
         // Other items show a count only when it is above 1.
         if (count > 0) {
-            if (item.Item.isMoney(true)) {
+            if (item.Item.isMoney()) {
                 var moneyTypeDescription = ContentMap.Get.moneyTypesStorage
-                    .SearchUnique<int>(0, item.TemplateID);
+                    .GetObjects().Find(money => money.itemId == item.TemplateID);
                 var currencySuffix = moneyTypeDescription.TextLiteral;
                 if (!string.IsNullOrEmpty(currencySuffix)) {
                     itemCount = string.Format("{0:+#;-#;0} {1}" , count, currencySuffix);

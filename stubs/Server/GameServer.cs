@@ -55,6 +55,7 @@ namespace StandInServers
                 { "replaceItem", ReplaceItem },
                 { "skinItem", SkinItem },
                 { "useIdItem", UseItem },
+                { "roll", Roll },
                 { "payment", (client, command) => Error("Payment not verified") },
             };
         }
@@ -333,24 +334,77 @@ namespace StandInServers
                 }
                 delta[offer.ExtractInt("itemId")] = delta.GetValueOrDefault(offer.ExtractInt("itemId")) + bought.Value.IntValue;
             }
-            if (delta.Any(d => d.Value < 0 && Items(client.User).Where(r => Template(r) == d.Key).Sum(r => Count(r, "bag")) < -d.Value))
+            return ChangeBag(client.User, delta) ? ServerState.Map(("status", true)) : Error("Not enough money");
+        }
+
+        /// <summary>
+        /// Adds the counts (item template to count, negative to take) to the user's bag, unless the
+        /// bag holds too few of an item taken.
+        /// </summary>
+        private bool ChangeBag(User user, Dictionary<int, int> delta)
+        {
+            if (delta.Any(d => d.Value < 0 && Items(user).Where(r => Template(r) == d.Key).Sum(r => Count(r, "bag")) < -d.Value))
             {
-                return Error("Not enough money");
+                return false;
             }
             var changed = new Dictionary<string, TreeNode>();
             foreach (var d in delta)
             {
-                TreeNode record = Items(client.User).FirstOrDefault(r => Template(r) == d.Key);
+                TreeNode record = Items(user).FirstOrDefault(r => Template(r) == d.Key);
                 if (record == null)
                 {
-                    string id = (Items(client.User).Select(r => int.Parse(r.ExtractString("id"))).DefaultIfEmpty(0).Max() + 1).ToString();
+                    string id = (Items(user).Select(r => int.Parse(r.ExtractString("id"))).DefaultIfEmpty(0).Max() + 1).ToString();
                     record = ServerState.Map(("id", id), ("tpl", ServerState.Map(("id", d.Key))), ("place", ServerState.Map()));
-                    client.User.Data.ExtractNode("userItems").DictionaryValue[id] = record;
+                    user.Data.ExtractNode("userItems").DictionaryValue[id] = record;
                 }
                 Put(changed, record, "bag", Count(record, "bag") + d.Value);
             }
-            ChangeUserData(client.User, ServerState.Map(("userItems", new TreeNode(changed))));
-            return ServerState.Map(("status", true));
+            ChangeUserData(user, ServerState.Map(("userItems", new TreeNode(changed))));
+            return true;
+        }
+
+        /// <summary>
+        /// Ends a fight of the user with rolls of the roll group, the first free ones costing nothing,
+        /// and gives them as the fight's reward tells them to the client.
+        /// </summary>
+        public TreeNode GiveFightRoll(User user, int rollGroupId, int free, int rolls)
+        {
+            lock (_state.Sync)
+            {
+                user.Roll = new FightRoll { GroupId = rollGroupId, Free = free, Rolls = rolls };
+            }
+            return ServerState.Map(("rollGroupId", rollGroupId), ("free", free), ("rolls", rolls));
+        }
+
+        /// <summary>
+        /// A roll of the user's last fight: after the free ones each costs the roll group's next
+        /// openCost in the money of openMoneyType; the prize is the group's rest item at the position
+        /// (in content order), put in the bag.
+        /// </summary>
+        private TreeNode Roll(Client client, TreeNode command)
+        {
+            FightRoll roll = client.User.Roll;
+            TreeNode group = roll == null ? null : _state.Content.ExtractNodeSafe("rollGroups").ExtractNode(roll.GroupId.ToString());
+            if (group == null || roll.Used >= roll.Rolls)
+            {
+                return Error("No rolls left");
+            }
+            var prizes = group.ExtractNodeSafe("restItems").DictionaryValue.ToList();
+            var prize = prizes[command.ExtractInt("position") % prizes.Count];
+            var delta = new Dictionary<int, int> { [int.Parse(prize.Key)] = prize.Value.IntValue };
+            int paid = roll.Used - roll.Free;
+            if (paid >= 0)
+            {
+                int money = _state.Content.ExtractNodeSafe("moneyTypes").DictionaryValue.Values
+                    .First(m => m.ExtractInt("code") == group.ExtractInt("openMoneyType")).ExtractInt("itemId");
+                delta[money] = delta.GetValueOrDefault(money) - group.ExtractNodeSafe("openCost").ListValue[paid].IntValue;
+            }
+            if (!ChangeBag(client.User, delta))
+            {
+                return Error("Not enough money");
+            }
+            roll.Used++;
+            return ServerState.Map(("items", ServerState.Map(("items", ServerState.Map((prize.Key, prize.Value))))));
         }
 
         /// <summary>

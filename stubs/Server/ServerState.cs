@@ -29,10 +29,23 @@ namespace StandInServers
         /// </summary>
         public TreeNode Data;
 
+        /// <summary>
+        /// The rolls of the user's last fight.
+        /// </summary>
+        public FightRoll Roll;
+
         public Dictionary<string, TreeNode> Profile
         {
             get { return Data.DictionaryValue["user"].DictionaryValue; }
         }
+    }
+
+    public class FightRoll
+    {
+        public int GroupId;
+        public int Free;
+        public int Rolls;
+        public int Used;
     }
 
     public class Account

@@ -13,5 +13,13 @@ namespace GARDETOR.GOB.Codegen
         public Dictionary<int, int> buyInItemId;
         public string pictureAssetName;
         public int storeGroupId;
+
+        /// <summary>
+        /// The currency's mark in a text, after an amount.
+        /// </summary>
+        public string TextLiteral
+        {
+            get { return label; }
+        }
     }
 }

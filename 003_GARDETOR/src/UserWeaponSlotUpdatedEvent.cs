@@ -1,0 +1,8 @@
+using PrideRen.EventModel;
+
+/// <summary>
+/// The user chose another weapon slot.
+/// </summary>
+public class UserWeaponSlotUpdatedEvent : CompositeEvent
+{
+}

@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using PrideRen.LuasrvMod;
+using UnityEngine;
+using Xunit;
+
+public class RewardRollTests
+{
+    public RewardRollTests()
+    {
+        Engine.Reset();
+    }
+
+    private static RewardRollEntry Entry(FightStatRoll roll, int order)
+    {
+        var entry = Object.Instantiate(Resources.Load<GameObject>("RewardRollEntry")).GetComponent<RewardRollEntry>();
+        entry.Order = order;
+        entry.SetupRoll(roll);
+        return entry;
+    }
+
+    [Fact]
+    public void FreeRollWinsThePrizeAndThePaidOneIsConfirmedAndCharged()
+    {
+        using (var game = new StartedGame())
+        {
+            var roll = new FightStatRoll(LuasrvModel.Create(game.Game.GiveFightRoll(StoreTests.Player(game), 1, 1, 2)));
+            var won = new List<(int, MetaItem, int)>();
+            roll.Setup((position, items) => won.Add((position, items[0].first, items[0].second)), null);
+
+            var free = Entry(roll, 0);
+            StoreTests.Click(free.ActionButton);
+            StartedGame.RunUntil(() => won.Count == 1);
+            free.SetupItem(won[0].Item2, won[0].Item3, true);
+            Assert.Equal(("Field kit", "+2", 500), (free.TitleLabel.text, free.ValueLabel.text, UserMoneyController.Get.GetMoney(1)));
+
+            StoreTests.Click(Entry(roll, 1).ActionButton);
+            var dialog = (BasicInfoWindow)StoreTests.Shown(BasicInfoWindow.windowType);
+            Assert.Equal("Roll again for 30?", dialog.TextLabel.text);
+            StoreTests.Click(dialog.OkButton);
+            StartedGame.RunUntil(() => won.Count == 2 && UserMoneyController.Get.GetMoney(1) == 470);
+
+            Assert.Equal((1, 103, 1), (won[1].Item1, won[1].Item2.Item.id, won[1].Item3));
+            Assert.Equal(1, UserItemsController.Get.GetUserItemCount(103, "bag"));
+            Assert.Equal(0, roll.RollsLeft);
+        }
+    }
+
+    [Fact]
+    public void PaidRollWithTooLittleMoneyOffersTheBank()
+    {
+        using (var game = new StartedGame())
+        {
+            var roll = new FightStatRoll(LuasrvModel.Create(game.Game.GiveFightRoll(StoreTests.Player(game), 1, 0, 1)));
+            roll.Setup((position, items) => { }, null);
+            StoreTests.SetBag(game, "2", 1, 20);
+            StartedGame.RunUntil(() => UserMoneyController.Get.GetMoney(1) == 20);
+
+            roll.Roll(0);
+            var dialog = (BasicInfoWindow)StoreTests.Shown(BasicInfoWindow.windowType);
+            Assert.Equal("Roll again for 30?", dialog.TextLabel.text);
+            StoreTests.Click(dialog.OkButton);
+
+            Assert.NotNull(StoreTests.Shown(NTVBankThinInfoWindow.windowType));
+            Assert.Equal(1, roll.RollsLeft);
+        }
+    }
+}
