@@ -5,7 +5,7 @@ public interface IInteractiveItemHandler
     /// </summary>
     void ApplyOnClick(ArsenalInteractiveItem item);
 
-    void ApplyOnClose(ArsenalInteractiveItem item);
+    bool ApplyOnClose(ArsenalInteractiveItem item);
 
     void Reset();
 }

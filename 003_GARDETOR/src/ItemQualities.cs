@@ -1,3 +1,5 @@
+using UnityEngine;
+
 public class ItemQualities
 {
     public int id;
@@ -9,4 +11,12 @@ public class ItemQualities
     public string colorTier;
     public string spriteName;
     public int sort;
+
+    /// <summary>
+    /// The quality's colour for texts.
+    /// </summary>
+    public Color QualityColorText
+    {
+        get { return NGUIText.ParseColor(color); }
+    }
 }

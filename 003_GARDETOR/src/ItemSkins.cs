@@ -13,4 +13,9 @@ public class ItemSkins
     public int skinItemUse;
     public int skinItemPart;
     public bool hideFromArsenal;
+
+    public ItemQualities Quality
+    {
+        get { return ContentMap.Instance.itemQualities.GetObjectByKey(quality); }
+    }
 }

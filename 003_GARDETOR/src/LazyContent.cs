@@ -13,6 +13,8 @@ public class LazyContent
         get { return _instance; }
     }
 
+    public LazyVisualContent LazyVisualContent { get; } = new LazyVisualContent();
+
     /// <summary>
     /// The video hub's feed, in content order.
     /// </summary>
