@@ -35,7 +35,7 @@ public class CheatTests
             Assert.False(viewer.IsViewerActive);
             Logs.Add("above the cheat's level", LoggerLevel.INFO);
             Assert.True(viewer.IsViewerActive);
-            Assert.Contains("[SYSTEM] GameManager: logging started", viewer.Text);
+            Assert.Contains("[UNITY_LOG] below the cheat's level", viewer.Text);
             Assert.Equal(0, logger.numberAutoactivateViewer);
         }
     }

@@ -25,7 +25,9 @@ public class FightConnectionTests
             GlobalEvents.GetEvent<FightLoaded>().Publish();
             token.Dispose();
 
-            Assert.Equal((2f, 3f, pressed), (started.timeQueueWaiting, started.timeBattleLoading, started.timeButtonPressed));
+            Assert.Equal(2f, started.timeQueueWaiting, 3);
+            Assert.Equal(3f, started.timeBattleLoading, 3);
+            Assert.Equal(pressed, started.timeButtonPressed);
         }
     }
 }

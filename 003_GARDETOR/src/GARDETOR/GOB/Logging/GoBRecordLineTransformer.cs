@@ -5,7 +5,8 @@ using PrideRen.LoggingModule.ElmenexLogging;
 namespace GARDETOR.GOB.Logging
 {
     /// <summary>
-    /// The game's log line: time, level and title, then the object, and the stack trace of errors.
+    /// The game's log line: time, level and title, then the object, and the stack trace of the game's
+    /// own errors (the engine's come with theirs).
     /// </summary>
     public class GoBRecordLineTransformer : IRecordLineTransformer
     {
@@ -16,7 +17,7 @@ namespace GARDETOR.GOB.Logging
             {
                 line += "\n" + obj;
             }
-            if (stackTrace != null && level.Value < LoggerLevel.WARNING.Value)
+            if (stackTrace != null && level.Value < LoggerLevel.UNITY_ERROR.Value)
             {
                 line += "\n" + stackTrace;
             }
