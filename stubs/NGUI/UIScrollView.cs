@@ -2,7 +2,7 @@
 // so the content never lies out of bounds; a press then a drag of the view starts a drag.
 using UnityEngine;
 
-public class UIScrollView : MonoBehaviour
+public partial class UIScrollView : MonoBehaviour
 {
     public delegate void OnDragNotification();
 
