@@ -57,6 +57,7 @@ public partial class GameManager : MonoBehaviour
         {
             integration.Initialize();
         }
+        GameEventsController.Get.Init();
 
         var settings = CommandLineCustomArgsReader.GetCustomArguments();
         string cacheFolder, bundlesUrl, manifestUrl;
@@ -98,6 +99,7 @@ public partial class GameManager : MonoBehaviour
         Logs.Add("GameManager: shutting down", LoggerLevel.SYSTEM);
         MetricsManager.Get.Clear();
         GlobalChatController.Get.Stop();
+        GameEventsController.Get.Deinit();
         _loggingModule?.Dispose();
         if (Get == this)
         {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 
 /// <summary>
 /// Item qualities as the item views show them.
@@ -25,5 +26,15 @@ public static class ItemQualityUtility
     public static string GetLocalizedNameForSkinsKind(ItemQualities quality)
     {
         return quality.title;
+    }
+
+    /// <summary>
+    /// Puts the item's flat picture (its lock picture when locked) on the texture, fitted inside
+    /// maxSize with its proportions.
+    /// </summary>
+    public static void LoadFlatTexture(MetaItem item, UITexture texture, bool locked, Vector2 maxSize)
+    {
+        string picture = locked ? item.Item.pictureLockAssetName : item.Item.pictureAssetName;
+        evbenia.ImageLoader.SetImage(texture, picture, customSize: maxSize, keepAspect: true);
     }
 }

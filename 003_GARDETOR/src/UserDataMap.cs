@@ -4,7 +4,7 @@ using PrideRen.EventModel;
 using PrideRen.StreamSerialization.TreeNodeContainer;
 
 /// <summary>
-/// The signed-in user's own data: their items, tasks, buffs and events.
+/// The signed-in user's own data: their items, tasks, buffs, events and friends.
 /// </summary>
 public class UserDataMap
 {
@@ -19,7 +19,8 @@ public class UserDataMap
     /// <summary>
     /// Keyed by the event's id, which is the content event's.
     /// </summary>
-    public readonly ObjectStorage<int, UserEventData> userEventStorage = new ObjectStorage<int, UserEventData>((key, userEvent) => userEvent.id);
+    public readonly UserEventStorage userEventStorage = new UserEventStorage();
+    public readonly UserFriendStorage userFriendStorage = new UserFriendStorage();
 
     public static UserDataMap Instance
     {
@@ -28,8 +29,8 @@ public class UserDataMap
 
     /// <summary>
     /// Fills UserStorage.Get.CurrentUser from the "user" record of the user's data tree and the
-    /// storages from its collections "userItems", "userTasks", "userBuffs" and "userEvents" (each a
-    /// dictionary or a list of records); a missing collection empties its storage.
+    /// storages from its collections "userItems", "userTasks", "userBuffs", "userEvents" and
+    /// "userFriends" (each a dictionary or a list of records); a missing collection empties its storage.
     /// </summary>
     public void Load(TreeNode userTree)
     {
@@ -38,13 +39,14 @@ public class UserDataMap
         userTaskStorage.Load(userTree.ExtractNode("userTasks"));
         userBuffStorage.Load(userTree.ExtractNode("userBuffs"));
         userEventStorage.Load(userTree.ExtractNode("userEvents"));
+        userFriendStorage.Load(userTree.ExtractNode("userFriends"));
     }
 
     /// <summary>
     /// Takes what the game server changed, in the shape of the user's data tree: a "user" record
     /// updates CurrentUser (UpdateUserAttrEvent); in "userItems" and "userTasks" each record is added
     /// or updated, and a null one removed (UserItemDataChangedEvent for each item, then
-    /// UserTaskListUpdatedEvent once).
+    /// UserTaskListUpdatedEvent once); "userEvents" likewise (UserEventStorage.Change).
     /// </summary>
     public void Change(TreeNode changes)
     {
@@ -72,6 +74,7 @@ public class UserDataMap
             }
             GlobalEvents.GetEvent<UserTaskListUpdatedEvent>().Publish();
         }
+        userEventStorage.Change(changes.ExtractNode("userEvents"));
     }
 
     private static IEnumerable<KeyValuePair<string, TreeNode>> Records(TreeNode collection)
