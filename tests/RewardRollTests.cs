@@ -23,7 +23,7 @@ public class RewardRollTests
     {
         using (var game = new StartedGame())
         {
-            var roll = new FightStatRoll(LuasrvModel.Create(game.Game.GiveFightRoll(StoreTests.Player(game), 1, 1, 2)));
+            var roll = new FightStatRoll(LuasrvModel.Create(game.Game.GiveFightRoll(StoreTests.Player(game), 2, 1, 2)));
             var won = new List<(int, MetaItem, int)>();
             roll.Setup((position, items) => won.Add((position, items[0].first, items[0].second)), null);
 
@@ -50,7 +50,7 @@ public class RewardRollTests
     {
         using (var game = new StartedGame())
         {
-            var roll = new FightStatRoll(LuasrvModel.Create(game.Game.GiveFightRoll(StoreTests.Player(game), 1, 0, 1)));
+            var roll = new FightStatRoll(LuasrvModel.Create(game.Game.GiveFightRoll(StoreTests.Player(game), 2, 0, 1)));
             roll.Setup((position, items) => { }, null);
             StoreTests.SetBag(game, "2", 1, 20);
             StartedGame.RunUntil(() => UserMoneyController.Get.GetMoney(1) == 20);

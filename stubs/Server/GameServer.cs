@@ -335,20 +335,21 @@ namespace StandInServers
                 }
                 delta[offer.ExtractInt("itemId")] = delta.GetValueOrDefault(offer.ExtractInt("itemId")) + bought.Value.IntValue;
             }
-            return ChangeBag(client.User, delta) ? ServerState.Map(("status", true)) : Error("Not enough money");
+            if (delta.Any(d => d.Value < 0 && Items(client.User).Where(r => Template(r) == d.Key).Sum(r => Count(r, "bag")) < -d.Value))
+            {
+                return Error("Not enough money");
+            }
+            var changed = new Dictionary<string, TreeNode>();
+            AddToBag(client.User, delta, changed);
+            ChangeUserData(client.User, ServerState.Map(("userItems", new TreeNode(changed))));
+            return ServerState.Map(("status", true));
         }
 
         /// <summary>
-        /// Adds the counts (item template to count, negative to take) to the user's bag, unless the
-        /// bag holds too few of an item taken.
+        /// Adds the counts (item id to count) to the user's bag, making the records missing.
         /// </summary>
-        private bool ChangeBag(User user, Dictionary<int, int> delta)
+        private static void AddToBag(User user, Dictionary<int, int> delta, Dictionary<string, TreeNode> changed)
         {
-            if (delta.Any(d => d.Value < 0 && Items(user).Where(r => Template(r) == d.Key).Sum(r => Count(r, "bag")) < -d.Value))
-            {
-                return false;
-            }
-            var changed = new Dictionary<string, TreeNode>();
             foreach (var d in delta)
             {
                 TreeNode record = Items(user).FirstOrDefault(r => Template(r) == d.Key);
@@ -360,8 +361,6 @@ namespace StandInServers
                 }
                 Put(changed, record, "bag", Count(record, "bag") + d.Value);
             }
-            ChangeUserData(user, ServerState.Map(("userItems", new TreeNode(changed))));
-            return true;
         }
 
         /// <summary>
@@ -400,10 +399,13 @@ namespace StandInServers
                     .First(m => m.ExtractInt("code") == group.ExtractInt("openMoneyType")).ExtractInt("itemId");
                 delta[money] = delta.GetValueOrDefault(money) - group.ExtractNodeSafe("openCost").ListValue[paid].IntValue;
             }
-            if (!ChangeBag(client.User, delta))
+            if (delta.Any(d => d.Value < 0 && Items(client.User).Where(r => Template(r) == d.Key).Sum(r => Count(r, "bag")) < -d.Value))
             {
                 return Error("Not enough money");
             }
+            var changed = new Dictionary<string, TreeNode>();
+            AddToBag(client.User, delta, changed);
+            ChangeUserData(client.User, ServerState.Map(("userItems", new TreeNode(changed))));
             roll.Used++;
             return ServerState.Map(("items", ServerState.Map(("items", ServerState.Map((prize.Key, prize.Value))))));
         }
