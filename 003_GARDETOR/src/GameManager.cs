@@ -47,6 +47,7 @@ public partial class GameManager : MonoBehaviour
         PrideRen.EventModel.GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Subscribe(UserDataMap.Instance.Load, true);
         GlobalChatController.Get.Init();
         PrideRen.EventModel.GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Subscribe(CustomDataController.Get.Load, true);
+        RewardController.Get.Init();
         SaleBundlesController.Get.Init();
         _fightConnectionWatcher.Initialize();
         new GameObject(typeof(AndroidNativePluginController).Name).AddComponent<AndroidNativePluginController>();

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 public class UserTaskData
@@ -45,6 +46,14 @@ public class UserTaskData
         get { return goals != null ? goals.Find(goal => !goal.reached) : null; }
     }
 
+    /// <summary>
+    /// Its template lets it be cancelled (cancelable and cancelCondition) and it is not finished.
+    /// </summary>
+    public bool IsCancelable
+    {
+        get { return !IsFinished && UserTask.cancelable && ElmenexHelpers.IsConditionValid(UserTask.cancelCondition); }
+    }
+
     public class GoalData
     {
         public int id;
@@ -68,6 +77,19 @@ public class UserTaskData
         public int MaxCount
         {
             get { return UserTaskGoal != null ? UserTaskGoal.hintCounter : 0; }
+        }
+
+        public float Progress
+        {
+            get { return MaxCount > 0 ? (float)Math.Min(1d, count / MaxCount) : 0f; }
+        }
+
+        /// <summary>
+        /// "count/target".
+        /// </summary>
+        public string HintText
+        {
+            get { return string.Format("{0}/{1}", Math.Min(count, MaxCount), MaxCount); }
         }
     }
 }

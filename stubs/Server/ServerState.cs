@@ -84,6 +84,10 @@ namespace StandInServers
         public readonly List<TreeNode> Chat = new List<TreeNode>();
         public TreeNode Content;
         public TreeNode NewUser;
+        /// <summary>
+        /// What each chest gives when opened: chest item id to (item id to count).
+        /// </summary>
+        public TreeNode ChestDrops;
 
         /// <summary>
         /// The other players of each rating (by rating id): their mini data with their value.
@@ -102,6 +106,7 @@ namespace StandInServers
                 Env = data.ExtractInt("env"),
                 Content = data.ExtractNode("content"),
                 NewUser = data.ExtractNode("newUser"),
+                ChestDrops = data.ExtractNodeSafe("chestDrops"),
                 Ratings = data.ExtractNode("ratings"),
             };
             state.Chat.AddRange(data.ExtractNodeSafe("chat").ListValue ?? new List<TreeNode>());
