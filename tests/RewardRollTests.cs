@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using PrideRen.LuasrvMod;
+using PrideRen.StreamSerialization.TreeNodeContainer;
+using StandInServers;
 using UnityEngine;
 using Xunit;
 
@@ -8,6 +10,19 @@ public class RewardRollTests
     public RewardRollTests()
     {
         Engine.Reset();
+    }
+
+    /// <summary>
+    /// The fight's result as the server reports it: the user (member 7) in the winning team, a fight
+    /// reward of 50 credits and the rolls the server gave.
+    /// </summary>
+    private static FightStatContainer FightStat(StartedGame game, int free, int rolls)
+    {
+        TreeNode teams = ServerState.Map(("1", ServerState.Map(("id", 1), ("winner", true))), ("2", ServerState.Map(("id", 2))));
+        var warriors = new List<TreeNode> { ServerState.Map(("id", 8), ("teamId", 2), ("pos", 1)), ServerState.Map(("id", 7), ("teamId", 1), ("pos", 2)) };
+        TreeNode reward = ServerState.Map(("fight", ServerState.Map(("items", ServerState.Map(("1", 50))))),
+            ("roll", game.Game.GiveFightRoll(StoreTests.Player(game), 2, free, rolls)));
+        return new FightStatContainer(LuasrvModel.Create(ServerState.Map(("memberId", 7), ("teams", teams), ("warriors", new TreeNode(warriors)), ("reward", reward))));
     }
 
     private static RewardRollEntry Entry(FightStatRoll roll, int order)
@@ -23,7 +38,9 @@ public class RewardRollTests
     {
         using (var game = new StartedGame())
         {
-            var roll = new FightStatRoll(LuasrvModel.Create(game.Game.GiveFightRoll(StoreTests.Player(game), 2, 1, 2)));
+            var stat = FightStat(game, 1, 2);
+            Assert.Equal((FightStatContainer.Outcomes.WIN, 7, 8, 50), (stat.Outcome, stat.AllyTeamMembers[0].id, stat.EnemyTeamMembers[0].id, stat.ItemsRewards[0].second));
+            var roll = stat.Roll;
             var won = new List<(int, MetaItem, int)>();
             roll.Setup((position, items) => won.Add((position, items[0].first, items[0].second)), null);
 
@@ -50,7 +67,7 @@ public class RewardRollTests
     {
         using (var game = new StartedGame())
         {
-            var roll = new FightStatRoll(LuasrvModel.Create(game.Game.GiveFightRoll(StoreTests.Player(game), 2, 0, 1)));
+            var roll = FightStat(game, 0, 1).Roll;
             roll.Setup((position, items) => { }, null);
             StoreTests.SetBag(game, "2", 1, 20);
             StartedGame.RunUntil(() => UserMoneyController.Get.GetMoney(1) == 20);

@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using System.IO;
 using evbenia.UI;
 using PrideRen.EventModelUtils;
+using GARDETOR.GOB.Ads.RewardedVideo;
 using GARDETOR.GOB.Logging;
+using GARDETOR.GOB.Utilities.IoC;
 using PrideRen.Threading;
 using PrideRen.Threading.Dispatching;
 using PrideRen.ResourceSystem;
@@ -49,6 +51,8 @@ public partial class GameManager : MonoBehaviour
         PrideRen.EventModel.GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Subscribe(CustomDataController.Get.Load, true);
         RewardController.Get.Init();
         SaleBundlesController.Get.Init();
+        Container.Instance.Resolve<RewardedVideoService>().Start();
+        DailyChestController.Get.Init();
         _fightConnectionWatcher.Initialize();
         new GameObject(typeof(AndroidNativePluginController).Name).AddComponent<AndroidNativePluginController>();
 

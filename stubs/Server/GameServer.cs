@@ -192,7 +192,8 @@ namespace StandInServers
         }
 
         /// <summary>
-        /// The client names the task by its template id; the finished task is pushed as a change.
+        /// The client names the task by its template id; the finished task is pushed as a change. A
+        /// daily bonus task (by its type) then waits a day (cdTime) before it may be given again.
         /// </summary>
         private TreeNode FinishTask(Client client, TreeNode command)
         {
@@ -203,6 +204,11 @@ namespace StandInServers
                 return Error(task.Value == null ? "Unknown task" : "Task is finished");
             }
             task.Value.DictionaryValue["finished"] = new TreeNode((double)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+            int typeId = _state.Content.ExtractNodeSafe("userTasks").ExtractNodeSafe(Template(task.Value).ToString()).ExtractInt("typeId");
+            if (_state.Content.ExtractNodeSafe("taskTypes").ExtractNodeSafe(typeId.ToString()).ExtractBool("isDailyBonus"))
+            {
+                task.Value.DictionaryValue["cdTime"] = new TreeNode(Now() + 86400);
+            }
             ChangeUserData(client.User, ServerState.Map(("userTasks", ServerState.Map((task.Key, task.Value)))));
             return ServerState.Map(("userTask", task.Value));
         }
