@@ -5,6 +5,9 @@ public interface IInteractiveItemHandler
     /// </summary>
     void ApplyOnClick(ArsenalInteractiveItem item);
 
+    /// <summary>
+    /// Whether the item stays chosen once the panel closes; if not, the panel clears the previews.
+    /// </summary>
     bool ApplyOnClose(ArsenalInteractiveItem item);
 
     void Reset();
