@@ -52,7 +52,7 @@ public partial class GameManager : MonoBehaviour
         RewardController.Get.Init();
         SaleBundlesController.Get.Init();
         Container.Instance.Resolve<RewardedVideoService>().Start();
-        DailyChestController.Get.Init();
+        PrideRen.EventModel.GlobalEvents.GetEvent<UserInfoLoadedEvent>().Subscribe(DailyChestController.Get.Init, true);
         _fightConnectionWatcher.Initialize();
         new GameObject(typeof(AndroidNativePluginController).Name).AddComponent<AndroidNativePluginController>();
 
