@@ -139,6 +139,21 @@ public class ContentTests
     }
 
     [Fact]
+    public void OnScreenItemIsTheSkinsWearerOrTheFallback()
+    {
+        Assert.False(Holds("{'onScreenItem': [true, false]}"));
+        MetaItemForSkin.SkinUserItemData = UserDataMap.Instance.userItemsStorage.GetObjectByKey("a");
+        try
+        {
+            Assert.True(Holds("{'onScreenItem': [true, false]}"));
+        }
+        finally
+        {
+            MetaItemForSkin.SkinUserItemData = null;
+        }
+    }
+
+    [Fact]
     public void EffectConditionLooksAtTheLocalPlayersEffects()
     {
         Assert.False(Holds("{'haveEffect': 12}"));

@@ -15,6 +15,14 @@ public class ImageRenderHelper
         get { return _instance; }
     }
 
+    public void ReleaseTexture(Texture texture)
+    {
+        if (_rendered.Remove(texture))
+        {
+            Object.Destroy(texture);
+        }
+    }
+
     public void ReleaseAll()
     {
         foreach (Texture texture in _rendered)
