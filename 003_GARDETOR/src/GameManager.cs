@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using System.IO;
 using evbenia.UI;
 using PrideRen.EventModelUtils;
-using PrideRen.LoggingModule.ElmenexLogging;
+using GARDETOR.GOB.Ads.RewardedVideo;
+using GARDETOR.GOB.Logging;
+using GARDETOR.GOB.Utilities.IoC;
 using PrideRen.Threading;
 using PrideRen.Threading.Dispatching;
 using PrideRen.ResourceSystem;
@@ -27,17 +29,17 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     public GameObject selfPlayerGO;
 
-    private ElmenexLoggerForUnity _loggingModule;
+    private BoomLogger _loggingModule;
     private IDispatcher _dispatcher;
     private GameSession _session;
+    private FightConnectionWatcher _fightConnectionWatcher = new FightConnectionWatcher();
 
     private void Awake()
     {
         Get = this;
         DontDestroyOnLoad(gameObject);
 
-        string logFile = Path.Combine(Application.persistentDataPath, "Logs", "game.log");
-        _loggingModule = new ElmenexLoggerForUnity(new ElmenexLogger(logFile, 3, 300, 600, 100, 100, true, null));
+        _loggingModule = new BoomLogger();
         _loggingModule.Init();
         Logs.Add("GameManager: logging started", LoggerLevel.SYSTEM);
 
@@ -49,6 +51,11 @@ public partial class GameManager : MonoBehaviour
         MailController.Get.Init();
         PrideRen.EventModel.GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Subscribe(CustomDataController.Get.Load, true);
         RewardController.Get.Init();
+        SaleBundlesController.Get.Init();
+        Container.Instance.Resolve<RewardedVideoService>().Start();
+        PrideRen.EventModel.GlobalEvents.GetEvent<UserInfoLoadedEvent>().Subscribe(DailyChestController.Get.Init, true);
+        _fightConnectionWatcher.Initialize();
+        new GameObject(typeof(AndroidNativePluginController).Name).AddComponent<AndroidNativePluginController>();
 
         Integrations = new IntegrationHub(new IntegrationFacebook(), new IntegrationDevToDev(), new IntegrationAppsFlyer());
         MetricsManagerInitializer.InitializeManager(Integrations);

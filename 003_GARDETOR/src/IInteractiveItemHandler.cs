@@ -5,7 +5,10 @@ public interface IInteractiveItemHandler
     /// </summary>
     void ApplyOnClick(ArsenalInteractiveItem item);
 
-    void ApplyOnClose(ArsenalInteractiveItem item);
+    /// <summary>
+    /// Whether the item stays chosen once the panel closes; if not, the panel clears the previews.
+    /// </summary>
+    bool ApplyOnClose(ArsenalInteractiveItem item);
 
     void Reset();
 }

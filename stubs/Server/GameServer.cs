@@ -57,6 +57,7 @@ namespace StandInServers
                 { "replaceItem", ReplaceItem },
                 { "skinItem", SkinItem },
                 { "useIdItem", UseItem },
+                { "roll", Roll },
                 { "payment", (client, command) => Error("Payment not verified") },
             };
             AddSocialCommands();
@@ -194,7 +195,8 @@ namespace StandInServers
         }
 
         /// <summary>
-        /// The client names the task by its template id; the finished task is pushed as a change.
+        /// The client names the task by its template id; the finished task is pushed as a change. A
+        /// daily bonus task (by its type) then waits a day (cdTime) before it may be given again.
         /// </summary>
         private TreeNode FinishTask(Client client, TreeNode command)
         {
@@ -205,6 +207,11 @@ namespace StandInServers
                 return Error(task.Value == null ? "Unknown task" : "Task is finished");
             }
             task.Value.DictionaryValue["finished"] = new TreeNode((double)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+            int typeId = _state.Content.ExtractNodeSafe("userTasks").ExtractNodeSafe(Template(task.Value).ToString()).ExtractInt("typeId");
+            if (_state.Content.ExtractNodeSafe("taskTypes").ExtractNodeSafe(typeId.ToString()).ExtractBool("isDailyBonus"))
+            {
+                task.Value.DictionaryValue["cdTime"] = new TreeNode(Now() + 86400);
+            }
             ChangeUserData(client.User, ServerState.Map(("userTasks", ServerState.Map((task.Key, task.Value)))));
             return ServerState.Map(("userTask", task.Value));
         }
@@ -382,6 +389,53 @@ namespace StandInServers
                 }
                 Put(changed, record, "bag", Count(record, "bag") + d.Value);
             }
+        }
+
+        /// <summary>
+        /// Ends a fight of the user with rolls of the roll group, the first free ones costing nothing,
+        /// and gives them as the fight's reward tells them to the client.
+        /// </summary>
+        public TreeNode GiveFightRoll(User user, int rollGroupId, int free, int rolls)
+        {
+            lock (_state.Sync)
+            {
+                user.Roll = new FightRoll { GroupId = rollGroupId, Free = free, Rolls = rolls };
+            }
+            return ServerState.Map(("rollGroupId", rollGroupId), ("free", free), ("rolls", rolls));
+        }
+
+        /// <summary>
+        /// A roll of the user's last fight: after the free ones each costs the roll group's next
+        /// openCost in the money of openMoneyType; the prize is the group's rest item at the position
+        /// (in content order), put in the bag.
+        /// </summary>
+        private TreeNode Roll(Client client, TreeNode command)
+        {
+            FightRoll roll = client.User.Roll;
+            TreeNode group = roll == null ? null : _state.Content.ExtractNodeSafe("rollGroups").ExtractNode(roll.GroupId.ToString());
+            if (group == null || roll.Used >= roll.Rolls)
+            {
+                return Error("No rolls left");
+            }
+            var prizes = group.ExtractNodeSafe("restItems").DictionaryValue.ToList();
+            var prize = prizes[command.ExtractInt("position") % prizes.Count];
+            var delta = new Dictionary<int, int> { [int.Parse(prize.Key)] = prize.Value.IntValue };
+            int paid = roll.Used - roll.Free;
+            if (paid >= 0)
+            {
+                int money = _state.Content.ExtractNodeSafe("moneyTypes").DictionaryValue.Values
+                    .First(m => m.ExtractInt("code") == group.ExtractInt("openMoneyType")).ExtractInt("itemId");
+                delta[money] = delta.GetValueOrDefault(money) - group.ExtractNodeSafe("openCost").ListValue[paid].IntValue;
+            }
+            if (delta.Any(d => d.Value < 0 && Items(client.User).Where(r => Template(r) == d.Key).Sum(r => Count(r, "bag")) < -d.Value))
+            {
+                return Error("Not enough money");
+            }
+            var changed = new Dictionary<string, TreeNode>();
+            AddToBag(client.User, delta, changed);
+            ChangeUserData(client.User, ServerState.Map(("userItems", new TreeNode(changed))));
+            roll.Used++;
+            return ServerState.Map(("items", ServerState.Map(("items", ServerState.Map((prize.Key, prize.Value))))));
         }
 
         /// <summary>
