@@ -8,4 +8,12 @@ public class ItemSlots
     public int defaultTplId;
     public int visualKindLink;
     public int changePriority;
+
+    /// <summary>
+    /// What the slot shows while empty.
+    /// </summary>
+    public Items DefaultItem
+    {
+        get { return ContentMap.Instance.itemsStorage.GetObjectByKey(defaultTplId); }
+    }
 }

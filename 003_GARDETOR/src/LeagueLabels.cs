@@ -16,4 +16,9 @@ public class LeagueLabels
     public string leagueBannerAssetName;
     public string winLabel;
     public string loseLabel;
+
+    public UnityEngine.Color LeagueColor
+    {
+        get { return NGUIText.ParseColor(color); }
+    }
 }

@@ -234,6 +234,42 @@ public class GetUserPubDataLuasrvCommand : StreamCommand
     {
         this.userId = userId;
     }
+
+    /// <summary>
+    /// The player's public data from the answer's "user", with the items they wear.
+    /// </summary>
+    public static UserPubDataVO Parse(TreeNode answer)
+    {
+        TreeNode user = answer.ExtractNodeSafe("user");
+        TreeNode clan = user.ExtractNode("clanInfo");
+        var pub = new UserPubDataVO
+        {
+            userId = user.ExtractInt("userId"),
+            nick = user.ExtractString("nick"),
+            level = user.ExtractInt("level"),
+            avatarId = user.ExtractInt("avatarId"),
+            skinId = user.ExtractInt("skinId"),
+            clanInfo = clan.IsEmptyOrDefault() ? null : GARDETOR.GOB.Codegen.ValueObjectSerializer.Deserialize<ClanChatDataVO>(clan),
+            isInParty = user.ExtractBool("isInParty"),
+            selectedWeaponSlotId = user.ExtractInt("selectedWeaponSlotId"),
+            league = user.ExtractInt("league"),
+            leagueExp = user.ExtractInt("leagueExp"),
+            seasonFights = user.ExtractInt("seasonFights"),
+            fightWins = user.ExtractInt("fightWins"),
+            itemKills = user.ExtractInt("itemKills"),
+            itemDeaths = user.ExtractInt("itemDeaths"),
+            itemAssists = user.ExtractInt("itemAssists"),
+            bestScoreTdm = user.ExtractInt("bestScoreTdm"),
+            maxFragsTdm = user.ExtractInt("maxFragsTdm"),
+            itemLifeTime = user.ExtractDouble("itemLifeTime"),
+            metaItems = new List<MetaItem>(),
+        };
+        foreach (TreeNode item in user.ExtractNodeSafe("metaItems").ListValue ?? new List<TreeNode>())
+        {
+            pub.metaItems.Add(new MetaItem(GARDETOR.GOB.Codegen.ValueObjectSerializer.Deserialize<UserItemData>(item)));
+        }
+        return pub;
+    }
 }
 
 /// <summary>

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
-using data.user;
 using PrideRen.EventModel;
 using evbenia.UI;
 using Newtonsoft.Json.Linq;
-using strange.extensions.injector.api;
-using uLink;
 using UnityEngine;
 
 public class OtherPlayerProfileWindow : BaseWindow
@@ -35,7 +32,7 @@ public class OtherPlayerProfileWindow : BaseWindow
 		// The cast assumes Create returns the window registered under windowType.
 		var window = (OtherPlayerProfileWindow)Create(windowType);
 
-		window.Show(showParams);
+		((BaseWindow)window).Show(showParams);
 	}
 
 	protected override void OnShow()

@@ -13,7 +13,12 @@ public class StatefulSprite : MonoBehaviour
 
     public void SetupState(Enum state)
     {
-        State = Convert.ToInt32(state);
+        SetupState(Convert.ToInt32(state));
+    }
+
+    public void SetupState(int state)
+    {
+        State = state;
         if (State < StateSprites.Length)
         {
             Sprite.spriteName = StateSprites[State];

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// Another player's public profile: identity, clan, look and season statistics.
 /// </summary>
@@ -21,4 +23,5 @@ public class UserPubDataVO
     public int bestScoreTdm;
     public int maxFragsTdm;
     public double itemLifeTime;
+    public List<MetaItem> metaItems;
 }

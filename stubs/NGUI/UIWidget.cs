@@ -88,6 +88,15 @@ public partial class UIWidget : UIRect
 
 public class UIBasicSprite : UIWidget
 {
+    [SerializeField]
+    private float mFillAmount = 1f;
+
+    /// <summary>The part of the sprite drawn, from 0 to 1.</summary>
+    public float fillAmount
+    {
+        get { return mFillAmount; }
+        set { mFillAmount = Mathf.Clamp01(value); }
+    }
 }
 
 public class UISprite : UIBasicSprite

@@ -42,7 +42,7 @@ namespace StandInServers
             TreeNode clan = ClanOf(user);
             if (clan != null)
             {
-                pub["clanInfo"] = ServerState.Map(("clanId", clan.ExtractInt("id")), ("title", clan.ExtractString("title")),
+                pub["clanInfo"] = ServerState.Map(("id", clan.ExtractInt("id")), ("title", clan.ExtractString("title")),
                     ("tag", clan.ExtractString("tag")), ("emblemTplId", clan.ExtractInt("emblemTplId")));
             }
             return ServerState.Map(("user", new TreeNode(pub)));

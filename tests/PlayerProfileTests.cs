@@ -1,0 +1,58 @@
+using System.Linq;
+using evbenia.UI;
+using PrideRen.EventModel;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Another player's profile and the actions on another player, from their public data on the
+/// stand-in game server.
+/// </summary>
+public class PlayerProfileTests
+{
+    public PlayerProfileTests()
+    {
+        Engine.Reset();
+    }
+
+    internal static UserPubDataVO PubData(int userId)
+    {
+        UserPubDataVO pub = null;
+        new GetUserPubDataLuasrvCommand(userId).PrepareAndSend(answer => pub = GetUserPubDataLuasrvCommand.Parse(answer));
+        StartedGame.RunUntil(() => pub != null);
+        return pub;
+    }
+
+    [Fact]
+    public void ProfileShowsThePlayersIdentityStatsLeagueAndGear()
+    {
+        using (new StartedGame())
+        {
+            UserPubDataVO scout = PubData(11);
+            MessagesWindowTests.Prefab("UI/Windows/OtherPlayerProfileWindow").GetComponent<OtherPlayerProfileWindow>().LeftMenu.ElementPrefab =
+                MessagesWindowTests.Prefab("IconMenuElement").GetComponent<IconMenuElement>();
+            OtherUserProfileLoadedEventArgs loaded = null;
+            GlobalEvents.GetEvent<OtherUserProfileLoadedEvent>().Subscribe(args => loaded = args, true);
+
+            OtherPlayerProfileWindow.Show(0, scout);
+
+            var window = (OtherPlayerProfileWindow)WindowManager.Get.GetFirstShownWindowOfType(OtherPlayerProfileWindow.windowType);
+            PlayerInfoPanel panel = window.otherProfilePanel;
+            Assert.Equal("Scout [ffd200]" + CustomFont.LevelIcon + "4[-] " + CustomFont.InfoIcon + "  ", panel.playerNick.text);
+            Assert.Equal("[OWL] Night Owls", panel.playerClanTagAndName.text);
+            Assert.Equal(new[] { "40", "25", "15", "120", "60", "30", "2400", "31", "1500" }, new[] { panel.totallValueLabel, panel.winValueLabel,
+                panel.looseValueLabel, panel.killsValueLabel, panel.deathsValueLabel, panel.assistValueLabel, panel.bestScoreValueLabel,
+                panel.mostKillsValueLabel, panel.leaguiPoints }.Select(label => label.text));
+            Assert.Equal(("1.67", "2", Utils.TimeToString(7260, true)), (panel.winLoose.centerLabel.text, panel.killDeath.centerLabel.text, panel.statisticks.centerLabel.text));
+            Assert.Equal(NGUIText.ParseColor("c0c0c0"), panel.leagueIcon.color);
+            Assert.Equal(("Carbine", "1"), (panel.weaponSlot.itemName.text, panel.weaponSlot.rankLabel.text));
+            Assert.Equal("No weapon", panel.hatSlot.itemName.text);
+            Assert.Equal(101, loaded.metaItems.Single().Item.id);
+
+            var menu = window.LeftMenu.Grid.GetComponentsInChildren<IconMenuElement>();
+            Assert.Equal(new[] { "Profile", "Achievements" }, menu.Select(item => item.Title.text));
+            Assert.False(menu[1].Button.isEnabled);
+            Assert.NotNull(menu[1].GetComponent<ComingSoonTooltip>());
+        }
+    }
+}
