@@ -55,4 +55,38 @@ public class PlayerProfileTests
             Assert.NotNull(menu[1].GetComponent<ComingSoonTooltip>());
         }
     }
+
+    private static string[] Actions(UserPubDataVO pub)
+    {
+        return ContextMenuData.Get.GetUserActionList(pub).Select(action => action.Text).ToArray();
+    }
+
+    [Fact]
+    public void AClanLeaderInvitesAStrangerAndMayRemoveAMember()
+    {
+        using (var game = new StartedGame())
+        {
+            ClanViewController clan = UserStorage.Get.CurrentClan;
+            clan.createClan.Do(new ClanCreateCommandData("Iron Wolves", 1, ClanCreateCommandData.JoinModes.None, "IRW", 1, 0));
+            StartedGame.RunUntil(() => clan.isClanMember);
+            var lobby = new GameObject("Lobby").AddComponent<NTVLobbyWindow>();
+            lobby.windowParams.WindowType = NTVLobbyWindow.windowType;
+            lobby.Show(null);
+
+            UserPubDataVO falcon = PubData(12);
+            Assert.Equal(new[] { "Complain", "Invite to clan" }, Actions(falcon));
+            ContextMenuData.Get.GetUserActionList(falcon)[1].Call(falcon);
+            ChatTests.Flush();
+            game.Game.ResolveClanInvite(game.State.Users.Find(u => u.Id == 12), clan.clanData.id, true);
+            StartedGame.RunUntil(() => clan.GetMemberByUserId(12) != null);
+
+            falcon = PubData(12);
+            Assert.Equal(new[] { "Complain", "Clan info", "Remove from clan", "Make clan leader" }, Actions(falcon));
+            Assert.Equal(new[] { "Complain", "Clan info" }, Actions(PubData(11)));
+
+            ContextMenuData.Get.GetUserActionList(falcon)[2].Call(falcon);
+            StartedGame.RunUntil(() => clan.GetMemberByUserId(12) == null);
+            Assert.Equal(1, clan.clanData.membersCnt);
+        }
+    }
 }
