@@ -46,6 +46,7 @@ public class ContentMap
     public readonly ContentStorage<ItemVisualCategory> itemVisualCategories = new ContentStorage<ItemVisualCategory>();
     public readonly ContentStorage<StoreGroups> storeGroups = new ContentStorage<StoreGroups>();
     public readonly ContentStorage<PlayItem> playItems = new ContentStorage<PlayItem>();
+    public readonly ContentStorage<Skills> skills = new ContentStorage<Skills>();
     public readonly ContentValue<Settings> settings = new ContentValue<Settings>();
     public readonly ContentValue<ChatSettings> chatSettings = new ContentValue<ChatSettings>();
     public readonly ContentStorage<ChatChannels> chatChannels = new ContentStorage<ChatChannels>();
@@ -106,6 +107,7 @@ public class ContentMap
         Load(itemVisualCategories, contentTree);
         Load(storeGroups, contentTree);
         Load(playItems, contentTree);
+        Load(skills, contentTree);
         settings.Load(Table<Settings>(contentTree));
         chatSettings.Load(Table<ChatSettings>(contentTree));
         Load(chatChannels, contentTree);

@@ -20,6 +20,8 @@ public class MailController
     private static readonly MailController _instance = new MailController();
 
     private readonly List<MailMessageVO> _messages = new List<MailMessageVO>();
+    private SubscriptionToken _userData;
+    private SubscriptionToken _chatMessages;
 
     public static MailController Get
     {
@@ -28,8 +30,10 @@ public class MailController
 
     public void Init()
     {
-        GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Subscribe(OnUserData, true);
-        GlobalEvents.GetEvent<ChatMessageEvent>().Subscribe(OnChatMessage, true);
+        _userData?.Dispose();
+        _chatMessages?.Dispose();
+        _userData = GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Subscribe(OnUserData, true);
+        _chatMessages = GlobalEvents.GetEvent<ChatMessageEvent>().Subscribe(OnChatMessage, true);
     }
 
     public List<MailMessageVO> GetMessages(MailMessageVO.Types type)

@@ -350,5 +350,6 @@ public class NTVPartyMainWindow : BaseWindow
         GlobalEvents.GetEvent<PartyMemberAddedEvent>().Unsubscribe(OnPartyMemberAdded);
         GlobalEvents.GetEvent<PartyMemberRemovedEvent>().Unsubscribe(OnPartyMemberRemoved);
         GlobalEvents.GetEvent<PartyMemberUpdatedEvent>().Unsubscribe(OnPartyMemberUpdated);
+        inviteBlock.onClicked -= InviteBlock_OnClicked;
     }
 }

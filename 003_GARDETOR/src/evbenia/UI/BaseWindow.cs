@@ -22,6 +22,10 @@ namespace evbenia.UI
         [SerializeField]
         private UILabel _backButtonLabel;
 
+        /// <summary>A shade inside the window, over its content.</summary>
+        [SerializeField]
+        protected FaderWidget _nestedFaderWidget;
+
         private readonly Dictionary<KeyCode, Action> _keyActions = new Dictionary<KeyCode, Action>();
         private ContentWrapperController _contentWrapperController;
         private WindowStyle _style;

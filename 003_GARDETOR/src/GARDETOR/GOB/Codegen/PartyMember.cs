@@ -5,6 +5,17 @@ namespace GARDETOR.GOB.Codegen
     /// </summary>
     public class PartyMember : DefaultGroupMemberVO
     {
+        public PartyMember()
+        {
+        }
+
+        /// <summary>
+        /// The user as a member.
+        /// </summary>
+        public PartyMember(UserData user) : base(user)
+        {
+        }
+
         /// <summary>
         /// Called by the serializer once every field is filled: the slot now holds a member.
         /// </summary>
