@@ -63,6 +63,9 @@ public class MessagesWindowTests
             Assert.Equal("2", wrapper.newMessagesCounter.text);
             Assert.True(blocks[1].newBadge.gameObject.activeSelf);
             Assert.Equal("1700100000", CustomDataController.Get.GetValue("newsViewed"));
+            var tabs = window.navigationMenu.Grid.GetComponentsInChildren<MSGWindowMenuItem>(true);
+            Assert.Equal(new[] { "News", "Invites" }, tabs.Select(tab => tab.title.text));
+            Assert.False(tabs[0].badge.gameObject.activeSelf);
 
             window.Hide();
             window = ShowMessages();
