@@ -227,7 +227,7 @@ public class ChatTests
     internal static void Flush()
     {
         bool answered = false;
-        new ManualPingLuasrvCommand().PrepareAndSend(answer => answered = true);
+        new PrideRen.NetModule.StreamLuasrv.PingStreamCommand().PrepareAndSend(answer => answered = true);
         StartedGame.RunUntil(() => answered);
     }
 

@@ -137,6 +137,46 @@ public class MessagesWindowTests
         }
     }
 
+    private static string[] PopupButtons(NTVClanChatBlock block)
+    {
+        Click(block.actionButton);
+        var popup = StoreTests.Shown(NTVFriendsPopupWindow.windowType);
+        string[] titles = popup.GetComponentsInChildren<FastAndFuriousButton>().Where(b => b.transform.parent.name == "_buttonsGrid").Select(b => b.Title).ToArray();
+        popup.TryHide();
+        Engine.Step();
+        return titles;
+    }
+
+    [Fact]
+    public void ALeaderMayRemoveAMemberFromTheClanChatUntilHandingTheClanOver()
+    {
+        using (var game = new StartedGame())
+        {
+            ClanViewController clan = UserStorage.Get.CurrentClan;
+            clan.createClan.Do(new ClanCreateCommandData("Iron Wolves", 1, ClanCreateCommandData.JoinModes.None, "IRW", 1, 0));
+            StartedGame.RunUntil(() => clan.isClanMember);
+            clan.invite.Do(new ClanInviteData(PlayerProfileTests.PubData(12), true));
+            ChatTests.Flush();
+            game.Game.ResolveClanInvite(game.State.Users.Find(u => u.Id == 12), clan.clanData.id, true);
+            StartedGame.RunUntil(() => clan.GetMemberByUserId(12) != null);
+            game.Game.SendChatMessage(game.State.Users.Find(u => u.Id == 11), ChatPreset.Clan.MainChannel, "owls only");
+            game.Game.SendChatMessage(game.State.Users.Find(u => u.Id == 12), ChatPreset.Clan.MainChannel, "hello leader");
+            StartedGame.RunUntil(() => GlobalChatController.Get.FetchHistory(ChatPreset.Clan).Any(m => m.text == "hello leader"));
+            Assert.Single(GlobalChatController.Get.FetchHistory(ChatPreset.Clan));
+
+            var window = ShowMessages();
+            window.navigationMenu.SelectElement(1, -1, true);
+            var falcon = ChatBlocks(window.GetComponentInChildren<NTVClansWrapper>()).Single();
+            Assert.Contains("Remove from clan", PopupButtons(falcon));
+
+            clan.assignLeader.Do(clan.GetMemberByUserId(12).id);
+            StartedGame.RunUntil(() => !clan.isClanLeader);
+            Assert.Equal(12, clan.clanData.leaderId);
+            Assert.DoesNotContain("Remove from clan", PopupButtons(falcon));
+            window.navigationMenu.SelectElement(0, -1, true);
+        }
+    }
+
     [Fact]
     public void ClanChatWithoutAClanOffersToFindOne()
     {

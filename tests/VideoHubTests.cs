@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using PrideRen.EventModel;
 using StandInServers;
@@ -18,9 +16,6 @@ public class VideoHubTests
 
             game.Game.ChangeUserData(StoreTests.Player(game), ServerState.Map(("user", ServerState.Map(("flags", ServerState.Map(("videohub", true)))))));
             StartedGame.RunUntil(NTVVideoHubWindow.CanShow);
-            string picture = Path.Combine(Engine.DataPath, "v1.png");
-            File.WriteAllBytes(picture, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAIAAAABCAYAAAD0In+KAAAAC0lEQVR4nGNggAIAAAkAAftSuKkAAAAASUVORK5CYII="));
-            ContentMap.Instance.playItems.GetObjectByKey(1).Url = picture;
             string watched = null;
             bool opened = false;
             GlobalEvents.GetEvent<VideoHubWatchedEvent>().Subscribe(id => watched = id, true);
@@ -35,7 +30,7 @@ public class VideoHubTests
             Assert.True(opened);
             Assert.Equal(new[] { "v1", "v2" }, rows.Select(row => row.VideoData.VideoId));
             Assert.Equal(new[] { 0f, 1f }, rows.Select(row => StoreTests.Child<UIBadgeWidget>(row, "_videoNewBadge").alpha));
-            Assert.Equal(("Studio", 2), (StoreTests.Child<UILabel>(main, "_videoChannel").text, StoreTests.Child<UITexture>(main, "_videoPicture").mainTexture.width));
+            Assert.Equal(("Studio", 320), (StoreTests.Child<UILabel>(main, "_videoChannel").text, StoreTests.Child<UITexture>(main, "_videoPicture").mainTexture.width));
 
             StoreTests.Click(StoreTests.Child<FastAndFuriousButton>(main, "_videoButton"));
             StoreTests.Click(StoreTests.Child<FastAndFuriousButton>(window, "_videoButton"));

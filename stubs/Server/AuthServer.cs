@@ -1,8 +1,9 @@
-// Stand-in sign-in service: HTTP GET {url}auth.{cmd}?... answered with one AMF3 map, and the content
-// tree at {url}content.
+// Stand-in sign-in service: HTTP GET {url}auth.{cmd}?... answered with one AMF3 map, the content
+// tree at {url}content, and a blank placeholder picture (thumbnail.png) at {url}thumbnail.png.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Threading;
@@ -19,11 +20,19 @@ namespace StandInServers
         private readonly ServerState _state;
         private readonly Dictionary<string, Func<NameValueCollection, TreeNode>> _commands;
 
+        /// <summary>
+        /// The videos' thumbnail urls in the data file are taken relative to the service's url.
+        /// </summary>
         public AuthServer(ServerState state, int port)
         {
             _state = state;
             Url = "http://127.0.0.1:" + port + "/";
             state.AuthUrl = Url;
+            foreach (TreeNode video in state.Content.ExtractNodeSafe("playItem").DictionaryValue?.Values ?? Enumerable.Empty<TreeNode>())
+            {
+                TreeNode thumbnail = video.ExtractNode("thumbnail");
+                thumbnail.DictionaryValue["url"] = new TreeNode(new Uri(new Uri(Url), thumbnail.ExtractString("url")).ToString());
+            }
             _listener.Prefixes.Add(Url);
             _commands = new Dictionary<string, Func<NameValueCollection, TreeNode>>
             {
@@ -90,15 +99,20 @@ namespace StandInServers
                         : command(context.Request.QueryString);
                 }
             }
-            Console.WriteLine("auth: " + path + " -> " + (reply == null ? "404" : reply.ExtractString("error") ?? "ok"));
-            if (reply == null)
+            byte[] body = reply == null ? null : ServerState.Write(reply);
+            context.Response.ContentType = "application/x-amf";
+            if (path == "/thumbnail.png")
+            {
+                body = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "thumbnail.png"));
+                context.Response.ContentType = "image/png";
+            }
+            Console.WriteLine("auth: " + path + " -> " + (body == null ? "404" : reply?.ExtractString("error") ?? "ok"));
+            if (body == null)
             {
                 context.Response.StatusCode = 404;
             }
             else
             {
-                byte[] body = ServerState.Write(reply);
-                context.Response.ContentType = "application/x-amf";
                 context.Response.OutputStream.Write(body, 0, body.Length);
             }
             context.Response.Close();

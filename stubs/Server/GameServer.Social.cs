@@ -18,9 +18,12 @@ namespace StandInServers
             _commands["clanInvite"] = ClanInvite;
             _commands["clanResolveInvite"] = (client, command) => ResolveClanInvite(client.User, command.ExtractInt("clanId"), command.ExtractBool("accept"));
             _commands["clanRemoveMember"] = ClanRemoveMember;
+            _commands["clanAssignLeader"] = ClanAssignLeader;
             _commands["partyInvite"] = (client, command) => InviteToParty(client.User, command.ExtractInt("userId"), command.ExtractInt("typeTplId"));
             _commands["partyInviteAccept"] = PartyInviteAccept;
             _commands["partyRemoveMember"] = PartyRemoveMember;
+            _commands["sendFriendInvite"] = SendFriendInvite;
+            _commands["deleteFriend"] = DeleteFriend;
         }
 
         /// <summary>
@@ -42,8 +45,7 @@ namespace StandInServers
             TreeNode clan = ClanOf(user);
             if (clan != null)
             {
-                pub["clanInfo"] = ServerState.Map(("id", clan.ExtractInt("id")), ("title", clan.ExtractString("title")),
-                    ("tag", clan.ExtractString("tag")), ("emblemTplId", clan.ExtractInt("emblemTplId")));
+                pub["clanInfo"] = ClanInfo(clan);
             }
             return ServerState.Map(("user", new TreeNode(pub)));
         }
@@ -144,6 +146,22 @@ namespace StandInServers
         }
 
         /// <summary>
+        /// The clan's leader makes another member the leader.
+        /// </summary>
+        private TreeNode ClanAssignLeader(Client client, TreeNode command)
+        {
+            TreeNode clan = ClanOf(client.User);
+            User member = UserById(command.ExtractInt("memberId"));
+            if (clan == null || clan.ExtractInt("leaderId") != client.User.Id || member == null || member == client.User || ClanOf(member) != clan)
+            {
+                return Error("Cannot assign leader");
+            }
+            clan.DictionaryValue["leaderId"] = new TreeNode(member.Id);
+            PushClan(clan);
+            return ServerState.Map(("status", true));
+        }
+
+        /// <summary>
         /// The user invites a player to the user's party, made for the invite if the user has none;
         /// the player gets the invite as mail.
         /// </summary>
@@ -213,6 +231,62 @@ namespace StandInServers
             return ServerState.Map(("status", true));
         }
 
+        /// <summary>
+        /// The user's invite to a player ("userFriends": pending "out" for the user, "in" for the
+        /// player); inviting a player whose invite the user awaits makes them friends (pending empty).
+        /// </summary>
+        private TreeNode SendFriendInvite(Client client, TreeNode command)
+        {
+            User friend = UserById(command.ExtractInt("userId"));
+            TreeNode mine = client.User.Data.ExtractNodeSafe("userFriends").ExtractNode(command.ExtractInt("userId").ToString());
+            if (friend == null || friend == client.User || (mine != null && mine.ExtractString("pending") != "in"))
+            {
+                return Error("Cannot invite");
+            }
+            SetFriend(client.User, friend, mine == null ? "out" : string.Empty);
+            SetFriend(friend, client.User, mine == null ? "in" : string.Empty);
+            return ServerState.Map(("status", true));
+        }
+
+        /// <summary>
+        /// Ends a friendship or an invite, for both players.
+        /// </summary>
+        private TreeNode DeleteFriend(Client client, TreeNode command)
+        {
+            User friend = UserById(command.ExtractInt("friendId"));
+            if (friend == null || client.User.Data.ExtractNodeSafe("userFriends").ExtractNode(friend.Id.ToString()) == null)
+            {
+                return Error("Not a friend");
+            }
+            ChangeUserData(client.User, ServerState.Map(("userFriends", ServerState.Map((friend.Id.ToString(), new TreeNode())))));
+            ChangeUserData(friend, ServerState.Map(("userFriends", ServerState.Map((client.User.Id.ToString(), new TreeNode())))));
+            return ServerState.Map(("status", true));
+        }
+
+        private void SetFriend(User user, User friend, string pending)
+        {
+            TreeNode record = ServerState.Map(("id", friend.Id), ("pending", pending), ("createTime", Now()), ("userMiniData", MiniData(friend)));
+            ChangeUserData(user, ServerState.Map(("userFriends", ServerState.Map((friend.Id.ToString(), record)))));
+        }
+
+        /// <summary>
+        /// The user, alone or leading a party, is put in the battle queue of the map mode with the
+        /// party's members; the fight is made by the game server's matchmaking, not here.
+        /// </summary>
+        private TreeNode JoinQueue(Client client, TreeNode command)
+        {
+            Party party = PartyOf(client.User);
+            if (party != null && party.LeaderId != client.User.Id)
+            {
+                return Error("Only the party leader joins the queue");
+            }
+            foreach (int id in party == null ? new List<int> { client.User.Id } : party.Members)
+            {
+                _state.Queue[id] = command.ExtractInt("mapModeId");
+            }
+            return ServerState.Map(("status", true));
+        }
+
         private User UserById(int id)
         {
             return _state.Users.Find(u => u.Id == id);
@@ -261,7 +335,22 @@ namespace StandInServers
         private TreeNode Members(List<int> ids)
         {
             return new TreeNode(ids.ToDictionary(id => id.ToString(), id => ServerState.Map(("id", id), ("online", Clients(c => c.User != null && c.User.Id == id).Count > 0),
-                ("userMiniData", ServerState.Map(("id", id), ("nick", UserById(id).Nick))))));
+                ("userMiniData", MiniData(UserById(id))))));
+        }
+
+        /// <summary>
+        /// Who the user is, as lists of players show them: id, nick and the user's clan.
+        /// </summary>
+        private TreeNode MiniData(User user)
+        {
+            TreeNode clan = ClanOf(user);
+            return ServerState.Map(("id", user.Id), ("nick", user.Nick), ("clanInfo", clan == null ? null : ClanInfo(clan)));
+        }
+
+        private static TreeNode ClanInfo(TreeNode clan)
+        {
+            return ServerState.Map(("id", clan.ExtractInt("id")), ("title", clan.ExtractString("title")),
+                ("tag", clan.ExtractString("tag")), ("emblemTplId", clan.ExtractInt("emblemTplId")));
         }
 
         private void PushClan(TreeNode clan, params User[] left)

@@ -58,6 +58,7 @@ namespace StandInServers
                 { "skinItem", SkinItem },
                 { "useIdItem", UseItem },
                 { "roll", Roll },
+                { "joinQueue", JoinQueue },
                 { "payment", (client, command) => Error("Payment not verified") },
             };
             AddSocialCommands();
@@ -132,7 +133,7 @@ namespace StandInServers
                         {
                             var data = new Dictionary<string, TreeNode>(client.User.Data.DictionaryValue)
                             {
-                                ["chatHistory"] = new TreeNode(_state.Chat.ToList()),
+                                ["chatHistory"] = new TreeNode(_state.Chat.Where(m => Reads(client.User, m)).ToList()),
                                 ["muted"] = MuteState(client.User),
                                 ["userClan"] = ClanRecord(client.User),
                                 ["userParty"] = PartyRecord(client.User),
@@ -153,8 +154,8 @@ namespace StandInServers
         }
 
         /// <summary>
-        /// Enter opens the session that sign-in made; other commands need one, and those without a
-        /// rule of their own are acknowledged.
+        /// Enter opens the session that sign-in made; other commands need one, and a command with no
+        /// handler is refused by name.
         /// </summary>
         private TreeNode Handle(Client client, string cmd, TreeNode command)
         {
@@ -174,7 +175,7 @@ namespace StandInServers
             {
                 return Error("Not entered");
             }
-            return _commands.TryGetValue(cmd ?? string.Empty, out handler) ? handler(client, command) : ServerState.Map(("status", true));
+            return _commands.TryGetValue(cmd ?? string.Empty, out handler) ? handler(client, command) : Error("Unknown command " + cmd);
         }
 
         private static TreeNode Error(string text)
@@ -234,28 +235,63 @@ namespace StandInServers
             return ServerState.Map(("status", true));
         }
 
-        /// <summary>
-        /// Everyone entered gets the message as a push; the latest chatSettings.universalKeepMessages
-        /// are kept for the history sent after enter. A muted user is refused.
-        /// </summary>
         private TreeNode SendChatMessage(Client client, TreeNode command)
         {
-            string text = command.ExtractString("text");
-            if (string.IsNullOrWhiteSpace(text))
+            return SendChatMessage(client.User, command.ExtractInt("channel"), command.ExtractString("text"));
+        }
+
+        /// <summary>
+        /// The user's message goes as a push to everyone entered, and one in the clan's channel to
+        /// the members of the user's clan only; the latest chatSettings.universalKeepMessages are
+        /// kept for the history sent after enter. A muted user is refused.
+        /// </summary>
+        public TreeNode SendChatMessage(User user, int channel, string text)
+        {
+            lock (_state.Sync)
             {
-                return Error("Empty message");
+                if (string.IsNullOrWhiteSpace(text))
+                {
+                    return Error("Empty message");
+                }
+                if (user.MutedUntil > Now())
+                {
+                    return Error("Muted");
+                }
+                TreeNode clan = ClanOf(user);
+                if (channel == ClanChannel() && clan == null)
+                {
+                    return Error("Not in a clan");
+                }
+                TreeNode message = ServerState.Map(("cmd", "chatMessage"), ("channel", channel), ("text", text),
+                    ("userId", user.Id), ("nick", user.Nick), ("time", Now()));
+                if (channel == ClanChannel())
+                {
+                    message.DictionaryValue["clanId"] = new TreeNode(clan.ExtractInt("id"));
+                }
+                _state.Chat.Add(message);
+                int keep = _state.Content.ExtractNodeSafe("chatSettings").DictionaryValue?.Values.First().ExtractInt("universalKeepMessages") ?? 0;
+                _state.Chat.RemoveRange(0, Math.Max(0, _state.Chat.Count - keep));
+                Clients(c => c.User != null && Reads(c.User, message)).ForEach(c => c.Write(message));
+                return ServerState.Map(("status", true));
             }
-            if (client.User.MutedUntil > Now())
-            {
-                return Error("Muted");
-            }
-            TreeNode message = ServerState.Map(("cmd", "chatMessage"), ("channel", command.ExtractInt("channel")), ("text", text),
-                ("userId", client.User.Id), ("nick", client.User.Nick), ("time", Now()));
-            _state.Chat.Add(message);
-            int keep = _state.Content.ExtractNodeSafe("chatSettings").DictionaryValue?.Values.First().ExtractInt("universalKeepMessages") ?? 0;
-            _state.Chat.RemoveRange(0, Math.Max(0, _state.Chat.Count - keep));
-            Clients(c => c.User != null).ForEach(c => c.Write(message));
-            return ServerState.Map(("status", true));
+        }
+
+        /// <summary>
+        /// The clan's chat channel: the code of the content's chatChannels record 2, the client's
+        /// ChatChannels.Types.Clan.
+        /// </summary>
+        private int ClanChannel()
+        {
+            return _state.Content.ExtractNodeSafe("chatChannels").ExtractNodeSafe("2").ExtractInt("code");
+        }
+
+        /// <summary>
+        /// Whether the user gets the chat message: a clan's message goes to its members only.
+        /// </summary>
+        private bool Reads(User user, TreeNode message)
+        {
+            int clanId = message.ExtractInt("clanId");
+            return clanId == 0 || ClanOf(user)?.ExtractInt("id") == clanId;
         }
 
         /// <summary>

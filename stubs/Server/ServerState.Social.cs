@@ -1,4 +1,4 @@
-// Stand-in servers: the clans and parties the game server keeps.
+// Stand-in servers: the clans, parties and battle queue the game server keeps.
 using System.Collections.Generic;
 using PrideRen.StreamSerialization.TreeNodeContainer;
 
@@ -26,5 +26,10 @@ namespace StandInServers
         /// </summary>
         public readonly HashSet<(int userId, int clanId)> ClanInvites = new HashSet<(int userId, int clanId)>();
         public readonly HashSet<(int userId, int inviterId)> PartyInvites = new HashSet<(int userId, int inviterId)>();
+
+        /// <summary>
+        /// The users in the battle queue, with the map mode each asked for (0 for any).
+        /// </summary>
+        public readonly Dictionary<int, int> Queue = new Dictionary<int, int>();
     }
 }

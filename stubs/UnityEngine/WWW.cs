@@ -105,7 +105,7 @@ namespace UnityEngine
                     _bytes = File.ReadAllBytes(Uri.UnescapeDataString(path));
                 }
             }
-            catch (Exception e) when (e is IOException || e is HttpRequestException || e is UnauthorizedAccessException)
+            catch (Exception e)
             {
                 _error = e.Message;
             }
