@@ -32,7 +32,7 @@ public class ChatTests
     {
         using (var game = new StartedGame())
         {
-            var chat = NewChat<GlobalChatMessenger>();
+            var chat = NewChat("GlobalChat");
             Assert.Equal(new[] { ScoutLine }, Lines(chat));
 
             Submit(chat, "hello");
@@ -49,7 +49,7 @@ public class ChatTests
     {
         using (new StartedGame())
         {
-            var chat = NewChat<GlobalChatMessenger>();
+            var chat = NewChat("GlobalChat");
             Submit(chat, "one");
             Submit(chat, "two");
             Flush();
@@ -72,7 +72,7 @@ public class ChatTests
                 user.Profile["flags"] = ServerState.Map(("chatModerator", true));
             }
             me.flags["chatModerator"] = true;
-            var lobby = NewChat<GlobalChatMessenger>();
+            var lobby = NewChat("GlobalChat");
             double before = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             Submit(lobby, "/mute " + me.nick + " 150 spamming links");
             StartedGame.RunUntil(() => me.muted.IsBanned());
@@ -82,7 +82,7 @@ public class ChatTests
 
             Submit(lobby, "hello");
             FightController.Get.modeBehaviour = new TeamMode();
-            var battle = NewChat<BattleChatMessenger>();
+            var battle = NewChat("BattleChat");
             battle.GetComponent<BattleChatMessenger>().Accept(true);
             Submit(battle, "hello");
             Flush();
@@ -100,7 +100,7 @@ public class ChatTests
         using (var game = new StartedGame())
         {
             FightController.Get.modeBehaviour = new TeamMode();
-            var chat = NewChat<BattleChatMessenger>();
+            var chat = NewChat("BattleChat");
             var battle = chat.GetComponent<BattleChatMessenger>();
 
             battle.Accept(true);
@@ -131,10 +131,10 @@ public class ChatTests
     {
         using (var game = new StartedGame())
         {
-            var lobby = NewChat<GlobalChatMessenger>();
+            var lobby = NewChat("GlobalChat");
             Submit(lobby, "[b][/b]");
             FightController.Get.modeBehaviour = new TeamMode();
-            var battle = NewChat<BattleChatMessenger>();
+            var battle = NewChat("BattleChat");
             battle.GetComponent<BattleChatMessenger>().Accept(false);
             Submit(battle, "   ");
             Flush();
@@ -149,7 +149,6 @@ public class ChatTests
     public void NickLinkUnderThePointerIsUnderlinedAndOpensTheNicksContext()
     {
         var content = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("ChatContentController")).GetComponent<ChatContentController>();
-        content.lbl = content.textList.textLabel;
         content.textList.Add(new ChatMessageVO(ServerState.Map(("nick", "Scout"), ("text", "hi"))).FullChatMessage);
         CursorState cursor = CursorState.Normal;
         Action<CursorState> onCursor = state => cursor = state;
@@ -187,13 +186,11 @@ public class ChatTests
     }
 
     /// <summary>
-    /// The chat widget from its prefab with a messenger beside it, started.
+    /// The chat widget from its prefab (GlobalChat in the lobby, BattleChat in a battle), started.
     /// </summary>
-    private static ChatWindowController NewChat<TMessenger>() where TMessenger : Component
+    private static ChatWindowController NewChat(string prefab)
     {
-        var chat = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("ChatWindowController")).GetComponent<ChatWindowController>();
-        chat.gameObject.AddComponent<TMessenger>();
-        EventDelegate.Add(chat.input.onSubmit, chat.OnSubmit);
+        var chat = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/Chat/" + prefab)).GetComponent<ChatWindowController>();
         chat.Init();
         Engine.Step(0.02f);
         return chat;

@@ -19,7 +19,9 @@ public class CheatTests
         {
             CheatPanel.Show(LoggerViewerCheats.Create());
             var panel = (CheatPanel)WindowManager.Get.GetFirstShownWindowOfType(CheatPanel.windowType);
-            panel.grid.transform.Find("Max Level autoactivate viewer").gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            var button = panel.grid.transform.Find("Max Level autoactivate viewer");
+            Assert.Equal("Max Level autoactivate viewer", button.GetComponentInChildren<UILabel>().text);
+            button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
             var input = panel.GetComponentInChildren<CheatInputPanel>().input;
             Assert.Equal("200", input.value);
             input.value = "450";

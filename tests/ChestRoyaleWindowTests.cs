@@ -11,13 +11,11 @@ public class ChestRoyaleWindowTests
     }
 
     /// <summary>
-    /// After the start, with the lobby window shown and the chest window's prefab wired as the
-    /// editor wires it (its reward tiles are ChestRewardItems).
+    /// After the start, with the lobby window shown.
     /// </summary>
     private static StartedGame StartInLobby()
     {
         var game = new StartedGame();
-        Resources.Load<GameObject>("UI/Windows/ChestRoyaleWindow").GetComponent<ChestRoyaleWindow>().RewardItemPrefab = Resources.Load<GameObject>("ChestRewardItem");
         new GameObject("Lobby").AddComponent<LobbyWindow>().Show(null);
         return game;
     }

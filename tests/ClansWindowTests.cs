@@ -15,8 +15,6 @@ public class ClansWindowTests
 
     private static ClansWindow ShowClans()
     {
-        MessagesWindowTests.Prefab("UI/Windows/ClansWindow").GetComponent<ClansWindow>().tabsMenu.ElementPrefab =
-            MessagesWindowTests.Prefab("IconMenuElement").GetComponent<IconMenuElement>();
         NTVClanListWindow.Show();
         return (ClansWindow)WindowManager.Get.GetFirstShownWindowOfType(ClansWindow.windowType);
     }

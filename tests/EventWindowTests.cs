@@ -44,12 +44,6 @@ public class EventWindowTests
         return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
     }
 
-    private static void SetPrefab<T>(Component controller, string prefab)
-    {
-        typeof(GI.ControlTools.ScrollerContentController<T>).GetField("_itemPrefab", BindingFlags.NonPublic | BindingFlags.Instance)
-            .SetValue(controller, Resources.Load<GameObject>(prefab));
-    }
-
     [Fact]
     public void InfoTabShowsTheMainEventsDescriptionAndTimeLeft()
     {
@@ -61,8 +55,7 @@ public class EventWindowTests
             Assert.Equal("Ends in", Child<UILabel>(content, "_eventExpireTimerCaptionLabel").text);
             var timer = Child<RemainingTimeView>(content, "_eventExpireTimer");
             Assert.Equal(UserDataMap.Instance.userEventStorage.GetObjectByKey(801).started + 604800, timer.ExpireTime);
-            var label = timer.gameObject.AddComponent<UILabel>();
-            timer.TextOutput = label;
+            var label = timer.GetComponent<UILabel>();
             Assert.Matches("^16[78]:[0-5][0-9]:[0-5][0-9]$", label.text);
         }
     }
@@ -73,7 +66,6 @@ public class EventWindowTests
         using (var game = new StartedGame())
         {
             var view = Object.Instantiate(Resources.Load<EventBattleBonusView>("EventBattleBonusView"));
-            view.gameObject.AddComponent<MainEventBattleBonusPresenter>();
             Engine.Step();
             Assert.False(view.gameObject.activeSelf);
 
@@ -118,11 +110,7 @@ public class EventWindowTests
         using (var game = new StartedGame())
         {
             Player(game).Data.DictionaryValue["ratingValues"] = ServerState.Map(("901", 150));
-            var content = Object.Instantiate(Resources.Load<EventRatingsTabContent>("EventRatingsTabContent"));
-            SetPrefab<EventRatingData>(Child<EventRatingsContentController>(content, "_ratingsContentController"), "EventRatingItem");
-            SetPrefab<EventRewards>(Child<EventRewardsContentController>(content, "_rewardsContentController"), "EventRewardItem");
-            content.gameObject.AddComponent<EventRatingsContextInjector>().InjectDataContext();
-            content.Init();
+            var content = (EventRatingsTabContent)LoadTab<EventRatingsTab>("EventRatingsTabContent").Content;
             Assert.Equal("1\n3".Replace("\n", Environment.NewLine), Child<UILabel>(content.GetComponentInChildren<EventRewardItem>(), "_positionRange").text);
 
             content.SetVisible(true);

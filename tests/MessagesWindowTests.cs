@@ -13,29 +13,10 @@ public class MessagesWindowTests
         Engine.Reset();
     }
 
-    /// <summary>
-    /// The window's prefab as the game has it: the news and clan chat panels under it, the menu's
-    /// element a messages tab.
-    /// </summary>
     internal static NTVMessagesWindow ShowMessages()
     {
-        GameObject prefab = Prefab("UI/Windows/NTVMessagesWindow");
-        if (prefab.GetComponentInChildren<NeoContentWrapper>(true) == null)
-        {
-            var news = Object.Instantiate(Prefab("NTVNewsWrapper"), prefab.transform).GetComponent<NTVNewsWrapper>();
-            news.newsPrefab.gameObject.AddComponent<UIDragScrollView>();
-            var clanChat = Object.Instantiate(Prefab("NTVClansWrapper"), prefab.transform).GetComponent<NTVClansWrapper>();
-            clanChat.chatMessagePrefab.gameObject.AddComponent<UIDragScrollView>();
-            clanChat.parentWindow = prefab.GetComponent<NTVMessagesWindow>();
-            prefab.GetComponent<NTVMessagesWindow>().navigationMenu.ElementPrefab = Prefab("MSGWindowMenuItem").GetComponent<MSGWindowMenuItem>();
-        }
         NTVMessagesWindow.Show();
         return (NTVMessagesWindow)WindowManager.Get.GetFirstShownWindowOfType(NTVMessagesWindow.windowType);
-    }
-
-    internal static GameObject Prefab(string path)
-    {
-        return Resources.Load<GameObject>(path);
     }
 
     internal static void Click(Component button)

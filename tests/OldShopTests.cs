@@ -19,12 +19,6 @@ public class OldShopTests
     {
         using (var game = new StartedGame())
         {
-            var prefab = Resources.Load<GameObject>("UI/Windows/ShopWindow").GetComponent<ShopWindow>().bottomPanelController.itemsController;
-            for (int i = 0; i < ShopItemsController.tabs.Count; i++)
-            {
-                prefab.tabsController.tabs.Add(Object.Instantiate(Resources.Load<GameObject>("UITab"), prefab.tabsController.transform).GetComponent<UITab>());
-            }
-            prefab.itemsPicker.itemPrefab = Resources.Load<GameObject>("ShopScrollItem");
             GameManager.Get.playerHero = new GameObject("Hero").AddComponent<PlayerHero>();
 
             ShopWindow.Show();
@@ -62,7 +56,6 @@ public class OldShopTests
         using (var game = new StartedGame())
         {
             var picker = Object.Instantiate(Resources.Load<GameObject>("ChestItemPicker")).GetComponent<ChestItemPicker>();
-            picker.itemPrefab = Resources.Load<GameObject>("ChestScrollItem");
             picker.Init();
             var chest = StoreItemsController.Get.GetValidStoreItemByItemId(102);
             picker.SetData(new System.Collections.Generic.List<ChestItemData> { new ChestItemData(chest.id, UserItemsController.Get.GetUserItemCount(102, "bag"), 90) }, 0);

@@ -29,8 +29,6 @@ public class PlayerProfileTests
         using (new StartedGame())
         {
             UserPubDataVO scout = PubData(11);
-            MessagesWindowTests.Prefab("UI/Windows/OtherPlayerProfileWindow").GetComponent<OtherPlayerProfileWindow>().LeftMenu.ElementPrefab =
-                MessagesWindowTests.Prefab("IconMenuElement").GetComponent<IconMenuElement>();
             OtherUserProfileLoadedEventArgs loaded = null;
             GlobalEvents.GetEvent<OtherUserProfileLoadedEvent>().Subscribe(args => loaded = args, true);
 

@@ -3,6 +3,7 @@
 // prefab that is not there is a blank placeholder: a GameObject holding the component class named
 // like the prefab, with a blank child GameObject and component for each serialized field of a
 // Component or GameObject type (and empty lists, arrays and serializable classes for the others).
+// A .prefab file's text, when it has any, is the layout laid over that placeholder (PrefabLayouts.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -45,7 +46,7 @@ namespace UnityEngine
         }
     }
 
-    internal static class Prefabs
+    internal static partial class Prefabs
     {
         private const int MaxDepth = 10;
         private static readonly Dictionary<string, GameObject> Cache = new Dictionary<string, GameObject>();
@@ -53,11 +54,11 @@ namespace UnityEngine
 
         /// <summary>The blank prefab for a path that has no file (for a component type, its component of
         /// the type), or null when neither a GameObject nor a component is asked for.</summary>
-        internal static Object Placeholder(string path, Type type)
+        internal static Object Placeholder(string path, Type type, byte[] layout = null)
         {
             if (typeof(Component).IsAssignableFrom(type))
             {
-                return ((GameObject)Placeholder(path, typeof(GameObject))).GetComponent(type);
+                return ((GameObject)Placeholder(path, typeof(GameObject), layout)).GetComponent(type);
             }
             if (!type.IsAssignableFrom(typeof(GameObject)))
             {
@@ -81,6 +82,10 @@ namespace UnityEngine
                 Fill(prefab.AddComponent(componentType), new List<Type>());
             }
             Cache[path] = prefab;
+            if (layout != null && layout.Length > 0)
+            {
+                ApplyLayout(prefab, layout);
+            }
             return prefab;
         }
 

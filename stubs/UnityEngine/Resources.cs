@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's Resources and ResourceRequest: assets are plain files in the
 // Resources folder beside the program (text and bytes as TextAsset, PNG and JPEG as Texture2D),
 // named by their path without extension; async loads finish on the next frame. A prefab that is
-// not there, or a .prefab file (also in an AssetBundle), is a blank placeholder (Prefabs).
+// not there, or a .prefab file (also in an AssetBundle), is a blank placeholder (Prefabs) with the
+// file's layout, if it has one, laid over it.
 using System;
 using System.IO;
 
@@ -85,7 +86,7 @@ namespace UnityEngine
             }
             else if (extension == ".prefab")
             {
-                asset = Prefabs.Placeholder(Path.ChangeExtension(fileName, null), type);
+                asset = Prefabs.Placeholder(Path.ChangeExtension(fileName, null), type, bytes);
             }
             else
             {
