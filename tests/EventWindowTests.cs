@@ -169,31 +169,43 @@ public class EventWindowTests
         }
     }
 
-    private class HarvestWindow : EventWindowBase
+    private static EventTab[] ShownTabs()
     {
-        public static readonly int WindowType = windowTypesHash.GetHash("HarvestWindow");
-
-        public override int type
-        {
-            get { return WindowType; }
-        }
+        EventWindow.Show();
+        return Shown(EventWindow.windowType).GetComponentsInChildren<EventTab>();
     }
 
     [Fact]
-    public void AnEventThatEndsClosesItsWindow()
+    public void EventWindowShowsTheEventsTabsInOrderSwitchesThemByClickAndClosesWhenTheEventEnds()
     {
         using (var game = new StartedGame())
         {
-            var window = new GameObject("HarvestWindow").AddComponent<HarvestWindow>();
-            window.windowParams.WindowType = HarvestWindow.WindowType;
-            window.Show(new BaseWindowShowParams());
-            Assert.True(WindowManager.Get.WindowOfTypeIsOpen(HarvestWindow.WindowType));
+            var tabs = ShownTabs();
+            Assert.Equal(new[] { "Info", "Fair", "Challenge" }, tabs.Select(tab => Child<UILabel>(tab, "_title").text));
+            Assert.Equal(new[] { true, false, false }, tabs.Select(tab => tab.Content.IsVisible));
+            Assert.Equal("Collect pumpkins before the harvest ends", Child<UILabel>(tabs[0].Content, "_eventDescriptionLabel").text);
+
+            Click(tabs[2].Button);
+            Assert.Equal(new[] { false, false, true }, tabs.Select(tab => tab.Content.IsVisible));
+            Assert.False(tabs[2].Button.isEnabled);
 
             ChangeUserData(game, "userEvents", "801", new TreeNode());
             StartedGame.RunUntil(() => !GameEventsController.Get.HasMainEvent());
             Engine.Step();
+            Assert.False(WindowManager.Get.HasWindow(EventWindow.windowType));
+        }
+    }
 
-            Assert.False(WindowManager.Get.HasWindow(HarvestWindow.WindowType));
+    [Fact]
+    public void EventWindowLeavesOutATabWhoseConditionFails()
+    {
+        using (var game = new StartedGame())
+        {
+            ChangeUserData(game, "userTasks", "2", ServerState.Map(("id", 2), ("tpl", ServerState.Map(("id", 502))), ("finished", Now())));
+            StartedGame.RunUntil(() => UserDataMap.Instance.userTaskStorage.GetObjectByKey(502).IsFinished);
+
+            Assert.Equal(new[] { "Info", "Fair" }, ShownTabs().Select(tab => Child<UILabel>(tab, "_title").text));
+            Shown(EventWindow.windowType).TryHide();
         }
     }
 }

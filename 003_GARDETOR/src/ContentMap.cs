@@ -25,6 +25,7 @@ public class ContentMap
     public readonly ContentStorage<Events> eventStorage = new ContentStorage<Events>();
     public readonly ContentStorage<EventDecorations> eventDecorations = new ContentStorage<EventDecorations>();
     public readonly ContentStorage<EventRewards> eventRewards = new ContentStorage<EventRewards>();
+    public readonly ContentStorage<EventWindowTabs> eventWindowTabs = new ContentStorage<EventWindowTabs>();
     public readonly ContentStorage<Countries> countries = new ContentStorage<Countries>();
     public readonly ContentStorage<SpinnerItems> spinnerItems = new ContentStorage<SpinnerItems>();
     public readonly ContentStorage<OfferRewards> offerRewards = new ContentStorage<OfferRewards>();
@@ -86,6 +87,7 @@ public class ContentMap
         Load(eventStorage, contentTree);
         Load(eventDecorations, contentTree);
         Load(eventRewards, contentTree);
+        Load(eventWindowTabs, contentTree);
         Load(countries, contentTree);
         Load(spinnerItems, contentTree);
         Load(offerRewards, contentTree);
