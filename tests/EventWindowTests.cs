@@ -181,12 +181,12 @@ public class EventWindowTests
         using (var game = new StartedGame())
         {
             var tabs = ShownTabs();
-            Assert.Equal(new[] { "Info", "Fair", "Challenge" }, tabs.Select(tab => Child<UILabel>(tab, "_title").text));
-            Assert.Equal(new[] { true, false, false }, tabs.Select(tab => tab.Content.IsVisible));
-            Assert.Equal("Collect pumpkins before the harvest ends", Child<UILabel>(tabs[0].Content, "_eventDescriptionLabel").text);
+            Assert.Equal(new[] { "Info", "Fair", "Challenge", "Ratings" }, tabs.Select(tab => Child<UILabel>(tab, "_title").text));
+            Assert.Equal(new[] { true, false, false, false }, tabs.Select(tab => tab.Content.IsVisible));
+            Assert.NotNull(tabs[0].Content.GetComponentInChildren<EventBattleBonusView>(true));
 
             Click(tabs[2].Button);
-            Assert.Equal(new[] { false, false, true }, tabs.Select(tab => tab.Content.IsVisible));
+            Assert.Equal(new[] { false, false, true, false }, tabs.Select(tab => tab.Content.IsVisible));
             Assert.False(tabs[2].Button.isEnabled);
 
             ChangeUserData(game, "userEvents", "801", new TreeNode());
@@ -204,7 +204,7 @@ public class EventWindowTests
             ChangeUserData(game, "userTasks", "2", ServerState.Map(("id", 2), ("tpl", ServerState.Map(("id", 502))), ("finished", Now())));
             StartedGame.RunUntil(() => UserDataMap.Instance.userTaskStorage.GetObjectByKey(502).IsFinished);
 
-            Assert.Equal(new[] { "Info", "Fair" }, ShownTabs().Select(tab => Child<UILabel>(tab, "_title").text));
+            Assert.Equal(new[] { "Info", "Fair", "Ratings" }, ShownTabs().Select(tab => Child<UILabel>(tab, "_title").text));
             Shown(EventWindow.windowType).TryHide();
         }
     }
