@@ -11,14 +11,14 @@ public class ChestRoyaleWindowTests
     }
 
     /// <summary>
-    /// After the start, with the lobby window shown and the chest window's prefab wired as the
-    /// editor wires it (its reward tiles are ChestRewardItems).
+    /// After the start, in the lobby with the reward of the chest it opened put away, and the chest
+    /// window's prefab wired as the editor wires it (its reward tiles are ChestRewardItems).
     /// </summary>
     private static StartedGame StartInLobby()
     {
         var game = new StartedGame();
+        Window.Hide();
         Resources.Load<GameObject>("UI/Windows/ChestRoyaleWindow").GetComponent<ChestRoyaleWindow>().RewardItemPrefab = Resources.Load<GameObject>("ChestRewardItem");
-        new GameObject("Lobby").AddComponent<LobbyWindow>().Show(null);
         return game;
     }
 
@@ -66,13 +66,13 @@ public class ChestRoyaleWindowTests
             Assert.Equal(("Open", "Open the chest?", "?"), (window.OpenButton.Label.text, window.OpenAnnounceLabel.text, window.ChestCountPlaque.Label.text));
 
             StoreTests.Click(window.OpenButton.Button);
-            Assert.Equal("[FFFFFF]Boost[-]  +24 23 ->", NextReward(window));
+            Assert.Equal("[FFFFFF]Boost[-]  +24 47 ->", NextReward(window));
             Assert.Equal("1", window.ChestCountPlaque.Label.text);
             Assert.Equal("[FFFFFF]Carbine[-] You already have this item +5", NextReward(window));
             Assert.Equal("[FFFFFF]Credits[-]  +150", NextReward(window));
             StartedGame.RunUntil(() => Window == null);
 
-            Assert.Equal((1, 650, 15), (ServerBag(game, 110), ServerBag(game, 1), ServerBag(game, 2)));
+            Assert.Equal((0, 800, 20), (ServerBag(game, 110), ServerBag(game, 1), ServerBag(game, 2)));
         }
     }
 
@@ -81,6 +81,8 @@ public class ChestRoyaleWindowTests
     {
         using (var game = StartInLobby())
         {
+            StoreTests.SetBag(game, "5", 110, 2);
+            StartedGame.RunUntil(() => UserItemsController.Get.GetUserItemCount(110) == 2);
             ChestRoyaleWindow.Show(new Dictionary<UserItemData, int> { { UserItemsController.Get.GetUserItemData("5"), 3 } }, true, true);
             var window = Window;
             for (int opened = 0; opened < 2; opened++)
@@ -96,7 +98,7 @@ public class ChestRoyaleWindowTests
             }
             StartedGame.RunUntil(() => Window == null);
 
-            Assert.Equal((0, 800), (ServerBag(game, 110), ServerBag(game, 1)));
+            Assert.Equal((0, 950), (ServerBag(game, 110), ServerBag(game, 1)));
         }
     }
 
@@ -105,6 +107,9 @@ public class ChestRoyaleWindowTests
     {
         using (var game = StartInLobby())
         {
+            StoreTests.Shown(LobbyWindow.windowType).Hide();
+            StoreTests.SetBag(game, "6", 111, 1);
+            StartedGame.RunUntil(() => UserItemsController.Get.GetUserItemData("6") != null);
             ChestRoyaleWindow.Show(UserItemsController.Get.GetUserItemData("6"), false, false);
             var window = Window;
             StartedGame.RunUntil(() => window.OpenContainer.alpha == 1f);
@@ -126,7 +131,7 @@ public class ChestRoyaleWindowTests
             StartedGame.RunUntil(() => UserItemsController.Get.GetUserItemCount(102) == 3);
             Assert.Null(Window);
 
-            new GameObject("Lobby").AddComponent<LobbyWindow>().Show(null);
+            LobbyWindow.Show();
             game.Game.InstantRoll(StoreTests.Player(game), 1);
             StartedGame.RunUntil(() => Window != null);
             var window = Window;

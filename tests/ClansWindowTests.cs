@@ -61,7 +61,7 @@ public class ClansWindowTests
 
             Assert.Equal(("Iron Wolves", "IRW", 1), (UserStorage.Get.CurrentClan.clanData.title, UserStorage.Get.CurrentClan.clanData.tag, UserStorage.Get.CurrentClan.clanData.membersCnt));
             Assert.True(UserStorage.Get.CurrentClan.isClanLeader);
-            StartedGame.RunUntil(() => UserMoneyController.Get.GetDetailMoney(1) == 400);
+            StartedGame.RunUntil(() => UserMoneyController.Get.GetDetailMoney(1) == 550);
             Assert.Equal(2, game.State.Clans.Count);
         }
     }

@@ -17,7 +17,6 @@ public class DailyQuestsWindowTests
     /// </summary>
     private static DailyQuestsWindow ShowInLobby()
     {
-        new GameObject("Lobby").AddComponent<LobbyWindow>().Show(null);
         DailyQuestsWindow.Show();
         return (DailyQuestsWindow)StoreTests.Shown(DailyQuestsWindow.windowType);
     }

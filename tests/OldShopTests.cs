@@ -19,6 +19,8 @@ public class OldShopTests
     {
         using (var game = new StartedGame())
         {
+            StoreTests.SetBag(game, "2", 1, 500);
+            StartedGame.RunUntil(() => UserMoneyController.Get.GetGameMoney() == 500);
             var prefab = Resources.Load<GameObject>("UI/Windows/ShopWindow").GetComponent<ShopWindow>().bottomPanelController.itemsController;
             for (int i = 0; i < ShopItemsController.tabs.Count; i++)
             {

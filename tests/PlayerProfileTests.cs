@@ -69,9 +69,6 @@ public class PlayerProfileTests
             ClanViewController clan = UserStorage.Get.CurrentClan;
             clan.createClan.Do(new ClanCreateCommandData("Iron Wolves", 1, ClanCreateCommandData.JoinModes.None, "IRW", 1, 0));
             StartedGame.RunUntil(() => clan.isClanMember);
-            var lobby = new GameObject("Lobby").AddComponent<NTVLobbyWindow>();
-            lobby.windowParams.WindowType = NTVLobbyWindow.windowType;
-            lobby.Show(null);
 
             UserPubDataVO falcon = PubData(12);
             Assert.Equal(new[] { "Complain", "Invite to clan" }, Actions(falcon));

@@ -239,7 +239,7 @@ public class ResourceSystemTests : IDisposable
         Assert.Equal((64, 32), (texture.width, texture.height));
         evbenia.ImageLoader.Cleanup(texture);
         Assert.Null(texture.mainTexture);
-        Assert.False(Storage.AssetsCache.InCache("star"));
+        RunUntil(() => !Storage.AssetsCache.InCache("star"));
     }
 
     [Fact]

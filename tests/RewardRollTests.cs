@@ -48,13 +48,13 @@ public class RewardRollTests
             StoreTests.Click(free.ActionButton);
             StartedGame.RunUntil(() => won.Count == 1);
             free.SetupItem(won[0].Item2, won[0].Item3, true);
-            Assert.Equal(("Field kit", "+2", 500), (free.TitleLabel.text, free.ValueLabel.text, UserMoneyController.Get.GetMoney(1)));
+            Assert.Equal(("Field kit", "+2", 650), (free.TitleLabel.text, free.ValueLabel.text, UserMoneyController.Get.GetMoney(1)));
 
             StoreTests.Click(Entry(roll, 1).ActionButton);
             var dialog = (BasicInfoWindow)StoreTests.Shown(BasicInfoWindow.windowType);
             Assert.Equal("Roll again for 30?", dialog.TextLabel.text);
             StoreTests.Click(dialog.OkButton);
-            StartedGame.RunUntil(() => won.Count == 2 && UserMoneyController.Get.GetMoney(1) == 470);
+            StartedGame.RunUntil(() => won.Count == 2 && UserMoneyController.Get.GetMoney(1) == 620);
 
             Assert.Equal((1, 103, 1), (won[1].Item1, won[1].Item2.Item.id, won[1].Item3));
             Assert.Equal(1, UserItemsController.Get.GetUserItemCount(103, "bag"));

@@ -63,7 +63,7 @@ public class StoreTests
             Click(widget.MedkitButton);
             StartedGame.RunUntil(() => widget.MedkitLabel.text == "3" && widget.GrenadeLabel.text == "1");
 
-            Assert.Equal((410, 410), (UserMoneyController.Get.GetGameMoney(), ServerBag(game, 1)));
+            Assert.Equal((560, 560), (UserMoneyController.Get.GetGameMoney(), ServerBag(game, 1)));
         }
     }
 
@@ -89,7 +89,7 @@ public class StoreTests
             Click(rows[0]);
             StartedGame.RunUntil(() => UserItemsController.Get.GetUserItemCount(102, "bag") == 3 && UserItemsController.Get.HasUserItem(103));
 
-            Assert.Equal(410, ServerBag(game, 1));
+            Assert.Equal(560, ServerBag(game, 1));
 
             var carbine = new MetaItem(UserItemsController.Get.GetUserItemDataByItemId(101));
             HalloStoreWindow.Show(new HalloStoreWindowParams(new ItemFragmentsViewModel(carbine, ContentMap.Instance.itemsStorage.GetObjectByKey(104)), false));

@@ -23,7 +23,7 @@ public class UpgradeWindowTests
             string[] States() => StoreTests.Child<UIGrid>(window, "_carousel/_grid").GetComponentsInChildren<UpgradeWidget>()
                 .Select(widget => StoreTests.Child<UILabel>(widget, "_stateLabel").text).ToArray();
 
-            Assert.Equal(("Carbine", "500", "10"), (StoreTests.Child<UILabel>(window, "_windowTitle").text, gunbaks.Title, StoreTests.Child<FastAndFuriousButton>(window, "_goldButton").Title));
+            Assert.Equal(("Carbine", "650", "15"), (StoreTests.Child<UILabel>(window, "_windowTitle").text, gunbaks.Title, StoreTests.Child<FastAndFuriousButton>(window, "_goldButton").Title));
             Assert.Equal(new[] { "Reached", "Current", "200 Credits", "300 Credits" }, States());
             Assert.Equal("damage 25 > 30\naccuracy 50", stats.text);
 

@@ -23,7 +23,7 @@ public class GameServicesInAppPurchasedEvent : CompositeEvent<GameServicesInAppP
 }
 
 /// <summary>
-/// Payload: the new user's id.
+/// Payload: the new user's nickname.
 /// </summary>
 public class UserCreatedEvent : CompositeEvent<string> {}
 

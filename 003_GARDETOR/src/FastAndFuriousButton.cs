@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A button with a title whose click runs the Click action while the button is enabled.
+/// A button with a title whose click runs the Click action.
 /// </summary>
 public class FastAndFuriousButton : MonoBehaviour
 {
@@ -24,7 +24,7 @@ public class FastAndFuriousButton : MonoBehaviour
 
     private void OnClick()
     {
-        if (enabled && Click != null)
+        if (Click != null)
         {
             Click();
         }

@@ -6,4 +6,8 @@ public class GameProductInfo
     public string productId;
     public float price;
     public string priceCurrencyCode;
+    /// <summary>
+    /// The store's order of the product's last paid purchase.
+    /// </summary>
+    public string orderId;
 }

@@ -13,11 +13,12 @@ using PrideRen.Threading;
 using UnityEngine;
 
 /// <summary>
-/// The start's sign-in: FullAuth with the cookies kept in PlayerPrefs, then the game server
+/// The start's sign-in: FullAuth with the cookies kept in PlayerPrefs (a user it makes is published as
+/// UserCreatedEvent), then the game server
 /// connection with the EnterInfo, the content tree from the reply's contentDomain and the user's
 /// data that the game server sends after enter. Each tree is published as it arrives
 /// (ContentTreeLoadedEvent, UserDataTreeLoadedEvent), then AmfContentParsedEvent and
-/// UserInfoLoadedEvent. Later changes of the user's data ("userDataChanged" pushes) go to
+/// UserInfoLoadedEvent, and the lobby window is shown. Later changes of the user's data ("userDataChanged" pushes) go to
 /// UserDataMap.Change.
 /// </summary>
 public class GameSession
@@ -55,6 +56,7 @@ public class GameSession
     public GraphCrawler Start()
     {
         SignIn = Service.CreateAuth(null, new ClientStepHandlers { ChooseUserId = new ChooseSelectedUser() });
+        SignIn.Blackboard.UserCreated += nick => GlobalEvents.GetEvent<UserCreatedEvent>().Publish(nick);
         GraphCrawler crawler = SignIn.GetFullAuthCrawler();
         crawler.AddStateChangedHandler(request => Dispatcher.Current.PostTask(() => OnSignedIn(request)), AsyncRequestState.Finished);
         crawler.Start();
@@ -128,6 +130,7 @@ public class GameSession
             Logs.Add("GameSession: user data loaded", LoggerLevel.INFO);
             GlobalEvents.GetEvent<UserDataTreeLoadedEvent>().Publish(message.ExtractNodeSafe("data"));
             GlobalEvents.GetEvent<UserInfoLoadedEvent>().Publish();
+            LobbyWindow.Show();
         }
         else if (message.ExtractString("cmd") == "userDataChanged")
         {

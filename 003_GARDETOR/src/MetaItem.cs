@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Core.OptionalNamespace;
+using PrideRen.EventModel;
 using PrideRen.NetModule.StreamLuasrv;
 using PrideRen.StreamSerialization.TreeNodeContainer;
 
@@ -285,7 +286,8 @@ public class MetaItem
 
     /// <summary>
     /// The platform's store sells the position's product for this platform (its bundles by
-    /// provider code); a paid purchase is reported to the game server, which credits it.
+    /// provider code); a paid purchase is published (GameServicesInAppPurchasedEvent) and reported to
+    /// the game server, which credits it.
     /// </summary>
     private void BuyForRealMoney(Action onBought)
     {
@@ -300,6 +302,11 @@ public class MetaItem
             error => BasicInfoWindow.ShowServerError(Lang.Text("window.store.payment_failed")),
             paid =>
             {
+                GameProductInfo product = store.GetProductInfo(productId);
+                GlobalEvents.GetEvent<GameServicesInAppPurchasedEvent>().Publish(new GameServicesInAppPurchasedEvent.Args
+                {
+                    price = product.price, priceCurrencyCode = product.priceCurrencyCode, productId = productId, orderId = product.orderId
+                });
                 var payment = new Dictionary<string, TreeNode>
                 {
                     { "cmd", new TreeNode(store.PaymentCommand()) },

@@ -36,11 +36,12 @@ public class NTVFriendsPopupWindow : BaseWindow
     }
 
     /// <summary>
-    /// The player's profile; the profile window sets its action.
+    /// The player's profile, shown with their public data once it comes.
     /// </summary>
     public static PopupMetaItem CreateShowPlayerProfileButton(ChatDataVO player)
     {
-        return new PopupMetaItem(Lang.Text("window.profile.btn.profile"), null);
+        return new PopupMetaItem(Lang.Text("window.profile.btn.profile"), () => new GetUserPubDataLuasrvCommand(player.userId)
+            .PrepareAndSend(answer => OtherPlayerProfileWindow.Show(0, GetUserPubDataLuasrvCommand.Parse(answer))));
     }
 
     /// <summary>

@@ -1,14 +1,7 @@
-using evbenia.UI;
-
 /// <summary>
-/// The lobby's main window (the lobby itself is not in this repo).
+/// The lobby window (LobbyWindow) under the name the context actions use.
 /// </summary>
-public class NTVLobbyWindow : BaseWindow
+public static class NTVLobbyWindow
 {
-    public static int windowType = windowTypesHash.GetHash("NTVLobbyWindow");
-
-    public override int type
-    {
-        get { return windowType; }
-    }
+    public static readonly int windowType = LobbyWindow.windowType;
 }

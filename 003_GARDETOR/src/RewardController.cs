@@ -59,7 +59,7 @@ public sealed class RewardController {
 
 	private void OnUserInfoLoadedEvent() {
 		// A fresh user info load rebuilds the chest list from storage and clears the lobby flag
-		// until the next lobby show.
+		// until the next lobby show; a use sent before it is not waited for.
 		Reset();
 	}
 
@@ -110,6 +110,7 @@ public sealed class RewardController {
 
 	public void Reset() {
 		_didShowLobby = false;
+		_nextNetworking = 0;
 		_chests.Clear();
 
 		var userItems = UserItemsStorage.Get.GetObjects();

@@ -41,21 +41,22 @@ public partial class UserData
         return flags != null && flags.TryGetValue(flag, out value) && value;
     }
 
-    /// <summary>
-    /// The base level: the highest step of that level type in UserLevelSteps whose experience the
-    /// user's attribute of the type (keyed by the type's id) has reached; 0 before any step.
-    /// </summary>
     public int GetLevel()
     {
-        int exp;
-        if (attrs == null || !attrs.TryGetValue(((int)UserLevelTypes.BASE_LEVEL).ToString(), out exp))
-        {
-            exp = 0;
-        }
+        return GetLevel(UserLevelTypes.BASE_LEVEL);
+    }
+
+    /// <summary>
+    /// The level of the type: the highest step of that level type in UserLevelSteps whose experience
+    /// the user's attribute of the type (keyed by the type's id) has reached; 0 before any step.
+    /// </summary>
+    public int GetLevel(UserLevelTypes type)
+    {
+        int exp = GetAttributeOr(((int)type).ToString(), 0);
         int level = 0;
         foreach (UserLevelSteps step in ContentMap.Instance.userLevelSteps.GetObjects())
         {
-            if (step.levelTypeId == (int)UserLevelTypes.BASE_LEVEL && step.exp <= exp && step.level > level)
+            if (step.levelTypeId == (int)type && step.exp <= exp && step.level > level)
             {
                 level = step.level;
             }

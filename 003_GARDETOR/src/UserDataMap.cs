@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using GARDETOR.GOB.Codegen;
 using PrideRen.EventModel;
@@ -47,18 +48,29 @@ public class UserDataMap
 
     /// <summary>
     /// Takes what the game server changed, in the shape of the user's data tree: a "user" record
-    /// updates CurrentUser (UpdateUserAttrEvent); in "userItems" and "userTasks" each record is added
-    /// or updated, and a null one removed (UserItemDataChangedEvent for each item, then
-    /// UserTaskListUpdatedEvent once); "userEvents" likewise (UserEventStorage.Change); a "userClan"
-    /// or "userParty" record replaces the user's clan or party.
+    /// updates CurrentUser (UpdateUserAttrEvent, then LevelUpEvent for each of the user's levels that
+    /// rose); in "userItems" and "userTasks" each record is added or updated, and a null one removed
+    /// (UserItemDataChangedEvent for each item, then UserTaskListUpdatedEvent once); "userEvents"
+    /// likewise (UserEventStorage.Change); a "userClan" or "userParty" record replaces the user's
+    /// clan or party.
     /// </summary>
     public void Change(TreeNode changes)
     {
         TreeNode user = changes.ExtractNode("user");
         if (user != null)
         {
+            var levelTypes = (UserLevelTypes[])Enum.GetValues(typeof(UserLevelTypes));
+            int[] levels = Array.ConvertAll(levelTypes, UserStorage.Get.CurrentUser.GetLevel);
             ValueObjectSerializer.Update(UserStorage.Get.CurrentUser, user);
             GlobalEvents.GetEvent<UpdateUserAttrEvent>().Publish(UserStorage.Get.CurrentUser);
+            for (int i = 0; i < levelTypes.Length; i++)
+            {
+                int level = UserStorage.Get.CurrentUser.GetLevel(levelTypes[i]);
+                if (level > levels[i])
+                {
+                    GlobalEvents.GetEvent<LevelUpEvent>().Publish(new LevelUpArgs { levelType = levelTypes[i], oldLevel = levels[i], newLevel = level });
+                }
+            }
         }
         UserItemDataChangedEvent.Types change;
         foreach (var pair in Records(changes.ExtractNode("userItems")))

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using PrideRen.NetModule.StreamLuasrv;
@@ -10,7 +11,8 @@ using Xunit;
 /// <summary>
 /// The start as the player runs it against the stand-in servers (in-process, free loopback ports):
 /// GameManager, then the sign-in session that GameManager starts for an authUrl setting, run until
-/// the content and the user's data are loaded.
+/// the content and the user's data are loaded and the lobby, which the start then shows, has opened
+/// one of each chest the user holds.
 /// </summary>
 public sealed class StartedGame : IDisposable
 {
@@ -38,6 +40,9 @@ public sealed class StartedGame : IDisposable
         Session.Start();
         RunUntil(() => loaded && ContentMap.Instance != null);
         token.Dispose();
+        var chests = UserItemsStorage.Get.GetObjects().Where(item => item.Item != null && item.Item.IsChest).Select(item => item.Item.id).Distinct()
+            .ToDictionary(id => id, id => UserItemsController.Get.GetUserItemCount(id));
+        RunUntil(() => chests.All(chest => UserItemsController.Get.GetUserItemCount(chest.Key) < chest.Value));
     }
 
     /// <summary>

@@ -36,14 +36,18 @@ namespace evbenia
         }
 
         /// <summary>
-        /// Blanks the texture and releases every picture held for it.
+        /// Blanks the texture and releases the picture it shows.
         /// </summary>
         public static void Cleanup(UITexture texture)
         {
+            string shown;
             Requested.Remove(texture);
-            Shown.Remove(texture);
+            if (Shown.TryGetValue(texture, out shown))
+            {
+                Shown.Remove(texture);
+                Release(texture, shown, null);
+            }
             texture.mainTexture = null;
-            RSHelper.Storage.AssetsCache.Unload(texture.gameObject);
         }
 
         private static void Load(UITexture texture, string assetName, bool blank, bool release, Vector2 size, bool keepAspect, bool checkContext)
