@@ -13,7 +13,7 @@ public class ArsenalPanelTests
     }
 
     [Fact]
-    public void WeaponSkinsPanelPutsTheChosenSkinOnTheWeapon()
+    public void WeaponSkinsPanelPutsTheChosenSkinOnTheWeaponAndItsResetTakesItOff()
     {
         using (var game = new StartedGame())
         {
@@ -37,6 +37,10 @@ public class ArsenalPanelTests
 
             Assert.Same(skin.Item.MetaItem, chosen.WorkItem);
             Assert.True(StoreTests.Child<Transform>(skin, "_selectedOwned").gameObject.activeSelf);
+
+            Engine.Step(0.5f);
+            StoreTests.Click(panel.GetComponentsInChildren<FastAndFuriousButton>().Single(button => button.name == "_resetButton" && button.transform.parent.name == "_grid"));
+            StartedGame.RunUntil(() => UserItemsController.Get.GetUserItemData("1").skinId == 0);
             panel.OnClose();
             Assert.False(panel.IsInited);
         }

@@ -1,3 +1,4 @@
+using evbenia.UI;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -53,6 +54,21 @@ public class ChestRoyaleWindowTests
     {
         return StoreTests.Player(game).Data.ExtractNode("userItems").DictionaryValue.Values
             .Where(r => r.ExtractNode("tpl").ExtractInt("id") == tplId).Sum(r => r.ExtractNode("place").ExtractInt("bag"));
+    }
+
+    [Fact]
+    public void TheStartEndsInTheLobbyWhichOpensTheUsersChestShowsItsRewardAndReportsTheEndOfLoading()
+    {
+        using (var game = new StartedGame())
+        {
+            Assert.True(WindowManager.Get.HasShownWindow(NTVLobbyWindow.windowType) && LobbyScreen.Get.isActiveScreen);
+            Assert.NotNull(Window);
+            Assert.Equal((1, 650), (ServerBag(game, 110), ServerBag(game, 1)));
+            Engine.Step();
+            var d2d = GameManager.Get.Integrations.GetIntegration<IntegrationDevToDev>();
+            string[] loading = { "First_loading_finish", "Finish_loading", "Start_game" };
+            Assert.Equal(loading, d2d.Calls.Select(call => call.Split(' ').Skip(1).FirstOrDefault()).Where(loading.Contains));
+        }
     }
 
     [Fact]

@@ -56,6 +56,24 @@ public class PlayerProfileTests
         }
     }
 
+    [Fact]
+    public void ThePopupsProfileButtonShowsThePlayersProfile()
+    {
+        using (new StartedGame())
+        {
+            var container = new PopupItemContainer(new GARDETOR.GOB.Codegen.ChatDataVO { userId = 12, nick = "Falcon" }, Vector2.zero);
+            container.AddCustomButton(NTVFriendsPopupWindow.CreateShowPlayerProfileButton(container.ChatData));
+            NTVFriendsPopupWindow.Show(container);
+            StoreTests.Click(WindowManager.Get.GetFirstShownWindowOfType(NTVFriendsPopupWindow.windowType).GetComponentsInChildren<FastAndFuriousButton>()
+                .Single(button => button.Title == "Profile"));
+            StartedGame.RunUntil(() => WindowManager.Get.HasShownWindow(OtherPlayerProfileWindow.windowType));
+
+            var window = (OtherPlayerProfileWindow)WindowManager.Get.GetFirstShownWindowOfType(OtherPlayerProfileWindow.windowType);
+            Assert.StartsWith("Falcon ", window.otherProfilePanel.playerNick.text);
+            Assert.False(WindowManager.Get.HasWindow(NTVFriendsPopupWindow.windowType));
+        }
+    }
+
     private static string[] Actions(UserPubDataVO pub)
     {
         return ContextMenuData.Get.GetUserActionList(pub).Select(action => action.Text).ToArray();
