@@ -1,6 +1,6 @@
-using evbenia.UI;
 using System.Collections.Generic;
 using System.Linq;
+using evbenia.UI;
 using UnityEngine;
 using Xunit;
 

@@ -14,12 +14,11 @@ using UnityEngine;
 
 /// <summary>
 /// The start's sign-in: FullAuth with the cookies kept in PlayerPrefs (a user it makes is published as
-/// UserCreatedEvent), then the game server
-/// connection with the EnterInfo, the content tree from the reply's contentDomain and the user's
-/// data that the game server sends after enter. Each tree is published as it arrives
-/// (ContentTreeLoadedEvent, UserDataTreeLoadedEvent), then AmfContentParsedEvent and
-/// UserInfoLoadedEvent, and the lobby window is shown. Later changes of the user's data ("userDataChanged" pushes) go to
-/// UserDataMap.Change.
+/// UserCreatedEvent), then the game server connection with the EnterInfo, the content tree from the
+/// reply's contentDomain and the user's data that the game server sends after enter. Each tree is
+/// published as it arrives (ContentTreeLoadedEvent, UserDataTreeLoadedEvent), then
+/// AmfContentParsedEvent and UserInfoLoadedEvent, and the lobby window is shown. Later changes of the
+/// user's data ("userDataChanged" pushes) go to UserDataMap.Change.
 /// </summary>
 public class GameSession
 {
