@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using evbenia.UI;
 using UnityEngine;
 using Xunit;
 
@@ -11,12 +12,12 @@ public class ChestRoyaleWindowTests
     }
 
     /// <summary>
-    /// After the start, with the lobby window shown.
+    /// After the start, in the lobby with the reward of the chest it opened put away.
     /// </summary>
     private static StartedGame StartInLobby()
     {
         var game = new StartedGame();
-        new GameObject("Lobby").AddComponent<LobbyWindow>().Show(null);
+        Window.Hide();
         return game;
     }
 
@@ -54,6 +55,21 @@ public class ChestRoyaleWindowTests
     }
 
     [Fact]
+    public void TheStartEndsInTheLobbyWhichOpensTheUsersChestShowsItsRewardAndReportsTheEndOfLoading()
+    {
+        using (var game = new StartedGame())
+        {
+            Assert.True(WindowManager.Get.HasShownWindow(NTVLobbyWindow.windowType) && LobbyScreen.Get.isActiveScreen);
+            Assert.NotNull(Window);
+            Assert.Equal((1, 650), (ServerBag(game, 110), ServerBag(game, 1)));
+            Engine.Step();
+            var d2d = GameManager.Get.Integrations.GetIntegration<IntegrationDevToDev>();
+            string[] loading = { "First_loading_finish", "Finish_loading", "Start_game" };
+            Assert.Equal(loading, d2d.Calls.Select(call => call.Split(' ').Skip(1).FirstOrDefault()).Where(loading.Contains));
+        }
+    }
+
+    [Fact]
     public void OpeningAChestShowsItsRewardsOneByOneProlongedWithTheArrowMoneyLast()
     {
         using (var game = StartInLobby())
@@ -64,13 +80,13 @@ public class ChestRoyaleWindowTests
             Assert.Equal(("Open", "Open the chest?", "?"), (window.OpenButton.Label.text, window.OpenAnnounceLabel.text, window.ChestCountPlaque.Label.text));
 
             StoreTests.Click(window.OpenButton.Button);
-            Assert.Equal("[FFFFFF]Boost[-]  +24 23 ->", NextReward(window));
+            Assert.Equal("[FFFFFF]Boost[-]  +24 47 ->", NextReward(window));
             Assert.Equal("1", window.ChestCountPlaque.Label.text);
             Assert.Equal("[FFFFFF]Carbine[-] You already have this item +5", NextReward(window));
             Assert.Equal("[FFFFFF]Credits[-]  +150", NextReward(window));
             StartedGame.RunUntil(() => Window == null);
 
-            Assert.Equal((1, 650, 15), (ServerBag(game, 110), ServerBag(game, 1), ServerBag(game, 2)));
+            Assert.Equal((0, 800, 20), (ServerBag(game, 110), ServerBag(game, 1), ServerBag(game, 2)));
         }
     }
 
@@ -79,6 +95,8 @@ public class ChestRoyaleWindowTests
     {
         using (var game = StartInLobby())
         {
+            StoreTests.SetBag(game, "5", 110, 2);
+            StartedGame.RunUntil(() => UserItemsController.Get.GetUserItemCount(110) == 2);
             ChestRoyaleWindow.Show(new Dictionary<UserItemData, int> { { UserItemsController.Get.GetUserItemData("5"), 3 } }, true, true);
             var window = Window;
             for (int opened = 0; opened < 2; opened++)
@@ -94,7 +112,7 @@ public class ChestRoyaleWindowTests
             }
             StartedGame.RunUntil(() => Window == null);
 
-            Assert.Equal((0, 800), (ServerBag(game, 110), ServerBag(game, 1)));
+            Assert.Equal((0, 950), (ServerBag(game, 110), ServerBag(game, 1)));
         }
     }
 
@@ -103,6 +121,9 @@ public class ChestRoyaleWindowTests
     {
         using (var game = StartInLobby())
         {
+            StoreTests.Shown(LobbyWindow.windowType).Hide();
+            StoreTests.SetBag(game, "6", 111, 1);
+            StartedGame.RunUntil(() => UserItemsController.Get.GetUserItemData("6") != null);
             ChestRoyaleWindow.Show(UserItemsController.Get.GetUserItemData("6"), false, false);
             var window = Window;
             StartedGame.RunUntil(() => window.OpenContainer.alpha == 1f);
@@ -124,7 +145,7 @@ public class ChestRoyaleWindowTests
             StartedGame.RunUntil(() => UserItemsController.Get.GetUserItemCount(102) == 3);
             Assert.Null(Window);
 
-            new GameObject("Lobby").AddComponent<LobbyWindow>().Show(null);
+            LobbyWindow.Show();
             game.Game.InstantRoll(StoreTests.Player(game), 1);
             StartedGame.RunUntil(() => Window != null);
             var window = Window;

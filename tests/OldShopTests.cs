@@ -19,6 +19,8 @@ public class OldShopTests
     {
         using (var game = new StartedGame())
         {
+            StoreTests.SetBag(game, "2", 1, 500);
+            StartedGame.RunUntil(() => UserMoneyController.Get.GetGameMoney() == 500);
             GameManager.Get.playerHero = new GameObject("Hero").AddComponent<PlayerHero>();
 
             ShopWindow.Show();
