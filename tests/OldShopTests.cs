@@ -22,6 +22,9 @@ public class OldShopTests
             GameManager.Get.playerHero = new GameObject("Hero").AddComponent<PlayerHero>();
 
             ShopWindow.Show();
+            // The shop restores its saved tab 0.2 s after opening, refilling the list and so marking its visible rows seen.
+            float opened = Time.time;
+            StartedGame.RunUntil(() => Time.time > opened + 0.2f);
             var shop = ShopWindow.Get;
             var items = shop.bottomPanelController.itemsController;
             var badge = items.tabsController.tabs[4].GetComponentInChildren<UILabel>(true);
