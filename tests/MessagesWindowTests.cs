@@ -133,13 +133,7 @@ public class MessagesWindowTests
     {
         using (var game = new StartedGame())
         {
-            ClanViewController clan = UserStorage.Get.CurrentClan;
-            clan.createClan.Do(new ClanCreateCommandData("Iron Wolves", 1, ClanCreateCommandData.JoinModes.None, "IRW", 1, 0));
-            StartedGame.RunUntil(() => clan.isClanMember);
-            clan.invite.Do(new ClanInviteData(PlayerProfileTests.PubData(12), true));
-            ChatTests.Flush();
-            game.Game.ResolveClanInvite(game.State.Users.Find(u => u.Id == 12), clan.clanData.id, true);
-            StartedGame.RunUntil(() => clan.GetMemberByUserId(12) != null);
+            ClanViewController clan = PartyWindowTests.ClanWithMember(game);
             game.Game.SendChatMessage(game.State.Users.Find(u => u.Id == 11), ChatPreset.Clan.MainChannel, "owls only");
             game.Game.SendChatMessage(game.State.Users.Find(u => u.Id == 12), ChatPreset.Clan.MainChannel, "hello leader");
             StartedGame.RunUntil(() => GlobalChatController.Get.FetchHistory(ChatPreset.Clan).Any(m => m.text == "hello leader"));

@@ -31,18 +31,27 @@ public class PartyWindowTests
         return game.State.Users.Find(u => u.Id == id);
     }
 
+    /// <summary>
+    /// The user leads a new clan that player 12 has joined on the user's invite.
+    /// </summary>
+    internal static ClanViewController ClanWithMember(StartedGame game)
+    {
+        ClanViewController clan = UserStorage.Get.CurrentClan;
+        clan.createClan.Do(new ClanCreateCommandData("Iron Wolves", 1, ClanCreateCommandData.JoinModes.None, "IRW", 1, 0));
+        StartedGame.RunUntil(() => clan.isClanMember);
+        clan.invite.Do(new ClanInviteData(PlayerProfileTests.PubData(12), true));
+        ChatTests.Flush();
+        game.Game.ResolveClanInvite(ServerUser(game, 12), clan.clanData.id, true);
+        StartedGame.RunUntil(() => clan.GetMemberByUserId(12) != null);
+        return clan;
+    }
+
     [Fact]
     public void AClanMemberInvitedFromTheWindowMakesTheUserLeaderWhoMayPlay()
     {
         using (var game = new StartedGame())
         {
-            ClanViewController clan = UserStorage.Get.CurrentClan;
-            clan.createClan.Do(new ClanCreateCommandData("Iron Wolves", 1, ClanCreateCommandData.JoinModes.None, "IRW", 1, 0));
-            StartedGame.RunUntil(() => clan.isClanMember);
-            clan.invite.Do(new ClanInviteData(PlayerProfileTests.PubData(12), true));
-            ChatTests.Flush();
-            game.Game.ResolveClanInvite(ServerUser(game, 12), clan.clanData.id, true);
-            StartedGame.RunUntil(() => clan.GetMemberByUserId(12) != null);
+            ClanWithMember(game);
 
             var window = ShowParty();
             Assert.True(window.inviteBlock.gameObject.activeSelf);
