@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using evbenia.UI;
 using UnityEngine;
@@ -148,7 +149,16 @@ public class MessagesWindowTests
             StartedGame.RunUntil(() => !clan.isClanLeader);
             Assert.Equal(12, clan.clanData.leaderId);
             Assert.DoesNotContain("Remove from clan", PopupButtons(falcon));
-            window.navigationMenu.SelectElement(0, -1, true);
+
+            var errors = new List<string>();
+            Application.logMessageReceived += (message, stack, type) => { if (type == LogType.Error || type == LogType.Exception) errors.Add(message); };
+            window.Hide();
+            window = ShowMessages();
+            window.navigationMenu.SelectElement(1, -1, true);
+            game.Game.SendChatMessage(game.State.Users.Find(u => u.Id == 12), ChatPreset.Clan.MainChannel, "still here");
+            StartedGame.RunUntil(() => GlobalChatController.Get.FetchHistory(ChatPreset.Clan).Any(m => m.text == "still here"));
+            Assert.Equal("still here", ChatBlocks(window.GetComponentInChildren<NTVClansWrapper>())[0].typingStuff.text);
+            Assert.Empty(errors);
         }
     }
 

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// A content panel of a window, switched by the window's ContentWrapperController: Initialize runs
-/// when it is shown, Terminate when it is hidden.
+/// when it is shown, Terminate when it is hidden or destroyed with its window.
 /// </summary>
 public class NeoContentWrapper : MonoBehaviour
 {
@@ -51,6 +51,15 @@ public class NeoContentWrapper : MonoBehaviour
     internal void Close()
     {
         SetVisible(false, false);
+        if (IsInitialized)
+        {
+            IsInitialized = false;
+            Terminate();
+        }
+    }
+
+    private void OnDestroy()
+    {
         if (IsInitialized)
         {
             IsInitialized = false;
