@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using PrideRen.EventModel;
 using StandInServers;
@@ -34,10 +35,14 @@ public class VideoHubTests
 
             StoreTests.Click(StoreTests.Child<FastAndFuriousButton>(main, "_videoButton"));
             StoreTests.Click(StoreTests.Child<FastAndFuriousButton>(window, "_videoButton"));
+            var errors = new List<string>();
+            Application.logMessageReceived += (message, stack, type) => { if (type == LogType.Exception) errors.Add(message); };
             window.TryHide();
             StartedGame.RunUntil(() => StoreTests.Player(game).Profile["customData"].ExtractString("seenNotifications") == "video.v1");
+            Engine.Step();
 
             Assert.Equal(("v1", "https://example.org/videohub"), (watched, Engine.OpenedUrl));
+            Assert.Empty(errors);
         }
     }
 }

@@ -5,7 +5,7 @@
 // holds), "Class.Method" (an EventDelegate list wired to that method of the prefab's component), a
 // list of prefab paths (children made from them, held in the list), a layout (laid over the object
 // the field holds) or a plain value; "children": prefab paths, or layouts with a "prefab", made
-// under the object.
+// under the object. A field set to another object drops the blank child the placeholder made for it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -100,6 +100,7 @@ namespace UnityEngine
                 return;
             }
             string text = (string)value;
+            DropBlank(field.GetValue(owner), host);
             if (type == typeof(List<EventDelegate>))
             {
                 int dot = text.LastIndexOf('.');
@@ -154,6 +155,15 @@ namespace UnityEngine
                 }
             }
             return owner;
+        }
+
+        /// <summary>Drops the blank child that the placeholder made for a field that the layout sets to another object.</summary>
+        private static void DropBlank(object held, GameObject host)
+        {
+            if (held is Object blank && blank != null && GameObjectOf(blank).transform.parent == host.transform)
+            {
+                Object.DestroyImmediate(GameObjectOf(blank));
+            }
         }
 
         private static GameObject GameObjectOf(object value)
