@@ -62,8 +62,10 @@ public sealed class StartedGame : IDisposable
     {
         Session.Stop();
         StreamLuasrv.Get.Disconnect();
-        Engine.Reset();
         Auth.Dispose();
         Game.Dispose();
+        // Dispatcher.Current outlives the engine: what the closed link failed runs here, not in the next test.
+        PrideRen.Threading.Dispatcher.Current.Update();
+        Engine.Reset();
     }
 }
