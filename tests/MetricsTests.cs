@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using Metrics;
 using PrideRen.EventModel;
+using StandInServers;
 using UnityEngine;
 using Xunit;
 
@@ -55,6 +56,19 @@ public class MetricsTests : IDisposable
 
         Assert.Equal(new[] { "LevelUp 4" }, d2d.Calls);
         Assert.StartsWith("LogAppEvent fb_mobile_level_achieved {fb_level=4}", fb.Calls.Single());
+    }
+
+    [Fact]
+    public void ANewUserIsLevelOneAndExperienceThatRaisesTheLevelSendsTheLevelUp()
+    {
+        using (var game = new StartedGame())
+        {
+            var d2d = GameManager.Get.Integrations.GetIntegration<IntegrationDevToDev>();
+            Assert.Equal(1, UserStorage.Get.CurrentUser.GetLevel());
+
+            game.Game.ChangeUserData(StoreTests.Player(game), ServerState.Map(("user", ServerState.Map(("attrs", ServerState.Map(("100", 150)))))));
+            StartedGame.RunUntil(() => d2d.Calls.Contains("LevelUp 2"));
+        }
     }
 
     [Fact]

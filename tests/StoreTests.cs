@@ -171,4 +171,19 @@ public class StoreTests
             Assert.Equal((30, 2), (ServerBag(game, 1), ServerBag(game, 102)));
         }
     }
+
+    [Fact]
+    public void ABankPurchaseThatTheStorePaysReachesTheAnalyticsAndIsReportedToTheServer()
+    {
+        using (new StartedGame())
+        {
+            var d2d = GameManager.Get.Integrations.GetIntegration<IntegrationDevToDev>();
+            PlatformStore.Current.PayPurchases(1.99f, "USD");
+            NTVStoreWindow.ShowRealBankWindow();
+            Click(Shown(HalloStoreWindow.windowType).GetComponentsInChildren<FastAndFuriousButton>().Single(b => b.gameObject.activeSelf && b.name != "_closeButton"));
+
+            StartedGame.RunUntil(() => d2d.Calls.Contains("RealPayment order-1 1.99 gold.100 USD") && WindowManager.Get.TopWindow.Window is BasicInfoWindow);
+            Assert.Equal("Payment not verified", ((BasicInfoWindow)WindowManager.Get.TopWindow.Window).TextLabel.text);
+        }
+    }
 }

@@ -23,7 +23,7 @@ public class GameServicesInAppPurchasedEvent : CompositeEvent<GameServicesInAppP
 }
 
 /// <summary>
-/// Payload: the new user's nickname.
+/// Payload: the nickname CreateUser asked the server for; null when it asked for none and the server named the user.
 /// </summary>
 public class UserCreatedEvent : CompositeEvent<string> {}
 

@@ -121,6 +121,7 @@ namespace UnityEngine
             SceneManager.ResetScenes();
             Input.DownFrames.Clear();
             Application.ClearLogCallbacks();
+            PlatformStore.Current.Reset();
         }
 
         /// <summary>Runs an action on the main thread at the start of the next frame.</summary>
