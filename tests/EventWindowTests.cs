@@ -105,7 +105,7 @@ public class EventWindowTests
     }
 
     [Fact]
-    public void RatingsListShowsTheTopWithASeparatorBeforeTheUsersPlaceAndARowOpensThePlayersPopup()
+    public void RatingsListShowsTheTopWithASeparatorBeforeTheUsersPlaceAndARowOpensThePlayersPopupAndProfile()
     {
         using (var game = new StartedGame())
         {
@@ -124,6 +124,10 @@ public class EventWindowTests
             var popup = Shown(NTVFriendsPopupWindow.windowType);
             Assert.Equal("Blaze", Child<UILabel>(popup, "_nickLabel").text);
             Assert.Equal(new[] { "Profile", "Add to friends" }, popup.GetComponentsInChildren<FastAndFuriousButton>().Where(b => b.transform.parent.name == "_buttonsGrid").Select(b => b.Title));
+
+            Click(popup.GetComponentsInChildren<FastAndFuriousButton>().Single(b => b.Title == "Profile"));
+            StartedGame.RunUntil(() => WindowManager.Get.HasShownWindow(OtherPlayerProfileWindow.windowType));
+            Assert.StartsWith("Blaze ", ((OtherPlayerProfileWindow)Shown(OtherPlayerProfileWindow.windowType)).otherProfilePanel.playerNick.text);
             content.Deinit();
         }
     }

@@ -56,4 +56,20 @@ public class TutorialTipTests
             Assert.True(TutorialController.Get.IsSkipped);
         }
     }
+
+    [Fact]
+    public void ANodeWithOnlyTheOldTipPicShowsThatPicture()
+    {
+        using (new StartedGame())
+        {
+            ServeTipPicture();
+            var hud = new GameObject("hud").AddComponent<UIWidget>();
+            NTVTutorialTipWidget.TryShow(hud);
+            var tip = hud.GetComponentInChildren<NTVTutorialTipWidget>();
+
+            GlobalEvents.GetEvent<TutorialNodeConsumed>().Publish(new GARDETOR.GOB.TutorialNodes { needUI = true, tipPic = "tip_move" });
+            StartedGame.RunUntil(() => tip.tipWrapper.gameObject.activeSelf);
+            Assert.Equal(32, tip.tipWrapper.GetComponentInChildren<NTVTutorialTipEntry>().picture.mainTexture.width);
+        }
+    }
 }

@@ -29,9 +29,10 @@ public class VideoHubTests
             StartedGame.RunUntil(() => StoreTests.Child<UITexture>(main, "_videoPicture").mainTexture != null);
 
             Assert.True(opened);
-            Assert.Equal(new[] { "v1", "v2" }, rows.Select(row => row.VideoData.VideoId));
+            Assert.Equal(new[] { "Season trailer", "Tips and tricks" }, rows.Select(row => StoreTests.Child<UILabel>(row, "_videoName").text));
             Assert.Equal(new[] { 0f, 1f }, rows.Select(row => StoreTests.Child<UIBadgeWidget>(row, "_videoNewBadge").alpha));
-            Assert.Equal(("Studio", 320), (StoreTests.Child<UILabel>(main, "_videoChannel").text, StoreTests.Child<UITexture>(main, "_videoPicture").mainTexture.width));
+            Assert.Equal(("Season trailer", "Studio", 320), (StoreTests.Child<UILabel>(main, "_videoName").text, StoreTests.Child<UILabel>(main, "_videoChannel").text,
+                StoreTests.Child<UITexture>(main, "_videoPicture").mainTexture.width));
 
             StoreTests.Click(StoreTests.Child<FastAndFuriousButton>(main, "_videoButton"));
             StoreTests.Click(StoreTests.Child<FastAndFuriousButton>(window, "_videoButton"));

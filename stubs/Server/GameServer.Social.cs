@@ -27,14 +27,17 @@ namespace StandInServers
         }
 
         /// <summary>
-        /// The player's profile with their clan, whether they are in a party, and the items they wear.
+        /// The player's profile with their clan, whether they are in a party, and the items they wear;
+        /// a player of the data file's ratings has an id and a nick only.
         /// </summary>
         private TreeNode GetPubData(Client client, TreeNode command)
         {
-            User user = UserById(command.ExtractInt("userId"));
+            int id = command.ExtractInt("userId");
+            User user = UserById(id);
             if (user == null)
             {
-                return Error("Unknown user");
+                TreeNode player = _state.Ratings.DictionaryValue.Values.SelectMany(r => r.ListValue).FirstOrDefault(p => p.ExtractInt("id") == id);
+                return player == null ? Error("Unknown user") : ServerState.Map(("user", ServerState.Map(("userId", id), ("nick", player.ExtractString("nick")))));
             }
             var pub = new Dictionary<string, TreeNode>(user.Profile)
             {

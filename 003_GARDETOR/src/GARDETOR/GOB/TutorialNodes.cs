@@ -23,11 +23,11 @@ namespace GARDETOR.GOB
         public List<int> tipPics;
 
         /// <summary>
-        /// The content's tips named by tipPics, in a new list.
+        /// The content's tips named by tipPics (none without tipPics), in a new list.
         /// </summary>
         public List<TutorialNodeTips> Tips
         {
-            get { return tipPics.ConvertAll(ContentMap.Instance.tutorialNodeTips.GetObjectByKey); }
+            get { return (tipPics ?? new List<int>()).ConvertAll(ContentMap.Instance.tutorialNodeTips.GetObjectByKey); }
         }
     }
 }
