@@ -189,8 +189,12 @@ public class EventWindowTests
             Assert.Equal(new[] { true, false, false, false }, tabs.Select(tab => tab.Content.IsVisible));
             Assert.NotNull(tabs[0].Content.GetComponentInChildren<EventBattleBonusView>(true));
 
+            Assert.All(tabs, tab => Assert.True(Child<UILabel>(tab, "_title").isVisible));
+
             Click(tabs[2].Button);
+            Engine.Run(30);
             Assert.Equal(new[] { false, false, true, false }, tabs.Select(tab => tab.Content.IsVisible));
+            Assert.Equal(new[] { false, false, true, false }, tabs.Select(tab => tab.Content.GetComponentsInChildren<UILabel>().Any(label => label.isVisible)));
             Assert.False(tabs[2].Button.isEnabled);
 
             ChangeUserData(game, "userEvents", "801", new TreeNode());

@@ -31,6 +31,7 @@ public class VideoHubTests
             Assert.True(opened);
             Assert.Equal(new[] { "Season trailer", "Tips and tricks" }, rows.Select(row => StoreTests.Child<UILabel>(row, "_videoName").text));
             Assert.Equal(new[] { 0f, 1f }, rows.Select(row => StoreTests.Child<UIBadgeWidget>(row, "_videoNewBadge").alpha));
+            Assert.Equal(new[] { 1f, 0f }, rows.Select(row => StoreTests.Child<UISprite>(row, "_videoBackground").alpha));
             Assert.Equal(("Season trailer", "Studio", 320), (StoreTests.Child<UILabel>(main, "_videoName").text, StoreTests.Child<UILabel>(main, "_videoChannel").text,
                 StoreTests.Child<UITexture>(main, "_videoPicture").mainTexture.width));
 

@@ -39,7 +39,7 @@ public class WindowTests
         Assert.Equal("Thank you!", Child<UILabel>(window, "_mainTitle").text);
         Assert.Equal("Your battle bonus is active", Child<UILabel>(window, "_subTitle").text);
         Assert.Equal("Thanks!", Child<FastAndFuriousButton>(window, "_mainButton").Title);
-        Assert.Equal(Vector3.zero, window.transform.Find("_battleBonusParent/_battleBonusWidgetPrefab(Clone)").localPosition);
+        Assert.Equal(Vector3.zero, window.transform.Find("_battleBonusParent/EventBattleBonusView(Clone)").localPosition);
 
         Click(Child<FastAndFuriousButton>(window, "_exitButton"));
         Engine.Step();

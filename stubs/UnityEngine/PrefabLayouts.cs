@@ -1,11 +1,12 @@
 // Stand-in for what the Unity editor saves in a prefab beyond its blank placeholder (Prefabs): a .prefab
 // file holds a JSON layout laid over the placeholder. "components": the component classes the object
 // also carries; "fields": values by field path (dotted through the objects the fields hold) of a
-// prefab path (that prefab), ".." (the object this one is under), "./path" (the object a field path
-// holds), "Class.Method" (an EventDelegate list wired to that method of the prefab's component), a
-// list of prefab paths (children made from them, held in the list), a layout (laid over the object
-// the field holds) or a plain value; "children": prefab paths, or layouts with a "prefab", made
-// under the object. A field set to another object drops the blank child the placeholder made for it.
+// prefab path (that prefab), "." (this object), ".." (the object this one is under), "./path" (the
+// object a field path holds), "Class.Method" (an EventDelegate list wired to that method of the
+// prefab's component), a list of prefab paths (children made from them, held in the list), a layout
+// (laid over the object the field holds) or a plain value (a JSON object for a value type such as
+// Color); "children": prefab paths, or layouts with a "prefab", made under the object. A field set to
+// another object drops the blank child the placeholder made for it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -68,7 +69,7 @@ namespace UnityEngine
             object owner = Find(target, path, out var field);
             var type = field.FieldType;
             var host = ((owner as Component)?.gameObject) ?? target;
-            if (value is JObject layout)
+            if (value is JObject layout && !type.IsValueType)
             {
                 Apply(GameObjectOf(field.GetValue(owner)), layout, root);
                 return;
@@ -110,9 +111,9 @@ namespace UnityEngine
                 list.Add(new EventDelegate(call));
                 field.SetValue(owner, list);
             }
-            else if (text == "..")
+            else if (text == "." || text == "..")
             {
-                field.SetValue(owner, ObjectOf(target.transform.parent.gameObject, type));
+                field.SetValue(owner, ObjectOf(text == "." ? target : target.transform.parent.gameObject, type));
             }
             else if (text.StartsWith("./"))
             {
