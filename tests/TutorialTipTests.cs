@@ -32,15 +32,21 @@ public class TutorialTipTests
         StartedGame.RunUntil(() => loaded.Finished);
     }
 
+    /// <summary>The tip widget on a HUD, with the tip picture served.</summary>
+    private static NTVTutorialTipWidget ShownTip()
+    {
+        ServeTipPicture();
+        var hud = new GameObject("hud").AddComponent<UIWidget>();
+        NTVTutorialTipWidget.TryShow(hud);
+        return hud.GetComponentInChildren<NTVTutorialTipWidget>();
+    }
+
     [Fact]
     public void TipShowsTheNodeWithItsPicturesAndItsButtonSkipsTheTutorial()
     {
         using (new StartedGame())
         {
-            ServeTipPicture();
-            var hud = new GameObject("hud").AddComponent<UIWidget>();
-            NTVTutorialTipWidget.TryShow(hud);
-            var tip = hud.GetComponentInChildren<NTVTutorialTipWidget>();
+            var tip = ShownTip();
             Assert.False(tip.Wrapper.gameObject.activeSelf);
 
             var node = new GARDETOR.GOB.TutorialNodes { needUI = true, tipTitle = "Move", tipText = "Use the left stick", tipPics = new List<int> { 1 } };
@@ -62,10 +68,7 @@ public class TutorialTipTests
     {
         using (new StartedGame())
         {
-            ServeTipPicture();
-            var hud = new GameObject("hud").AddComponent<UIWidget>();
-            NTVTutorialTipWidget.TryShow(hud);
-            var tip = hud.GetComponentInChildren<NTVTutorialTipWidget>();
+            var tip = ShownTip();
 
             GlobalEvents.GetEvent<TutorialNodeConsumed>().Publish(new GARDETOR.GOB.TutorialNodes { needUI = true, tipPic = "tip_move" });
             StartedGame.RunUntil(() => tip.tipWrapper.gameObject.activeSelf);
