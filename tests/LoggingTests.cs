@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
+using System.Text.RegularExpressions;
 using PrideRen.LoggingModule.ElmenexLogging;
 using UnityEngine;
 using Xunit;
@@ -50,6 +51,22 @@ public class LoggingTests : IDisposable
         Assert.Contains("[UNITY_WARNING] engine says hello", log);
         Assert.Contains("[INFO] game says hello", log);
         Assert.False(Logs.IsInitiated);
+    }
+
+    [Fact]
+    public void ALoggerStartedAgainWritesEachEngineMessageOnce()
+    {
+        var first = new GameObject("GameManager").AddComponent<GameManager>();
+        Engine.Step();
+        UnityEngine.Object.Destroy(first.gameObject);
+        Engine.Step();
+        new GameObject("GameManager").AddComponent<GameManager>();
+        Engine.Step();
+        Debug.LogWarning("engine says hello");
+        Engine.Reset();
+
+        string log = File.ReadAllText(Path.Combine(_folder, "Logs", "logger.log"));
+        Assert.Single(Regex.Matches(log, "engine says hello"));
     }
 
     [Fact]

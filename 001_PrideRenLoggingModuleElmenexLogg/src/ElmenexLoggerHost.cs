@@ -35,6 +35,11 @@ namespace PrideRen.LoggingModule.ElmenexLogging
             }
         }
 
+        public virtual void OnDestroy()
+        {
+            Application.logMessageReceivedThreaded -= LogAction;
+        }
+
         public void SetInitThread(int initThreadId, Type initiatorType)
         {
             this.initThreadId = initThreadId;
