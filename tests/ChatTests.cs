@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using PrideRen.EventModel;
 using StandInServers;
 using UnityEngine;
@@ -123,6 +124,29 @@ public class ChatTests
             chat.OnLineSelect(false);
             Run(4.3f);
             Assert.Equal(0f, chat.chatContent.GetComponent<TweenAlpha>().to);
+        }
+    }
+
+    [Fact]
+    public void BattleChatInputClosesWhenAFightMessageArrivesAsItLosesTheSelection()
+    {
+        using (var game = new StartedGame())
+        {
+            FightController.Get.modeBehaviour = new TeamMode();
+            var chat = NewChat("BattleChat");
+            chat.GetComponent<BattleChatMessenger>().Accept(true);
+            new SendChatMessageLuasrvCommand("push mid", 7).PrepareAndSend();
+            // The message comes back while no frame runs, so the frame after the input loses the
+            // selection delivers it.
+            Assert.True(SpinWait.SpinUntil(() => { lock (game.State.Sync) { return game.State.Chat.Last().ExtractString("text") == "push mid"; } }, 5000));
+            Thread.Sleep(200);
+
+            chat.OnLineSelect(false);
+            Run(0.2f);
+
+            Assert.Equal(new[] { Mine("push mid") }, Lines(chat));
+            Assert.False(chat.input.gameObject.activeSelf);
+            Assert.Equal(InputTypes.Enabled, GameManager.Get.AllowedInput);
         }
     }
 

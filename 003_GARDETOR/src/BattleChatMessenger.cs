@@ -14,6 +14,7 @@ public class BattleChatMessenger : MonoBehaviour
 
     public bool  _toTeam;
     bool inProcess;
+    Coroutine hideCoroutine;
     ChatWindowController chatWindowController;
     public bool InProcess
     {
@@ -49,10 +50,10 @@ public class BattleChatMessenger : MonoBehaviour
         chatWindowController.AddMessage(chatMessageVO.FullChatMessage);
 
         TweenAlpha.Begin(chatWindowController.chatContent.gameObject, 0.05f, 1);
-        // StopAllCoroutines also stops a pending WaitAndCancel, not only the previous hide timer,
-        // so each new message restarts the full SHOW_TIME display.
-        StopAllCoroutines();
-        StartCoroutine(HideChatContent());
+        // Each new message restarts the hide timer for the full SHOW_TIME display.
+        if (hideCoroutine != null)
+            StopCoroutine(hideCoroutine);
+        hideCoroutine = StartCoroutine(HideChatContent());
     }
     
     void SendChatMessage(string message)
@@ -136,6 +137,8 @@ public class BattleChatMessenger : MonoBehaviour
         chatWindowController.input.isSelected = false;
         SetActiveInputAndBack(false);
         GameManager.Get.SetBattleInputMode(true);
-        StartCoroutine(HideChatContent());
+        if (hideCoroutine != null)
+            StopCoroutine(hideCoroutine);
+        hideCoroutine = StartCoroutine(HideChatContent());
     }
 }
