@@ -587,7 +587,7 @@ public class ChestRoyaleWindow : BaseWindow
         // value.
         rewards.Sort((x, y) => 
         {
-            if (x.Item != null && x.Item.isMoney()) return 1;
+            if (x.Item != null && x.Item.isMoney()) return y.Item != null && y.Item.isMoney() ? 0 : 1;
             if (y.Item != null && y.Item.isMoney()) return -1;
             
             var typeCompared = x.Type.CompareTo(y.Type);
