@@ -44,7 +44,7 @@ public class ClansWindowTests
             window.findClan.input.value = "wolves";
             MessagesWindowTests.Click(window.findClan.findButton);
             ChatTests.Flush();
-            Assert.Single(Rows(window));
+            Assert.Empty(Rows(window));
         }
     }
 

@@ -50,10 +50,10 @@ public class FindClanContentWrapper : ClanContentWrapper
 	
 	private void ManageClanList(List<ClanInfoVO> clanList)
 	{
-		// An empty or null result leaves the list as it was, so old results stay on screen.
-		if (clanList == null || clanList.Count == 0)
+		// An empty or null result clears the list, so old results do not stay on screen.
+		if (clanList == null)
 		{
-			return;
+			clanList = new List<ClanInfoVO>();
 		}
 		
 		clanPicker.SetData(clanList);
