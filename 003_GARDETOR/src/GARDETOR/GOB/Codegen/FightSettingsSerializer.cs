@@ -90,8 +90,11 @@ namespace GARDETOR.GOB.Codegen
             result.warmupTime = ElmenexHelpers.GetContainer(model["warmupTime"]).DoubleValue;
             result.fairplayEnabled = ElmenexHelpers.GetContainer(model["fairplayEnabled"]).BoolValue;
             result.fairPlayHealthIcon = ElmenexHelpers.GetContainer(model["fairPlayHealthIcon"]).StringValue;
+            PublishAssetName(result.fairPlayHealthIcon);
             result.fairPlayArmorIcon = ElmenexHelpers.GetContainer(model["fairPlayArmorIcon"]).StringValue;
+            PublishAssetName(result.fairPlayArmorIcon);
             result.fairPlayGradeIcon = ElmenexHelpers.GetContainer(model["fairPlayGradeIcon"]).StringValue;
+            PublishAssetName(result.fairPlayGradeIcon);
 
         }
 
