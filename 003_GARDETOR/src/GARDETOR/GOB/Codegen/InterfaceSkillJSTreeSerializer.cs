@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 using PrideRen;
 using PrideRen.StreamSerialization.LuasrvModel;
@@ -59,7 +60,7 @@ namespace GARDETOR.GOB.Codegen
 		            // Null children and those IsEmptyOrDefault reports are skipped. Indexer
 		            // assignment means a repeated key keeps the last value instead of throwing.
 		            if (value != null && !ElmenexHelpers.IsEmptyOrDefault(value))
-                        result.rangeLocalization[float.Parse(value.Key)] = value.Container.StringValue;
+                        result.rangeLocalization[float.Parse(value.Key, CultureInfo.InvariantCulture)] = value.Container.StringValue;
 		        }
 		    }
 		    result.dontShowProgressBar = ElmenexHelpers.GetContainer(model["dontShowProgressBar"]).BoolValue;
@@ -99,7 +100,7 @@ namespace GARDETOR.GOB.Codegen
                     {
                         // Add throws ArgumentException on a repeated key; "1" and "1.0" both parse
                         // to 1f and collide. A non-numeric key throws FormatException.
-                        result.rangeLocalization.Add(float.Parse(pair.Key), pair.Value.StringValue);
+                        result.rangeLocalization.Add(float.Parse(pair.Key, CultureInfo.InvariantCulture), pair.Value.StringValue);
                     }
                 }
                 else
