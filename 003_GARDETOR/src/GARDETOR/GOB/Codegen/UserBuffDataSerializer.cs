@@ -35,7 +35,8 @@ namespace GARDETOR.GOB.Codegen
         {
             result.id = ElmenexHelpers.GetContainer(model["id"]).IntValue;
             // Reads the id from inside the nested tpl object, not from a top-level tplId key.
-            result.tplId = ElmenexHelpers.GetContainer(model["tpl"]["id"]).IntValue;
+            var tpl = model["tpl"];
+            result.tplId = tpl != null ? ElmenexHelpers.GetContainer(tpl["id"]).IntValue : 0;
             result.expireTime = ElmenexHelpers.GetContainer(model["expireTime"]).DoubleValue;
         }
 
