@@ -31,7 +31,7 @@ public sealed class UserTaskDataSerializer: ValueObjectSerializer{
 				if(imodel != null && !ElmenexHelpers.IsEmptyOrDefault(imodel)){
 					result.goals.Add(Deserialize<UserTaskData.GoalData>(imodel));}
 			}
-		result.tplId = ElmenexHelpers.GetContainer(model["tpl"]["id"]).IntValue;
+		result.tplId = model["tpl"] != null ? ElmenexHelpers.GetContainer(model["tpl"]["id"]).IntValue : 0;
 		result.finished = ElmenexHelpers.GetContainer(model["finished"]).DoubleValue;
 		result.cdTime = ElmenexHelpers.GetContainer(model["cdTime"]).DoubleValue;
 		// The server key is spelled "canceled", and renaming the field must keep that key.
