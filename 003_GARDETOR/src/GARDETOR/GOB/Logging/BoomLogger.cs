@@ -45,6 +45,7 @@ namespace GARDETOR.GOB.Logging
 
         // Caches
         private StringBuilder stringBuilder = new StringBuilder();
+        private readonly object unityLogLock = new object();
 
         // Buffers
         private byte[] writeBuffer;
@@ -193,70 +194,73 @@ namespace GARDETOR.GOB.Logging
             //Handle Unity logging
             if (level < ToUnityMaxLevel)
             {
-                // Append to string builder to print in Unity only what we want, this is transparent to the de logger (we're not calling Add again)
-                stringBuilder.Append("[DE]: ");
-                stringBuilder.Append(title);
-                if (obj != null)
+                lock (unityLogLock)
                 {
-                    stringBuilder.AppendLine();
-                    bool appendObjToString = true;
-
-                    // Check if it's an IDebug
-                    if (obj is IDebug iDebug)
+                    // Append to string builder to print in Unity only what we want, this is transparent to the de logger (we're not calling Add again)
+                    stringBuilder.Append("[DE]: ");
+                    stringBuilder.Append(title);
+                    if (obj != null)
                     {
-                        // Convert object to debug lines
-                        List<DebugLine> debugLines = iDebug.ToDebug(0);
-                        if (debugLines != null)
-                        {
-                            // Write all debug lines
-                            using (MemoryStream ms = new MemoryStream())
-                            {
-                                int lineCount = debugLines.Count;
-                                for (int i = 0; i < lineCount; i++)
-                                {
-                                    // writeBuffer is a shared 4096-byte scratch buffer reused
-                                    // across calls, so concurrent Add calls share it.
-                                    debugLines[i].Write(ms, writeBuffer);
-                                }
+                        stringBuilder.AppendLine();
+                        bool appendObjToString = true;
 
-                                // GetBuffer returns the whole backing array, which can be longer
-                                // than the data, so only ms.Length bytes are decoded.
-                                stringBuilder.Append(Encoding.UTF8.GetString(ms.GetBuffer(), 0, (int)ms.Length));
+                        // Check if it's an IDebug
+                        if (obj is IDebug iDebug)
+                        {
+                            // Convert object to debug lines
+                            List<DebugLine> debugLines = iDebug.ToDebug(0);
+                            if (debugLines != null)
+                            {
+                                // Write all debug lines
+                                using (MemoryStream ms = new MemoryStream())
+                                {
+                                    int lineCount = debugLines.Count;
+                                    for (int i = 0; i < lineCount; i++)
+                                    {
+                                        // writeBuffer is a shared 4096-byte scratch buffer reused
+                                        // across calls.
+                                        debugLines[i].Write(ms, writeBuffer);
+                                    }
+
+                                    // GetBuffer returns the whole backing array, which can be longer
+                                    // than the data, so only ms.Length bytes are decoded.
+                                    stringBuilder.Append(Encoding.UTF8.GetString(ms.GetBuffer(), 0, (int)ms.Length));
+                                }
                             }
+
+                            // In any case don't use ToString() as it would yield gibberish
+                            appendObjToString = false;
+                        }
+                        else if (obj is byte[])
+                        {
+                            // Convert to string in case bytes are directly provided
+                            stringBuilder.Append(Encoding.UTF8.GetString((byte[])obj));
+
+                            // Don't get the string from ToString()
+                            appendObjToString = false;
                         }
 
-                        // In any case don't use ToString() as it would yield gibberish
-                        appendObjToString = false;
+                        if (appendObjToString)
+                            stringBuilder.Append(obj.ToString());
                     }
-                    else if (obj is byte[])
+
+                    // Print to console
+                    if (level < LoggerLevel.WARNING.Value)
                     {
-                        // Convert to string in case bytes are directly provided
-                        stringBuilder.Append(Encoding.UTF8.GetString((byte[])obj));
-
-                        // Don't get the string from ToString()
-                        appendObjToString = false;
+                        UnityEngine.Debug.LogError(stringBuilder);
+                    }
+                    else if (level < LoggerLevel.SYSTEM.Value)
+                    {
+                        UnityEngine.Debug.LogWarning(stringBuilder);
+                    }
+                    else
+                    {
+                        UnityEngine.Debug.Log(stringBuilder);
                     }
 
-                    if (appendObjToString)
-                        stringBuilder.Append(obj.ToString());
+                    // Clear
+                    stringBuilder.Length = 0;
                 }
-
-                // Print to console
-                if (level < LoggerLevel.WARNING.Value)
-                {
-                    UnityEngine.Debug.LogError(stringBuilder);
-                }
-                else if (level < LoggerLevel.SYSTEM.Value)
-                {
-                    UnityEngine.Debug.LogWarning(stringBuilder);
-                }
-                else
-                {
-                    UnityEngine.Debug.Log(stringBuilder);
-                }
-
-                // Clear
-                stringBuilder.Length = 0;
             }
 
             // Always log to file
