@@ -31,7 +31,7 @@ namespace GARDETOR.GOB.Store
 
             StoreItemsStorageData storeData = ContentMap.Instance.storeItemsStorage;
 
-            // The search result is extended in place below, so the index's own list may grow.
+            // The search result is combined with the grouped offers into a new list below.
             List<StoreItems> availableItems = storeData.itemIdIndex.Search(itemPartId);
 
             if (availableItems == null || availableItems.Count == 0)
@@ -49,7 +49,7 @@ namespace GARDETOR.GOB.Store
                 newAvalItems.AddRange(newList);
             }
 
-            availableItems.AddRange(newAvalItems);
+            availableItems = availableItems.Concat(newAvalItems).ToList();
 
 			// Visibility is checked after the merge, so grouped entries are filtered too.
 			var data = availableItems.Where(i => i.CheckVisibleCond()).ToList();
