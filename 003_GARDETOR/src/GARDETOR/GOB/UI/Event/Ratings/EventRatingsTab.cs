@@ -50,8 +50,8 @@ namespace GARDETOR.GOB.UI.Event.Ratings
         [ContextMenu("HandleRatingEventStarted")]
         private void HandleRatingEventStarted()
         {
-            // On restart only visibility is updated, and ExpireTime keeps the value set at Init.
-            TrySetTimerActive();
+            // On restart both visibility and ExpireTime are refreshed from the new event data.
+            SetTimerText();
         }
         
         private bool TrySetTimerActive()
