@@ -151,7 +151,7 @@ public class GameEventsController
         // notification goes out for every event.
         if (_model.IsEventEquals(eventData))
         {
-            _model.Clear();
+            Clean();
         }
 
         OnEventFinished(eventData);
