@@ -86,6 +86,7 @@ public class GesturesRecognizer
         _pinchRecognizer.Finished -= OnPinchFinished;
         _fiveTouchesPawRecognizer.Finished -= OnFiveTouchesPaw;
         _threeTouchesPawGrabRightRecognizer.Finished -= OnThreeTouchesPawRightGrab;
+        _threeTouchesPawGrabLeftRecognizer.Finished -= OnThreeTouchesPawLeftGrab;
         _singleTapRecognizer.Finished -= OnSingleTap;
         _doubleTapRecognizer.Finished -= OnDoubleTap;
 
@@ -97,6 +98,7 @@ public class GesturesRecognizer
         _pinchRecognizer.Recognize();
         _fiveTouchesPawRecognizer.Recognize();
         _threeTouchesPawGrabRightRecognizer.Recognize();
+        _threeTouchesPawGrabLeftRecognizer.Recognize();
         _singleTapRecognizer.Recognize();
         _doubleTapRecognizer.Recognize();
     }
