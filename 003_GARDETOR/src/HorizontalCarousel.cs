@@ -64,9 +64,9 @@ public abstract class HorizontalCarousel : MonoBehaviour
 
     public float SearchSpeed
     {
-        // The tuning factor is multiplied by the span between the borders along x. For example,
-        // borders at -500 and 500 give 0.05 * 1000 = 50.
-        get { return _searchSpeed * (_rightBorder.localPosition.x - _leftBorder.localPosition.x); }
+        // The tuning factor is multiplied by the span between the borders along the scroll axis.
+        // For example, borders at -500 and 500 give 0.05 * 1000 = 50.
+        get { return _searchSpeed * Mathf.Abs(RightBorder - LeftBorder); }
     }
 
     public float InertiaTime
@@ -555,9 +555,10 @@ public abstract class HorizontalCarousel : MonoBehaviour
             switch (_direction)
             {
                 case CarouselScrollDirection.Vertical:
-                    // Container j is centred at `anchor + spacing * j + spacing / 2`. For example,
-                    // an anchor of -500 and a spacing of 1000 give centres at 0, 1000 and 2000.
-                    itemContainerLocalPosition.y = anchorPosition + _itemDistance * j + _itemDistance / 2;
+                    // Container j is centred at `anchor - spacing * j - spacing / 2`, going down.
+                    // For example, an anchor of 500 and a spacing of 1000 give centres at 0, -1000
+                    // and -2000.
+                    itemContainerLocalPosition.y = anchorPosition - _itemDistance * j - _itemDistance / 2;
                     break;
                 case CarouselScrollDirection.Horizontal:
                     itemContainerLocalPosition.x = anchorPosition + _itemDistance * j + _itemDistance / 2;
