@@ -24,7 +24,7 @@ public abstract class HorizontalCarouselScrollLeftRight : HorizontalCarousel
         }
         for (var i = 0; i < ItemContainers.Count; i++)
         {
-            if (ItemContainers[i] == _currentContainer)
+            if (ItemContainers[i] == _currentContainer && i > 0)
             {
                 ChangeState(new SpringState(ItemContainers[i - 1]));
             }
@@ -39,7 +39,7 @@ public abstract class HorizontalCarouselScrollLeftRight : HorizontalCarousel
         }
         for (var i = 0; i < ItemContainers.Count; i++)
         {
-            if (ItemContainers[i] == _currentContainer)
+            if (ItemContainers[i] == _currentContainer && i < ItemContainers.Count - 1)
             {
                 ChangeState(new SpringState(ItemContainers[i + 1]));
             }
