@@ -21,6 +21,7 @@ public abstract class KindController<TVisualCategory, TKind> : MonoBehaviour
     private TapTimer _tapTimer;
     private KindElement<TKind> _oldKindElement;
     private TVisualCategory _category;
+    private bool _categoryHasValue;
 
     protected abstract KindElement<TKind> GetKindElementPrefab();
 
@@ -68,7 +69,7 @@ public abstract class KindController<TVisualCategory, TKind> : MonoBehaviour
         {
             // For the same category, without forcing, the existing tabs are kept and only the
             // selection changes. An unset (null) category always rebuilds.
-            if (_category != null && _category.Equals(category))
+            if (_categoryHasValue && _category != null && _category.Equals(category))
             {
                 SelectKind(selectedKind);
                 return;
@@ -77,6 +78,7 @@ public abstract class KindController<TVisualCategory, TKind> : MonoBehaviour
         Deinit();
 
         _category = category;
+        _categoryHasValue = true;
         _kindElements = new List<KindElement<TKind>>();
         foreach (var kind in kinds)
         {
@@ -155,6 +157,7 @@ public abstract class KindController<TVisualCategory, TKind> : MonoBehaviour
         // The last kind is reset so the first click after a rebuild is never taken as a repeat.
         _oldKind = default(TKind);
         _oldKindHasValue = false;
+        _categoryHasValue = false;
         foreach (var kindElement in _kindElements)
         {
             kindElement.KindClick -= OnKindClicked;
