@@ -168,7 +168,12 @@ public class NTVClansWrapper : NeoContentWrapper
     {
         var clanController = UserStorage.Get.CurrentClan;
         var partyLocator = UserStorage.Get.CurrentParty;
-        var targetChatData = clanController.GetMemberByUserId(clickedBlock.AssociatedData.userId).chatData;
+        var targetMember = clanController.GetMemberByUserId(clickedBlock.AssociatedData.userId);
+        if (targetMember == null)
+        {
+            return;
+        }
+        var targetChatData = targetMember.chatData;
 
         var avatarPosition = clickedBlock.avatar.transform.position;
         var targetData = new PopupItemContainer(targetChatData, avatarPosition);
