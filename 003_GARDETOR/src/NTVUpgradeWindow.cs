@@ -55,6 +55,7 @@ public class NTVUpgradeWindow : BaseWindow
         // Sampled at time 0 so the chart starts in its pre-show pose. The animation plays on the
         // first carousel choice.
         _chartAnimationController.SampleState(UIAnimationState.UIAnimationStates.OnElementShow, 0f);
+        _firstTimeContentChosen = true;
 
         _chart.StatVisibilityChange += OnStatVisibilityChanged;
 
