@@ -39,7 +39,7 @@ namespace PrideRen.DynamicMesh
 		{
 			gameObject.AddComponent<MeshRenderer>();
 			this.meshFilter = gameObject.AddComponent<MeshFilter>();
-			Mesh mesh = new Mesh();
+			this.mesh = new Mesh();
 
 			// Width runs along X and height along Z, e.g. width 2, height 4 and a zero offset give
 			// corners at x = ±1, z = ±2.
