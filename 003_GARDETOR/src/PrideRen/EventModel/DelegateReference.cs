@@ -34,7 +34,7 @@ namespace PrideRen.EventModel
 		private readonly Type delegateType_;
 
 		/// <summary>
-		/// Holds the delegate recreated from the weak reference.
+		/// Holds the delegate created for a static method.
 		/// </summary>
 		private Delegate _createdDelegate;
 
@@ -77,7 +77,7 @@ namespace PrideRen.EventModel
         /// <value></value>
         /// <remarks>
         /// <para>
-        /// If this is able to create a delegate, it does so, and continues to hold that delegate for future references.
+        /// If this is able to create a delegate, it does so; a delegate to a static method is held for future references.
         /// </para>
         /// <para>
         /// If a previously created delegate is held, it is returned.
@@ -96,16 +96,18 @@ namespace PrideRen.EventModel
                 if (this.delegate_ != null)
                     return this.delegate_;
 
-                // The cached delegate holds its target strongly. After the first successful
-                // rebuild, the target stays reachable for as long as this reference is.
+                // Only a delegate to a static method is cached, since it has no target to keep
+                // reachable.
                 if (this._createdDelegate != null)
                     return this._createdDelegate;
 
                 // A null result is not cached, so each later read retries and again returns null
                 // once the target is gone.
-                this._createdDelegate = this.TryGetDelegate();
+                var created = this.TryGetDelegate();
+                if (this.method_.IsStatic)
+                    this._createdDelegate = created;
         
-                return this._createdDelegate;
+                return created;
 			}
 		}
 
