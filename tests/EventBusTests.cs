@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using PrideRen.EventModel;
 using PrideRen.EventModelUtils;
@@ -61,6 +62,44 @@ public class EventBusTests
 
         Assert.False(_event.Contains(_handler));
         Assert.Empty(_got);
+    }
+
+    [Fact]
+    public void DroppedWeaklyHeldSubscriberNoLongerReceives()
+    {
+        WeakReference listener = SubscribeListenerAndPublish("one");
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+        GC.Collect();
+
+        _event.Publish("two");
+
+        Assert.False(listener.IsAlive);
+        Assert.Equal(new[] { Here("one") }, _got);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private WeakReference SubscribeListenerAndPublish(string text)
+    {
+        var listener = new Listener(_handler);
+        _event.Subscribe(listener.Take);
+        _event.Publish(text);
+        return new WeakReference(listener);
+    }
+
+    private class Listener
+    {
+        private readonly Action<string> _handler;
+
+        public Listener(Action<string> handler)
+        {
+            _handler = handler;
+        }
+
+        public void Take(string text)
+        {
+            _handler(text);
+        }
     }
 
     [Fact]

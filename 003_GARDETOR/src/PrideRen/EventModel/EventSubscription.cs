@@ -18,11 +18,6 @@ namespace PrideRen.EventModel
 		/// </summary>
 		private readonly IDelegateReference filterReference_;
 
-		/// <summary>
-		/// Holds the <see cref="ExecutionStrategy"/>  to execute the subscription.
-		/// </summary>
-		private readonly ExecutionStrategy<TPayload> executionStrategy_;
-
         /// <summary>
 		/// Initializes a new instance of the <see cref="EventSubscription{TPayload}"/> class.
 		/// </summary>
@@ -30,8 +25,7 @@ namespace PrideRen.EventModel
 		/// <param name="filterRef">Reference to the filter to be used to check if the action should be executed.</param>
         public EventSubscription(IDelegateReference actionRef, IDelegateReference filterRef)
 		{
-			// Reading Target below also rebuilds and caches a weakly held delegate inside
-			// DelegateReference.
+			// Reading Target below also rebuilds a weakly held delegate inside DelegateReference.
 			if (actionRef == null)
 			{
 				throw new ArgumentNullException("actionRef");
@@ -58,10 +52,6 @@ namespace PrideRen.EventModel
 			
             this.actionReference_ = actionRef;
 			this.filterReference_ = filterRef;
-			this.executionStrategy_ = new ExecutionStrategy<TPayload>();
-			// Bound to the virtual method, so subclass overrides for thread-pool or main-thread
-			// delivery are the ones the strategy calls.
-			this.executionStrategy_.InvokeAction = this.InvokeAction;
 		}
 
 		/// <summary>
@@ -94,17 +84,23 @@ namespace PrideRen.EventModel
 		{
 			// null signals that the subscription can no longer deliver because its action or its
 			// filter target is gone.
-			if (this.Action == null || this.Filter == null)
+			var action = this.Action;
+			var filter = this.Filter;
+			if (action == null || filter == null)
 			{
 				return null;
 			}
 
-			// The single strategy object is refilled on every call rather than created per
-			// publish, so concurrent publishes share it.
-			this.executionStrategy_.Action = this.Action;
-			this.executionStrategy_.Filter = this.Filter;
+			// A new strategy object is created on every call, so concurrent publishes do not
+			// share it and the delegates are held only while it is in use.
+			var strategy = new ExecutionStrategy<TPayload>();
+			// Bound to the virtual method, so subclass overrides for thread-pool or main-thread
+			// delivery are the ones the strategy calls.
+			strategy.InvokeAction = this.InvokeAction;
+			strategy.Action = action;
+			strategy.Filter = filter;
 
-			return this.executionStrategy_;
+			return strategy;
 		}
 
 		/// <summary>
@@ -142,11 +138,6 @@ namespace PrideRen.EventModel
 		private readonly IDelegateReference filterReference_;
 
 		/// <summary>
-		/// Holds the <see cref="ExecutionStrategy"/>  to execute the subscription.
-		/// </summary>
-		private readonly ExecutionStrategy executionStrategy_;
-
-		/// <summary>
 		/// Initializes a new instance of the <see cref="EventSubscription"/> class.
 		/// </summary>
 		/// <param name="actionRef">Reference to the action to be executed.</param>
@@ -173,8 +164,6 @@ namespace PrideRen.EventModel
 			
 			this.actionReference_ = actionRef;
 			this.filterReference_ = filterRef;
-			this.executionStrategy_ = new ExecutionStrategy();
-			this.executionStrategy_.InvokeAction = this.InvokeAction;
 		}
 
 		/// <summary>
@@ -195,8 +184,8 @@ namespace PrideRen.EventModel
 		/// </summary>
 		public Func<bool> Filter
 		{
-			// With no filterRef this is null, and GetExecutionStrategy then returns null, so such
-			// a subscription never delivers.
+			// With no filterRef this is null, and GetExecutionStrategy then uses a filter that
+			// always passes.
 			get { return (this.filterReference_ != null) ? (Func<bool>)this.filterReference_.Target : null; }
 		}
 
@@ -206,17 +195,21 @@ namespace PrideRen.EventModel
         /// <returns>An <see cref="ExecutionStrategy"/>.</returns>
 		public virtual IExecutionStrategy GetExecutionStrategy()
 		{
-			// Returns null when the action or the filter is missing or collected.
-			if (this.Action == null || this.Filter == null)
+			// Returns null when the action, or a filter that was given, is missing or collected.
+			var action = this.Action;
+			var filter = this.Filter;
+			if (action == null || (this.filterReference_ != null && filter == null))
 			{
 				return null;
 			}
 
-			// Refills the shared strategy in place, as in the generic version.
-			this.executionStrategy_.Action = this.Action;
-			this.executionStrategy_.Filter = this.Filter;
+			// Creates a new strategy per call, as in the generic version.
+			var strategy = new ExecutionStrategy();
+			strategy.InvokeAction = this.InvokeAction;
+			strategy.Action = action;
+			strategy.Filter = filter ?? (() => true);
 
-			return this.executionStrategy_;
+			return strategy;
 		}
 
 		/// <summary>
