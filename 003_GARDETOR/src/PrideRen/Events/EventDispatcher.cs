@@ -75,9 +75,10 @@ namespace PrideRen.Events
                 // and the exception is logged, not rethrown.
                 try
                 {
-                    for (int i = 0; i < count; ++i)
+                    var snapshot = callbacks.ToArray();
+                    for (int i = 0; i < snapshot.Length; ++i)
                     {
-                        callbacks[i](param1, param2, param3);
+                        snapshot[i](param1, param2, param3);
                     }
                 }
                 catch (Exception exception)
@@ -146,9 +147,10 @@ namespace PrideRen.Events
             {
                 try
                 {
-                    for (int i = 0; i < count; ++i)
+                    var snapshot = callbacks.ToArray();
+                    for (int i = 0; i < snapshot.Length; ++i)
                     {
-                        callbacks[i](param1, param2);
+                        snapshot[i](param1, param2);
                     }
                 }
                 catch (Exception exception)
@@ -217,9 +219,10 @@ namespace PrideRen.Events
             {
                 try
                 {
-                    for (int i = 0; i < count; ++i)
+                    var snapshot = callbacks.ToArray();
+                    for (int i = 0; i < snapshot.Length; ++i)
                     {
-                        callbacks[i](param);
+                        snapshot[i](param);
                     }
                 }
                 catch (Exception exception)
@@ -288,9 +291,10 @@ namespace PrideRen.Events
             {
                 try
                 {
-                    for (int i = 0; i < count; ++i)
+                    var snapshot = callbacks.ToArray();
+                    for (int i = 0; i < snapshot.Length; ++i)
                     {
-                        callbacks[i]();
+                        snapshot[i]();
                     }
                 }
                 catch (Exception exception)
