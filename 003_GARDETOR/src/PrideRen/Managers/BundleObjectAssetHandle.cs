@@ -113,7 +113,16 @@ namespace PrideRen.Managers
             bundleHandle_ = bundleHandle;
 
             // Bundle handle will call all callbacks when it will be ready
-            bundleHandle.LazyCallOnAssetLoaded ((AssetBundle ab) => SetAsset (ab));
+            bundleHandle.LazyCallOnAssetLoaded ((AssetBundle ab) => {
+                // A handle disposed while loading releases the bundle instead of instantiating it.
+                if (disposed_) {
+                    if (ab != null) {
+                        ab.Unload (true);
+                    }
+                    return;
+                }
+                SetAsset (ab);
+            });
         }
 
         #region IDisposable implementation
