@@ -231,7 +231,7 @@ namespace PrideRen.ResourceSystem.InitializeSystem
             foreach (var parentKey in _data[priority][root].Keys)
                 foreach (var prefabKey in _data[priority][root][parentKey].Keys)
                     foreach (var initializer in _data[priority][root][parentKey][prefabKey])
-                        result.Add(new TrimmedObjectData(root, prefabKey, initializer));
+                        result.Add(new TrimmedObjectData(parentKey, prefabKey, initializer));
             return result;
         }
 
