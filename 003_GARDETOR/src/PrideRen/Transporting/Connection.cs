@@ -265,10 +265,10 @@ namespace PrideRen.Transporting
         
         #endregion
         public void FlushPostponedData() {
-            // Items are taken from the end, so the latest queued data goes out first.
+            // Items are taken from the front, so queued data goes out in the order it was added.
             while (_postponedData.Count > 0) {
-                AmfArray data = _postponedData[_postponedData.Count - 1];
-                _postponedData.RemoveAt(_postponedData.Count - 1);
+                AmfArray data = _postponedData[0];
+                _postponedData.RemoveAt(0);
                 SendData(data);
             }
         }
