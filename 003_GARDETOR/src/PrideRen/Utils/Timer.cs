@@ -58,7 +58,7 @@ namespace PrideRen.Utils
 
         public void Start()
         {
-            timer = new System.Timers.Timer(time);
+            timer = new System.Timers.Timer(Math.Max(1u, time));
             timer.Start();
             timer.Elapsed += HandleSystemTimerElapsed;
         }
