@@ -57,7 +57,7 @@ public sealed class RewardEntry {
 		Rewards.Sort(
 			delegate(ChestRewardVO x, ChestRewardVO y) {
 				if (x.Item != null && x.Item.isMoney()) {
-					return 1;
+					return y.Item != null && y.Item.isMoney() ? 0 : 1;
 				} else if (y.Item != null && y.Item.isMoney()) {
 					return -1;
 				} else {
