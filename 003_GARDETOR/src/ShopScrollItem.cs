@@ -696,9 +696,10 @@ public class ShopScrollItem : MonoBehaviour
 
     private void ResetUpgradeReadyAnimation()
     {
-        // This expects UpgradeReadyAnimation to be set and to hold this clip; Awake and
-        // SetUpgradeProgress check for null, this does not.
-        UpgradeReadyAnimation["UpgradeProgressGreenAnimation"].speed = this.upgradeProgressAnimationSpeed;
+        // When set, UpgradeReadyAnimation is expected to hold this clip; like Awake and
+        // SetUpgradeProgress, this checks for null.
+        if (UpgradeReadyAnimation != null)
+            UpgradeReadyAnimation["UpgradeProgressGreenAnimation"].speed = this.upgradeProgressAnimationSpeed;
     }
     #endregion
 
