@@ -61,7 +61,7 @@ public class VideoList : MonoBehaviour, IDisposable
 		if (_lastSelected != null)
 		{
 			_lastSelected.SetSelected(false);
-			VideoDataLoseFocus(videoItem);
+			VideoDataLoseFocus(_lastSelected);
 		}
 
 		_lastSelected = videoItem;
