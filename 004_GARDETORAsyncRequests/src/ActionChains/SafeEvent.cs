@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 namespace GARDETOR.AsyncRequests.ActionChains {
     /// <summary>
-    /// Holds a list of handlers run in order by ExecuteAll. Add and remove take a lock; ExecuteAll,
-    /// Count and Clear do not.
+    /// Holds a list of handlers run in order by ExecuteAll. Add, remove and ExecuteAll's copy of
+    /// the list take a lock; Count and Clear do not.
     /// </summary>
     public class SafeEvent<T>
     {
@@ -49,9 +49,11 @@ namespace GARDETOR.AsyncRequests.ActionChains {
         /// </summary>
         public void ExecuteAll(T data)
         {
-            var handlers = _event;
+            List<Action<T>> handlers;
+            lock (padLock) { handlers = new List<Action<T>>(_event); }
 
-            // The length is read once, so a handler added during the loop is not run in this pass.
+            // The loop runs over a copy, so a handler added or removed during it does not change
+            // this pass.
             for (int i = 0, length = handlers.Count; i < length; i++)
             {
                 try
