@@ -71,7 +71,7 @@ namespace GARDETOR.AsyncRequests.ActionChains {
             try {
                 var stateInt = (int)state;
 
-                foreach (var actionsChain in _chains) {
+                foreach (var actionsChain in new List<KeyValuePair<int, SafeEvent<T>>>(_chains)) {
                     if (SuteByState(stateInt, actionsChain)) {
                         actionsChain.Value.ExecuteAll(val);
                     }
