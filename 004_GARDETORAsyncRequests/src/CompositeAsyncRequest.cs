@@ -218,7 +218,7 @@ namespace GARDETOR.AsyncRequests
 
                 // Only children already created count; planned ones contribute zero, so adding a
                 // child while running lowers the overall share.
-                _requestProgress = requestsLoadedNow / _requests.TotalCount;
+                _requestProgress = requestsLoadedNow;
             }
         }
 
