@@ -53,8 +53,9 @@ namespace GARDETOR.AsyncRequests.ProducerConsumer {
         /// </summary>
         private void MainProcess() {
             do {
-                if (_userProcess != null) {
-                    _userProcess();
+                Action process = _userProcess;
+                if (process != null) {
+                    process();
                 }
                 _resumeEvent.WaitOne();
             }
