@@ -112,9 +112,8 @@ namespace GARDETOR.AsyncRequests
         /// </summary>
         protected override void HandleWorkerProgress(IAsyncRequest request)
         {
-            // Slaves update before the binder itself, and the whole loop runs under the lock, so a
-            // slave handler that adds or removes slaves on this binder will fail during
-            // enumeration.
+            // Slaves update before the binder itself, and the whole loop runs under the lock over a
+            // copy of the slave list, so a slave handler may add or remove slaves on this binder.
             DoForEachSubscriber(r => r.ChangeProgress(request.Progress));
             base.HandleWorkerProgress(request);
         }
@@ -134,7 +133,7 @@ namespace GARDETOR.AsyncRequests
         {
             lock (_lock)
             {
-                foreach (var asyncRequest in _slaves)
+                foreach (var asyncRequest in _slaves.ToArray())
                 {
                     action(asyncRequest);
                 }
