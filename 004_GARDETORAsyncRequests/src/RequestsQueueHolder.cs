@@ -122,14 +122,18 @@ namespace GARDETOR.AsyncRequests
             for (int i = _requestsPlan.Count - 1; i >= 0; i--)
             {
                 if (_requestsPlan[i].Cancel(comparison))
+                {
                     _requestsPlan.RemoveAt(i);
+                    if (i < _index)
+                        _index--;
+                }
             }
 
             for (int i = _requestList.Count - 1; i >= 0; i--)
             {
                 TRequest request = _requestList[i];
-                // Removing created requests shifts positions, so _index can point past the list or
-                // skip plan entries afterward.
+                // Removing created requests shifts positions, so _index can point past the list
+                // afterward.
                 if (comparison(request))
                 {
                     request.Cancel();
@@ -145,9 +149,10 @@ namespace GARDETOR.AsyncRequests
                 _requestsPlan[i].Cancel();
             }
 
-            // Cancelling clears the plan but leaves _index as it was, so CanCreateRequest is false
-            // until enough new entries are added.
+            // Cancelling clears the plan and resets _index, so new entries are created from the
+            // start.
             _requestsPlan.Clear();
+            _index = 0;
 
             for (int i = _requestList.Count - 1; i >= 0; i--)
             {
