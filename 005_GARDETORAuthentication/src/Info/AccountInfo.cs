@@ -15,7 +15,7 @@ namespace GARDETOR.Authentication.Info
 		public List<UserInfo> Users { get; private set; }
 
 		public bool HaveUsers {
-			get { return Users.Count > 0; }
+			get { return Users != null && Users.Count > 0; }
 		}
 
 		private AccountInfo (int id)
@@ -94,7 +94,7 @@ namespace GARDETOR.Authentication.Info
 
 		public override string ToString ()
 		{
-			var users = string.Join(",", Users.Select(user => user.ToString()).ToArray());
+			var users = Users == null ? string.Empty : string.Join(",", Users.Select(user => user.ToString()).ToArray());
 			return string.Format("[AccountInfo: Email = {0}, SelectedUserId = {1}, Users = {2}]", Email, SelectedUserId, users);
 		}
 	}
