@@ -107,9 +107,8 @@ namespace GARDETOR.Authentication.Login
 					bool accAreSame = false;
 					if (curr != null) {
 						accAreSame = AccountInfo.Equals (curr, other);
-						// AccountChanged receives the equality result itself, so it is true when
-						// the accounts match.
-						blackboard.AuthProcess.AccountChanged = accAreSame;
+						// AccountChanged is true when the accounts differ.
+						blackboard.AuthProcess.AccountChanged = !accAreSame;
 					}
 					request.Resolve (accAreSame);
 				});
