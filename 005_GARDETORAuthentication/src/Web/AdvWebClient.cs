@@ -48,7 +48,7 @@ namespace GARDETOR.Authentication.Web
                         chain.ChainPolicy.RevocationMode = X509RevocationMode.Online;
                         // Each rebuild can wait up to one minute for revocation data.
                         chain.ChainPolicy.UrlRetrievalTimeout = new System.TimeSpan(0, 1, 0);
-                        chain.ChainPolicy.VerificationFlags = X509VerificationFlags.AllFlags;
+                        chain.ChainPolicy.VerificationFlags = X509VerificationFlags.NoFlag;
                         bool chainIsValid = chain.Build((X509Certificate2)certificate);
                         if (!chainIsValid)
                         {
