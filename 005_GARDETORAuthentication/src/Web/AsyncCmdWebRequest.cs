@@ -115,9 +115,8 @@ namespace GARDETOR.Authentication.Web
                 if (requestData.ContainsKey(item))
                 {
                     var oldValue = requestData[item];
-                    // Masking matches the raw "key=value" text. An escaped value does not match
-                    // this text, so it stays visible in the uri.
-                    requestData["uri"] = requestData["uri"].Replace(item + "=" + oldValue, item + "=" + HideString(oldValue));
+                    // The uri holds the value escaped, as BuildHttpQuery writes it.
+                    requestData["uri"] = requestData["uri"].Replace(item + "=" + System.Uri.EscapeDataString(oldValue), item + "=" + HideString(oldValue));
                 }
             }                      
         }
