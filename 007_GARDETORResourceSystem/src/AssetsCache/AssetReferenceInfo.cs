@@ -57,6 +57,11 @@ namespace GARDETOR.ResourceSystem.AssetsCache
             bool removed = false;
             for (int i = j; i >= 0; i--)
             {
+                if (i >= ReferenceInfos.Count)
+                {
+                    continue;
+                }
+
                 ReferenceInfo referenceInfo = ReferenceInfos[i];
                 if (referenceInfo.Referrer == referrer)
                 {
