@@ -122,10 +122,9 @@ namespace GARDETOR.ResourceSystem.Controllers
         public ExternalResourceRequest<string> DownloadFile(string address, uint version)
         {
             var fileName = _fileCache.FileCacheNameProvider.GetFileCacheKey(address);
-            // The cache path is built from the version found for the address, not from the version
-            // parameter; the parameter is passed to the loader separately.
-            var fileVersion = _fileCache.FileCacheNameProvider.GetUx(address);
-            var filePath = _fileCache.GetCachePath(fileName, fileVersion);
+            // The cache path is built from the version parameter, which is also passed to the
+            // loader.
+            var filePath = _fileCache.GetCachePath(fileName, version);
             return _externalResourceLoader.DownloadFile(address, version, filePath);
         }
 
@@ -167,10 +166,9 @@ namespace GARDETOR.ResourceSystem.Controllers
            }
 
            var fileName = _fileCache.FileCacheNameProvider.GetFileCacheKey(address);
-           var fileVersion = _fileCache.FileCacheNameProvider.GetUx(address);
-           // As in DownloadFile, the path uses the version found for the address, while the
-           // requested version is passed to the loader.
-           var filePath = _fileCache.GetCachePath(fileName, fileVersion);
+           // As in DownloadFile, the path uses the requested version, which is also passed to the
+           // loader.
+           var filePath = _fileCache.GetCachePath(fileName, version);
 
            return _externalResourceLoader.DownloadData<T>(address, version, filePath);
         }
