@@ -40,15 +40,27 @@ namespace GARDETOR.ResourceSystem.Controllers
 
 		public void Reserve(long space)
 		{
-			// checked throws OverflowException rather than wrapping to a negative total.
-			Interlocked.Exchange(ref _reservedSpace, checked(_reservedSpace + space));
+			long current, updated;
+			do
+			{
+				current = Interlocked.Read(ref _reservedSpace);
+				// checked throws OverflowException rather than wrapping to a negative total.
+				updated = checked(current + space);
+			}
+			while (Interlocked.CompareExchange(ref _reservedSpace, updated, current) != current);
 		}
 
 		public void Free(long space)
 		{
 			// The total is clamped at 0, so freeing more than was reserved cannot make it
 			// negative.
-			Interlocked.Exchange(ref _reservedSpace, Math.Max(0, _reservedSpace - space));
+			long current, updated;
+			do
+			{
+				current = Interlocked.Read(ref _reservedSpace);
+				updated = Math.Max(0, current - space);
+			}
+			while (Interlocked.CompareExchange(ref _reservedSpace, updated, current) != current);
 		}
 
 		public void Clear()
