@@ -23,6 +23,7 @@ namespace GARDETOR.ResourceSystem.Loaders
         private readonly BundlesLoader _bundlesLoader;
         private readonly AssetMemoryLoader _assetMemoryLoader;
         private readonly BundlesInUseController _bundlesInUse;
+        private readonly Dictionary<string, int> _bundleUseCounts = new Dictionary<string, int>();
 
         /// <summary>
         /// Requests are keyed by asset name, so the pool's pending and running lists report asset
@@ -226,13 +227,13 @@ namespace GARDETOR.ResourceSystem.Loaders
         /// <param name="args">Аргументы, по которым помечать испоользвуемые бандлы</param>
         private void MarkBundlesAsUsed(AssetRequestArgs args)
         {
-            // The set holds names only, with no counts, so two requests sharing a bundle share one
-            // entry. The first to finish removes it while the other may still be running.
-            _bundlesInUse.Add(args.MainBundle.Name);
+            // The set holds names only, so uses are counted here; a shared bundle stays marked
+            // until the last request using it finishes.
+            MarkBundle(args.MainBundle.Name);
 
             foreach (var bundleInfo in args.BundlesForLoad)
             {
-                _bundlesInUse.Add(bundleInfo.Name);
+                MarkBundle(bundleInfo.Name);
             }
         }
 
@@ -243,12 +244,45 @@ namespace GARDETOR.ResourceSystem.Loaders
         private void UnmarkUsedBundles(AssetRequestArgs args)
         {
             // main bundle
-            _bundlesInUse.Remove(args.MainBundle.Name);
+            UnmarkBundle(args.MainBundle.Name);
 
             // bundles for load
             foreach (var bundleInfo in args.BundlesForLoad)
             {
-                _bundlesInUse.Remove(bundleInfo.Name);
+                UnmarkBundle(bundleInfo.Name);
+            }
+        }
+
+        /// <summary>
+        /// A request can finish on the download queue's thread, so the counts are locked.
+        /// </summary>
+        private void MarkBundle(string bundleName)
+        {
+            lock (_bundleUseCounts)
+            {
+                int count;
+                _bundleUseCounts.TryGetValue(bundleName, out count);
+                _bundleUseCounts[bundleName] = count + 1;
+                if (count == 0)
+                {
+                    _bundlesInUse.Add(bundleName);
+                }
+            }
+        }
+
+        private void UnmarkBundle(string bundleName)
+        {
+            lock (_bundleUseCounts)
+            {
+                int count;
+                _bundleUseCounts.TryGetValue(bundleName, out count);
+                if (count > 1)
+                {
+                    _bundleUseCounts[bundleName] = count - 1;
+                    return;
+                }
+                _bundleUseCounts.Remove(bundleName);
+                _bundlesInUse.Remove(bundleName);
             }
         }
     }
