@@ -127,20 +127,14 @@ namespace GARDETOR.ResourceSystem.Loaders.Bundles
                         return;
                     }
                     
-                    // The request resolves before the bundle is stored, so handlers run while
-                    // IsBundleInMemory is still false.
+                    // The bundle is stored before the request resolves, so handlers run while
+                    // IsBundleInMemory is already true.
+                    this.AddBundle(bundleName, assetBundle);
                     request.Resolve(assetBundle);
-                    this.HandleBundleLoaded(bundleName, request);
 				}).Start();
             });
 
             return request;
-        }
-
-        private void HandleBundleLoaded(string bundleName, IAsyncRequest<AssetBundle> request)
-        {
-            AssetBundle assetBundle = request.TypedData;
-            AddBundle(bundleName, assetBundle);
         }
 
         private void AddBundle(string bundleName, AssetBundle assetBundle)
