@@ -179,14 +179,16 @@ namespace GARDETOR.ResourceSystem.Loaders.Bundles
 
 			IAsyncRequest<string> request = _fileProvider.DownloadFile(downloadPath, toCachePath);
 
-			// A request that finished synchronously returns before space is reserved, and no
-			// finish handler is attached, so nothing has to be freed for it.
+			// A request that finished synchronously is handled at once; space is reserved first so
+			// that the Free in HandleDownloadFinished stays balanced.
 			if (request.Finished)
 			{
+				_cacheSpaceController.Reserve(requiredSpace);
+				HandleDownloadFinished(bundleInfo, request);
 				return request;
 			}
 
-			// Space is reserved only for downloads still running, and HandleDownloadFinished frees
+			// Space stays reserved while a download runs, and HandleDownloadFinished frees
 			// it on success and on failure.
 			_cacheSpaceController.Reserve(requiredSpace);
 
