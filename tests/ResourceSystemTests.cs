@@ -190,6 +190,25 @@ public class ResourceSystemTests : IDisposable
     }
 
     [Fact]
+    public void LocalResourceLoadsAgainWhenAskedForFromTheFirstLoadsHandler()
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(_resourceFile));
+        File.WriteAllText(_resourceFile, "hello");
+
+        IAsyncRequest again = null;
+        var first = Storage.External.LoadLocal<TextAsset>("resources://ResourceSystemTests/greeting");
+        first.AddStateChangedHandler(r =>
+        {
+            again = Storage.External.LoadLocal<TextAsset>("resources://ResourceSystemTests/greeting");
+            again.Start();
+        }, AsyncRequestState.Finished);
+        first.Start();
+        RunUntil(() => again != null && again.Finished);
+
+        Assert.Equal("hello", ((TextAsset)again.Data).text);
+    }
+
+    [Fact]
     public void InitializeSystemGetsItsAssetsFromTheStorage()
     {
         ObjectLoadedEventArgs<TextAsset> loaded = null;

@@ -162,15 +162,16 @@ namespace GARDETOR.ResourceSystem.Loaders
                     }
                 case LocalResourceType.EditorAssetDatabase:
                     {
-                        // No task is returned here, and the entry stays in the dictionary, so
-                        // later calls for this path attach callbacks but nothing starts loading.
+                        // No task is returned here; the entry is removed before the failure is
+                        // reported, so later calls for this path start a new request.
+                        TryRemoveTask(loadingAsset.Path);
                         LoadAssetDatabaseResource(loadingAsset);
                         break;
                     }
                 default:
                     {
-                        // The entry is not removed here either, so the path stays blocked for the
-                        // lifetime of this object.
+                        // The entry is removed here as well before the failure is reported.
+                        TryRemoveTask(loadingAsset.Path);
                         loadingAsset.OnCallbacks(
                             new ObjectLoadedEventArgs<object>(
                                 new ArgumentException("Undefinded localResourceType: " + localResourceType)
@@ -223,6 +224,10 @@ namespace GARDETOR.ResourceSystem.Loaders
 
             yield return wwwFileRequest;
 
+            // Removal comes before the callbacks, so a callback that requests the same path again
+            // starts a new load.
+            TryRemoveTask(loadingAsset.Path);
+
             // An error report or missing bytes ends in a WebException; in both cases progress is
             // forced to 1 first.
             if (!string.IsNullOrEmpty(wwwFileRequest.error))
@@ -246,10 +251,6 @@ namespace GARDETOR.ResourceSystem.Loaders
                 // The success result is the assetBundle of the response, not its raw bytes.
                 loadingAsset.OnCallbacks(new ObjectLoadedEventArgs<object>(wwwFileRequest.assetBundle));
             }
-
-            // Removal comes after the callbacks, so a callback that requests the same path again
-            // finds the finished entry and gets no new load.
-            TryRemoveTask(loadingAsset.Path);
         }
 
         /// <summary>
@@ -265,6 +266,8 @@ namespace GARDETOR.ResourceSystem.Loaders
 
             yield return loadRequest;
 
+            TryRemoveTask(loadingAsset.Path);
+
             // A null asset covers both a missing resource and one that does not match AssetType.
             if (loadRequest.asset == null)
             {
@@ -277,8 +280,6 @@ namespace GARDETOR.ResourceSystem.Loaders
             {
                 loadingAsset.OnCallbacks(new ObjectLoadedEventArgs<object>(loadRequest.asset));
             }
-
-            TryRemoveTask(loadingAsset.Path);
         }
 
         /// <summary>
