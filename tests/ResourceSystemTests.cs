@@ -320,6 +320,17 @@ public class ResourceSystemTests : IDisposable
     }
 
     [Fact]
+    public void StorageShutsDownBeforeItsFirstFrame()
+    {
+        RSHelper.Shutdown();
+        RSHelper.Init(Path.Combine(Engine.DataPath, "FileCache"), _url + "bundles");
+        RSHelper.Shutdown();
+        Engine.Step();
+
+        Assert.Null(RSHelper.Storage);
+    }
+
+    [Fact]
     public void BinaryFormatterManifestSerializerRoundTrips()
     {
         var serializer = new BinaryFormatterManifestSerializer();

@@ -41,6 +41,10 @@ namespace GARDETOR.ResourceSystem
             // that action runs. Pause and Resume do nothing before then.
             Dispatcher.Dispatch(() =>
             {
+                if (_userProcess == null)
+                {
+                    return;
+                }
                 _task = RoutineManager.CreateCoroutineTask(MainProcess());
                     _task.Start();
             });
@@ -60,7 +64,10 @@ namespace GARDETOR.ResourceSystem
 
         public void Shutdown()
         {
-            _task.Stop();
+            if (_task != null)
+            {
+                _task.Stop();
+            }
             _userProcess = null;
         }
     }
