@@ -50,7 +50,14 @@ namespace GARDETOR.RoutineWork
             // Indexing by Count also runs actions added by an action during this loop.
             for (var i = 0; i < _actions.Count; i++)
             {
-                _actions[i].Invoke();
+                try
+                {
+                    _actions[i].Invoke();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
             }
 
             _actions.Clear();
