@@ -136,7 +136,7 @@ namespace PrideRen.ResourceSystem
             {
                 if (results.Count != assetFromBundleMap.Count)
                     return;
-                onProgress(1f);
+                if (onProgress != null) onProgress(1f);
                 onDone(results);
             };
 
@@ -148,19 +148,25 @@ namespace PrideRen.ResourceSystem
                 {
                     total += value;
                 }
-                onProgress(total / assetFromBundleMap.Count);
+                if (onProgress != null) onProgress(total / assetFromBundleMap.Count);
             };
 
-            // The asset is cached with this referrer before it is counted, so it is in the cache
-            // when onDone runs.
+            // A loaded asset is cached with this referrer before it is counted, so it is in the
+            // cache when onDone runs. A missing one (null) is counted but not cached.
             Action<AssetInfo, UnityEngine.Object> onAssetLoaded = (assetInfo, assetObject) =>
             {
-                Add(referenceInfo, assetInfo.Name, assetObject, priority);
+                if (assetObject != null)
+                    Add(referenceInfo, assetInfo.Name, assetObject, priority);
                 onAssetProgress(assetInfo, 1f);
                 results.Add(assetInfo, assetObject);
                 checkAllRequestsDone();
             };
 
+            if (assetFromBundleMap.Count == 0)
+            {
+                checkAllRequestsDone();
+                return;
+            }
             foreach (var assetInfoAssetBundle in assetFromBundleMap)
             {
                 var assetInfo = assetInfoAssetBundle.Key;
@@ -258,7 +264,7 @@ namespace PrideRen.ResourceSystem
                 onProgress(0f);
             }
 
-            var key = assetInfo.Name;
+            var key = assetInfo.Name.ToLower();
 
             lock (_loadingQueue)
             {
@@ -333,10 +339,16 @@ namespace PrideRen.ResourceSystem
                     yield return null;
                 }
 
-                // A missing asset is raised as an exception that names both the asset and its
-                // bundle.
+                // A missing asset is completed with null, then raised as an exception that names
+                // both the asset and its bundle.
                 if (!loadRequest.isDone || loadRequest.asset == null)
                 {
+                    _activeAssetLoadings--;
+                    StartLoadAssetCoroutine();
+                    lock (_loadingQueue)
+                    {
+                        queuedItem.Complete(assetInfo, null);
+                    }
                     throw new NullReferenceException(string.Format(
                         "'{0}' can't be loaded from bundle '{1}'.", assetInfo.Name, assetBundle.name));
                 }
