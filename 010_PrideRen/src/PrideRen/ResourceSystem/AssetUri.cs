@@ -43,7 +43,7 @@ namespace PrideRen.ResourceSystem
         public static AssetUri Parse(string assetUri)
         {
             Uri unityUri = new Uri(assetUri);
-            AssetPath assetPath = AssetPath.Parse(assetUri);
+            AssetPath assetPath = AssetPath.Parse(Uri.UnescapeDataString(unityUri.AbsolutePath));
 
             return new AssetUri(assetPath, AssetUriSchemeHepler.AssetUriSchemeFromString(unityUri.Scheme + Uri.SchemeDelimiter), unityUri.Host);
         }
