@@ -200,6 +200,9 @@ namespace PrideRen.ResourceSystem
                         }
                     });
             }
+
+            if (bundlesInfo.Count == 0)
+                checkAllRequestsDone();
         }
 
         /// <summary>
