@@ -20,6 +20,7 @@ namespace PrideRen.ResourceSystem
         private ResourcesLoadingQueue _resourcesLoadingQueue;
         private SceneManager _sceneManager;
         private Thread _workingThread;
+        private bool _queuePumpRequested;
         
         private readonly Dictionary<Type, IResourceDataCreator> _resourceDataCreators = new Dictionary<Type, IResourceDataCreator>();
 
@@ -68,7 +69,9 @@ namespace PrideRen.ResourceSystem
             _workingThread = new Thread(() => {
                 while (true) {
                     lock (_workingThread) {
-                        Monitor.Wait(_workingThread);
+                        while (!_queuePumpRequested)
+                            Monitor.Wait(_workingThread);
+                        _queuePumpRequested = false;
                     }
                     LoadFromQueue();
                 }
@@ -449,19 +452,23 @@ namespace PrideRen.ResourceSystem
                         onSceneLoad(keyIndex, scenePreloadError);
                 };
                 
+                SceneRequest sceneRequest = null;
                 Action<ResourceRequestEventArgs> onSceneBundleLoaded = (args) =>
                                                    {
+                                                       sceneRequest.IsDone = true;
                                                        sceneBundleLoaded = true;
                                                        if (args.Error != null)
                                                            scenePreloadError = args.Error;
                                                        updateState();
+                                                       _resourcesLoadingQueue.FreeRequest(sceneRequest);
+                                                       LoadFromQueue();
                                                    };
                 Action<float> onSceneBundleProgress                  = (progressScene) =>
                                                                        {
                                                                            sceneBundleProgress = progressScene;
                                                                            updateProgress();
                                                                        };
-                var sceneRequest = new SceneRequest(sceneKey, priority, false)
+                sceneRequest = new SceneRequest(sceneKey, priority, false)
                                        {
                                            OnInternalLoad = onSceneBundleLoaded,
                                            OnInternalStep = onSceneBundleProgress
@@ -589,10 +596,10 @@ namespace PrideRen.ResourceSystem
             var unloadAfter                                      = new List<string>();
             ReferenceInfo prevSceneReferenceInfo                 = null;
             var currentSceneReferenceInfo                        = new ReferenceInfo(sceneAssetName, referrer);
-            // Dependencies of the current scene are pre-released only for an additive load by a
-            // different referrer. For a single-mode load, or a reload by the same referrer,
+            // Dependencies of the current scene are pre-released only for a single-mode load by a
+            // different referrer. For an additive load, or a reload by the same referrer,
             // nothing is released here.
-            var unloadDependenciesBeforeLoad                     = !string.IsNullOrEmpty(_sceneManager.CurrentSceneName) && loadMode == LoadSceneMode.Additive && _sceneManager.CurrentSceneReferrer != null && _sceneManager.CurrentSceneReferrer != referrer;
+            var unloadDependenciesBeforeLoad                     = !string.IsNullOrEmpty(_sceneManager.CurrentSceneName) && loadMode == LoadSceneMode.Single && _sceneManager.CurrentSceneReferrer != null && _sceneManager.CurrentSceneReferrer != referrer;
             if (unloadDependenciesBeforeLoad)
             {
                 var sceneInfoPrevious                            = Manifest.SceneInfos[_sceneManager.CurrentSceneName.ToLower()];
@@ -1114,6 +1121,7 @@ namespace PrideRen.ResourceSystem
             {
                 lock (_workingThread)
                 {
+                    _queuePumpRequested = true;
                     Monitor.Pulse(_workingThread);
                     return;
                 }
