@@ -221,6 +221,21 @@ public class ResourceSystemTests : IDisposable
     }
 
     [Fact]
+    public void InitializeSystemGoesOnAfterACallbackThrows()
+    {
+        var system = new InitializeSystem(new StorageAssetProvider(_referrer), 10);
+        var thrown = false;
+        system.Initialize<TextAsset>("panel", new RecordingInitializer(), args => { thrown = true; throw new InvalidOperationException("callback"); });
+        RunUntil(() => thrown);
+
+        ObjectLoadedEventArgs<TextAsset> loaded = null;
+        system.Initialize("panel", new RecordingInitializer(), args => loaded = args);
+        RunUntil(() => loaded != null);
+
+        Assert.True(loaded.Success);
+    }
+
+    [Fact]
     public void InstantiateSystemCopiesTheStoragePrefabAndHandsReleasedCopiesOutAgain()
     {
         var made = new List<GameObject>();

@@ -134,8 +134,8 @@ namespace PrideRen.ResourceSystem.InitializeSystem
 
 		public void Initialize<T>(ICollection<InitializeRequestHandle<T>> requestHandles) where T : class
 		{
-			// Unlike the single-handle path, queuing here does not start the coroutine; the batch
-			// starts it once, from the last request issued.
+			// Unlike the single-handle path, queuing here does not start the coroutine; each fetch
+			// starts it once it has queued its items.
 			Func<InitializeRequestHandle<T>, T, InstantiateQueueItem<T>> addToQueue = (requestHandle, asset) =>
 			{
 				var itemInQueue = new InstantiateQueueItem<T>(requestHandle, asset);
@@ -173,8 +173,6 @@ namespace PrideRen.ResourceSystem.InitializeSystem
 			int nameCount = nameList.Count;
 			for (int nameIndex = 0; nameIndex < nameCount; nameIndex++)
 			{
-				bool isLastName = nameIndex == nameCount - 1;
-
 				string name = nameList[nameIndex];
 
 				var handlesGroup = handlesByName[name];
@@ -226,10 +224,9 @@ namespace PrideRen.ResourceSystem.InitializeSystem
 				int paramsKeyCount = paramsKeyList.Count;
 				for (int i = 0; i < paramsKeyCount; i++)
 				{
-					// Only the final fetch of the whole batch starts the coroutine. Fetches
-					// already finished have queued their items and wait for it, while ones still
-					// pending after it runs are picked up again when the coroutine is still alive.
-					bool startCoroutine = isLastName && i == paramsKeyCount - 1;
+					// Every fetch starts the coroutine after queuing its items; if it is already
+					// running the call is ignored.
+					bool startCoroutine = true;
 
 					var paramsKey = paramsKeyList[i];
 					// The first handle's request stands for the group, so its priority is the one
@@ -301,7 +298,14 @@ namespace PrideRen.ResourceSystem.InitializeSystem
 					// error instead of stopping the loop.
 					handle.IsCompleted = true;
 
-					handle.InvokeCallback(args);
+					try
+					{
+						handle.InvokeCallback(args);
+					}
+					catch (Exception ex)
+					{
+						UnityEngine.Debug.LogException(ex);
+					}
 
 					actionCount++;
 					averageActionTime = (float)timer.ElapsedMilliseconds / (float)actionCount;
