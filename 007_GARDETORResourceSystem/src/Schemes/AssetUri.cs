@@ -24,13 +24,13 @@ namespace GARDETOR.ResourceSystem.Schemes
 
         /// <summary>
         /// System.Uri throws on strings it cannot parse. An unrecognised scheme gives None.
-        /// Directory, file and extension come from AssetPath.Parse on the whole string.
+        /// Directory, file and extension come from the URI's path, without scheme and host.
         /// </summary>
         public static AssetUri Parse(string assetUri)
         {
             var uri = new System.Uri(assetUri);
 
-            AssetUri asset = new AssetUri(AssetPath.Parse(assetUri),
+            AssetUri asset = new AssetUri(AssetPath.Parse(System.Uri.UnescapeDataString(uri.AbsolutePath)),
                 AssetUriSchemeHepler.AssetUriSchemeFromString(uri.Scheme + System.Uri.SchemeDelimiter),
                 uri.Host);
 
