@@ -155,7 +155,6 @@ namespace ResourceSystem.InstantiateSystem
 
             for (int k = 0; k < requestKeys.Count; ++k)
             {
-                bool isLastKey = k == requestKeys.Count - 1;
                 string requestKey = requestKeys[k];
                 List<InstantiateRequestHandle> handlesByRequestKey = requestHandlesByKey[requestKey];
                 Dictionary<object, List<InstantiateRequestHandle>> handlesByAdditionalParams = new Dictionary<object, List<InstantiateRequestHandle>>();
@@ -226,9 +225,9 @@ namespace ResourceSystem.InstantiateSystem
                     object paramsKey = handlesByAdditionalParamsKeys[p];
                     InstantiateRequestHandle semple = handlesByAdditionalParams[paramsKey].First();
 
-                    // Only the last lookup starts the coroutine; when lookups complete
-                    // synchronously, this lets everything be queued before processing begins.
-                    var startCoroutine = isLastKey && p == handlesByAdditionalParamsKeys.Count - 1;
+                    // Every lookup starts the coroutine after queuing its requests; if it is
+                    // already running the call is ignored.
+                    var startCoroutine = true;
                     _prefabProvider.GetPrefab(semple.Request, args => onLoadPrefab(paramsKey, args, startCoroutine));
                 } // Resolve "prefab"
             }
@@ -435,7 +434,14 @@ namespace ResourceSystem.InstantiateSystem
 
                     handle.IsCompleted = true;
                     _activeObjects.Add(instantiatedObject, handle.Request.Key);
-                    handle.Callback(new ObjectLoadedEventArgs<GameObject>(instantiatedObject));
+                    try
+                    {
+                        handle.Callback(new ObjectLoadedEventArgs<GameObject>(instantiatedObject));
+                    }
+                    catch (Exception ex)
+                    {
+                        UnityEngine.Debug.LogException(ex);
+                    }
 
                     ++instantiatedObjectsCount;
                     avgValuePerObject = (float)stopWatch.ElapsedMilliseconds / (float)instantiatedObjectsCount;
