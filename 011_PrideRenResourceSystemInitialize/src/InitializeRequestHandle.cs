@@ -2,58 +2,60 @@ using System;
 
 namespace PrideRen.ResourceSystem.InitializeSystem
 {
-	public class InitializeRequestHandle<T> : InitializeRequestHandle where T : class
-	{
-		public Action<ObjectLoadedEventArgs<T>> Callback
-		{
-			get;
-			set;
-		}
+    /// <summary>
+    /// Tracks one AssetRequest through initialization. Subclasses define how the initializer and
+    /// callback are invoked.
+    /// </summary>
+    public abstract class InitializeRequestHandle
+    {
+        /// <summary>
+        /// Asset request
+        /// </summary>
+        public AssetRequest Request { get; protected set; }
 
-		public IAssetInitializer<T> Initializer
-		{
-			get;
-			set;
-		}
+        /// <summary>
+        /// Initializer that is used to initialize request
+        /// </summary>
+        public virtual IAssetInitializer<object> Initializer { get; set; }
 
-		public InitializeRequestHandle(AssetRequest request, IAssetInitializer<T> initializer, Action<ObjectLoadedEventArgs<T>> callback)
-		{
-			if (request == null)
-			{
-				throw new ArgumentNullException("request");
-			}
+        /// <summary>
+        /// Request load complete callback
+        /// </summary>
+        public virtual Action<ObjectLoadedEventArgs<object>> Callback { get; set; }
 
-			if (initializer == null)
-			{
-				throw new ArgumentNullException("initializer");
-			}
+        /// <summary>
+        /// True if InitializeHandle is canceled, false otherwise
+        /// </summary>
+        public bool IsCanceled { get; private set; }
+        /// <summary>
+        /// True if Initialization completed: so request is fulfilled and asset was initialized
+        /// </summary>
+        public virtual bool IsCompleted { get; internal set; }
 
-			if (callback == null)
-			{
-				throw new ArgumentNullException("callback");
-			}
+        /// <summary>
+        /// Internal constructor: only types in this assembly can derive.
+        /// </summary>
+        internal InitializeRequestHandle()
+        {
+        }
 
-			Request = request;
-			Initializer = initializer;
-			Callback = callback;
-		}
+        /// <summary>
+        /// Send cancel request
+        /// </summary>
+        public void Cancel()
+        {
+            // Only sets the flag. It is never cleared here, and repeated calls change nothing
+            // further.
+            IsCanceled = true;
+        }
 
-		/// <summary>
-		/// The asset is cast with "as", so an asset of another type reaches the initializer as null
-		/// rather than throwing.
-		/// </summary>
-		internal override void InvokeInitializer(object asset)
-		{
-			Initializer.Initialize(asset as T);
-		}
-
-		/// <summary>
-		/// Converts the untyped result back to T; an error is passed through on its own, without
-		/// the object.
-		/// </summary>
-		internal override void InvokeCallback(ObjectLoadedEventArgs<object> callbackParams)
-		{
-			Callback(callbackParams.Error == null ? new ObjectLoadedEventArgs<T>(callbackParams.Object as T) : new ObjectLoadedEventArgs<T>(callbackParams.Error));
-		}
-	}
+        /// <summary>
+        /// invoke intitialize operation on asset
+        /// </summary>
+        internal abstract void InvokeInitializer(object asset);
+        /// <summary>
+        /// Invoke initialize callback
+        /// </summary>
+        internal abstract void InvokeCallback(ObjectLoadedEventArgs<object> callbackParams);
+    }
 }
