@@ -12,7 +12,7 @@ namespace GARDETOR.GOB.JsTree
 		/// Holds a goal template id: it keys the content lookup and is matched against
 		/// goalData.tplId.
 		/// </summary>
-		int taskId;
+		int goalId;
 
 		/// <summary>
 		/// False if the goal content, its task, the user's task record or the goal entry is
@@ -20,7 +20,7 @@ namespace GARDETOR.GOB.JsTree
 		/// </summary>
 		public override bool Invoke(IContext context)
 		{
-			UserTaskGoals userGoal = ContentMap.Instance.userTaskGoals.GetObjectByKey(taskId);
+			UserTaskGoals userGoal = ContentMap.Instance.userTaskGoals.GetObjectByKey(goalId);
 			
 			if(userGoal != null)
 			{
@@ -36,7 +36,7 @@ namespace GARDETOR.GOB.JsTree
 					for (int i = 0, e = goalDatas.Count; i < e; i++)
 					{
 						UserTaskData.GoalData goalData = goalDatas[i];
-                        if (goalData.tplId == taskId)
+                        if (goalData.tplId == goalId)
                             return !goalData.reached;
                     }
                 }
@@ -47,7 +47,7 @@ namespace GARDETOR.GOB.JsTree
 
 		public override void ParseArguments(TreeNode args, Func<TreeNode, JsMethod> parser)
 		{
-			this.taskId = args.ListValue[0].IntValue;
+			this.goalId = args.ListValue[0].IntValue;
 		}
 	}
 }

@@ -11,7 +11,7 @@ namespace GARDETOR.GOB.JsTree
 		/// <summary>
 		/// This is a goal template id, used as the content key and compared with goalData.tplId.
 		/// </summary>
-		int taskId;
+		int goalId;
 
 		/// <summary>
 		/// Any missing link (goal content, its task, the user task record or the goal entry) gives
@@ -19,7 +19,7 @@ namespace GARDETOR.GOB.JsTree
 		/// </summary>
 		public override bool Invoke(IContext context)
 		{
-			UserTaskGoals userGoal = ContentMap.Instance.userTaskGoals.GetObjectByKey(taskId);
+			UserTaskGoals userGoal = ContentMap.Instance.userTaskGoals.GetObjectByKey(goalId);
 			
 			if(userGoal != null)
 			{
@@ -35,7 +35,7 @@ namespace GARDETOR.GOB.JsTree
 					for (int i = 0, e = goalDatas.Count; i < e; i++)
 					{
 						UserTaskData.GoalData goalData = goalDatas[i];
-                        if (goalData.tplId == taskId)
+                        if (goalData.tplId == goalId)
                             return goalData.reached;
                     }
                 }
@@ -46,7 +46,7 @@ namespace GARDETOR.GOB.JsTree
 
 		public override void ParseArguments(TreeNode args, Func<TreeNode, JsMethod> parser)
 		{
-			this.taskId = args.ListValue[0].IntValue;
+			this.goalId = args.ListValue[0].IntValue;
 		}
 	}
 }
