@@ -59,16 +59,16 @@ namespace GARDETOR.Authentication
 
         public string GetAccountCookie()
         {
-            string crossProjectToken;
-            _cookiesData.TryGetValue(AccountCookieKey, out crossProjectToken);
-            return crossProjectToken;
+            string accountCookie;
+            _cookiesData.TryGetValue(AccountCookieKey, out accountCookie);
+            return accountCookie;
         }
 
         public string GetUserCookie()
         {
-            string deviceToken;
-            _cookiesData.TryGetValue(UserCookieKey, out deviceToken);
-            return deviceToken;
+            string userCookie;
+            _cookiesData.TryGetValue(UserCookieKey, out userCookie);
+            return userCookie;
         }
 
         /// <summary>
