@@ -45,8 +45,7 @@ public class NTVVideoHubWindow : BaseWindow
 	/// </summary>
 	public static bool CanShow()
 	{
-		var callBack = ElmenexHelpers.IsConditionValid(ContentMap.Instance.settings.Value.videohubEnabledCondition);
-		return callBack;
+		return ElmenexHelpers.IsConditionValid(ContentMap.Instance.settings.Value.videohubEnabledCondition);
 	}
 
 	public static void Show()
