@@ -94,13 +94,13 @@ namespace PrideRen.ResourceSystem.InitializeSystem
         /// </summary>
         public void Initialize(UnityEngine.GameObject asset)
         {
-            var tmpObj = UnityEngine.Object.Instantiate(asset);
-            tmpObj.name = ObjectName;
-            tmpObj.transform.parent = Parent.transform;
-            tmpObj.transform.localScale = _scale.GetVector3();
-            tmpObj.transform.rotation = _rotation.GetQuaternion();
-            tmpObj.transform.position = _position.GetVector3();
-            tmpObj.SetActive(SelfActive);
+            var copy = UnityEngine.Object.Instantiate(asset);
+            copy.name = ObjectName;
+            copy.transform.parent = Parent.transform;
+            copy.transform.localScale = _scale.GetVector3();
+            copy.transform.rotation = _rotation.GetQuaternion();
+            copy.transform.position = _position.GetVector3();
+            copy.SetActive(SelfActive);
         }
     }
 
