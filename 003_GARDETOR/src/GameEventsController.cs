@@ -99,7 +99,7 @@ public class GameEventsController
     {
         var eventStorage = ContentMap.Instance.eventStorage;
         var contentEvents = eventStorage.GetObjects();
-        var contentEvent = contentEvents.FirstOrDefault(contentEvent1 => EventsController.Get.IsMainEvent(contentEvent1));
+        var contentEvent = contentEvents.FirstOrDefault(item => EventsController.Get.IsMainEvent(item));
         return contentEvent;
     }
 
@@ -326,7 +326,7 @@ public class GameEventsController
         }
         // A linear scan over all user tasks, matched on the content task id; null when the user
         // does not hold the task.
-        var userTaskData = UserDataMap.Instance.userTaskStorage.GetObjects().FirstOrDefault(userTaskData1 => userTaskData1.UserTask.id == eventBigReward.id);
+        var userTaskData = UserDataMap.Instance.userTaskStorage.GetObjects().FirstOrDefault(item => item.UserTask.id == eventBigReward.id);
         return userTaskData;
     }
 
