@@ -99,8 +99,7 @@ public class GameEventsController
     {
         var eventStorage = ContentMap.Instance.eventStorage;
         var contentEvents = eventStorage.GetObjects();
-        var contentEvent = contentEvents.FirstOrDefault(item => EventsController.Get.IsMainEvent(item));
-        return contentEvent;
+        return contentEvents.FirstOrDefault(item => EventsController.Get.IsMainEvent(item));
     }
 
     /// <summary>
@@ -214,8 +213,7 @@ public class GameEventsController
                 }
             }
             // A store item id with no match gives an empty list rather than null.
-            var resultItems = contentStoreItem.ConvertAll(storeItem => new MetaItem(storeItem));
-            return resultItems;
+            return contentStoreItem.ConvertAll(storeItem => new MetaItem(storeItem));
         }
 
         return new List<MetaItem>();
@@ -293,14 +291,12 @@ public class GameEventsController
     private List<UserTasks> GetContentDailyQuests()
     {
         // Decorations may be null here, and how that is handled is left to EventsController.
-        var contentDailyQuests = EventsController.Get.GetDailyQuests(Decorations);
-        return contentDailyQuests;
+        return EventsController.Get.GetDailyQuests(Decorations);
     }
 
     private List<UserTasks> GetContentMainQuests()
     {
-        var contentMainQuests = EventsController.Get.GetMainQuests(Decorations);
-        return contentMainQuests;
+        return EventsController.Get.GetMainQuests(Decorations);
     }
 
     public MetaItem GetContentEventMoneyMetaItem()
@@ -326,8 +322,7 @@ public class GameEventsController
         }
         // A linear scan over all user tasks, matched on the content task id; null when the user
         // does not hold the task.
-        var userTaskData = UserDataMap.Instance.userTaskStorage.GetObjects().FirstOrDefault(item => item.UserTask.id == eventBigReward.id);
-        return userTaskData;
+        return UserDataMap.Instance.userTaskStorage.GetObjects().FirstOrDefault(item => item.UserTask.id == eventBigReward.id);
     }
 
     /// <summary>
@@ -340,8 +335,7 @@ public class GameEventsController
         {
             return null;
         }
-        var userTaskData = UserDataMap.Instance.userTaskStorage.GetObjects().FirstOrDefault(item => item.UserTask.id == freeChestTask.id);
-        return userTaskData;
+        return UserDataMap.Instance.userTaskStorage.GetObjects().FirstOrDefault(item => item.UserTask.id == freeChestTask.id);
     }
 
     public bool HasMainEvent()
@@ -399,9 +393,7 @@ public class GameEventsController
     public List<UserItemData> GetUserChests()
     {
         var eventDecorations = _model.Decorations;
-        var userChestItems = EventsController.Get.GetUserChests(eventDecorations);
-        
-        return userChestItems;
+        return EventsController.Get.GetUserChests(eventDecorations);
     }
 
     /// <summary>
@@ -413,8 +405,7 @@ public class GameEventsController
         // Unlike the other getters, this does not check for null decorations and throws when there
         // is no active event.
         var storeItemKeyPrime = eventDecorations.BuyKeys;
-        var metaKeyPrime = new MetaItem(storeItemKeyPrime);
-        return metaKeyPrime;
+        return new MetaItem(storeItemKeyPrime);
     }
 
     /// <summary>
@@ -423,8 +414,7 @@ public class GameEventsController
     public List<EventRewards> GetMainEventRewards()
     {
         var overallRating = GetOverallRating();
-        var list = EventsController.Get.GetRewards(overallRating);
-        return list;
+        return EventsController.Get.GetRewards(overallRating);
     }
 
     /// <summary>
@@ -437,8 +427,7 @@ public class GameEventsController
         {
             return null;
         }
-        var userRatings = ContentMap.Instance.userRatings.GetObjectByKey(eventDecorations.dailyRating);
-        return userRatings;
+        return ContentMap.Instance.userRatings.GetObjectByKey(eventDecorations.dailyRating);
     }
 
     /// <summary>
@@ -453,8 +442,7 @@ public class GameEventsController
         {
             return null;
         }
-        var userRatings = ContentMap.Instance.userRatings.GetObjectByKey(eventDecorations.overallRating);
-        return userRatings;
+        return ContentMap.Instance.userRatings.GetObjectByKey(eventDecorations.overallRating);
     }
 
     protected virtual void OnEventStarted(UserEventData eventData)
