@@ -69,9 +69,9 @@ namespace GARDETOR.Authentication.Login
             {
                 var request = blackboard.Service.Builder.GetCurrentCookiesAccount();
 
-                request.AddStateChangedHandler(request1 =>
+                request.AddStateChangedHandler(asyncRequest =>
                 {
-                    var answer = (request1.Data as RequestAnswer<AccountInfo>);
+                    var answer = (asyncRequest.Data as RequestAnswer<AccountInfo>);
                     if (answer != null && answer.NoError == true)
                         blackboard.AuthProcess.Account = answer.Data;
                 }, AsyncRequestFinishResult.InAnyCase);
