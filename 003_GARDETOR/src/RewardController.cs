@@ -88,7 +88,7 @@ public sealed class RewardController {
 				break;
 			case UserItemDataChangedEvent.Types.Changed:
 				//- Try to find enty and update it
-				var entry = _chests.Find(item2 => item2.ItemKey == itemKey);
+				var entry = _chests.Find(chest => chest.ItemKey == itemKey);
 
 				if (entry != null) {
 					// Only updates a chest already tracked; a change for an unknown key is
@@ -99,7 +99,7 @@ public sealed class RewardController {
 				break;
 			case UserItemDataChangedEvent.Types.Removed:
 				//- Remove previous record
-				_chests.RemoveAll(entry2 => entry2.ItemKey == itemKey);
+				_chests.RemoveAll(chest => chest.ItemKey == itemKey);
 
 				break;
 			}
