@@ -52,11 +52,10 @@ namespace PrideRen.Utils
         /// Reparses the command line on every call and returns an empty string when the name is
         /// absent.
         /// </summary>
-        public static string GetCustomArgument(string _argName)
+        public static string GetCustomArgument(string argName)
         {
             Dictionary<string, string> customArgs = GetCustomArguments();
-            string customArgValue = customArgs.ContainsKey(_argName) ? customArgs[_argName] : string.Empty;
-            return customArgValue;
+            return customArgs.ContainsKey(argName) ? customArgs[argName] : string.Empty;
         }
     }
 }
