@@ -106,7 +106,7 @@ namespace GARDETOR.Authentication.Web
             return sender.Request("getUsers", requestData, true, AccountInfo.Create, true);
         }
 
-        #region AccountPure
+        #region Login
         /// <summary>
         /// Uses the same command as LoginWithGuestAttach; the two differ only in the flags passed
         /// to Request.
@@ -141,7 +141,7 @@ namespace GARDETOR.Authentication.Web
         #endregion
 
 
-        #region AccountWithSave
+        #region CreateAccount
         /// <summary>
         /// Uses the same parameters as the social login but the createAccountBySocialId command.
         /// </summary>
