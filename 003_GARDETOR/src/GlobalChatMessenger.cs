@@ -180,6 +180,6 @@ public class GlobalChatMessenger : MonoBehaviour
         {
             return time / 60 * 60;
         }
-        return time = time / 3600 * 3600;
+        return time / 3600 * 3600;
     } 
 }
