@@ -141,8 +141,7 @@ namespace PrideRen.Transporting
 				return (T)GetQuaternion();
 			}
 
-			T data = default(T);
-			data = (T)System.Convert.ChangeType(_data[GetIndex()], typeof(T));
+			T data = (T)System.Convert.ChangeType(_data[GetIndex()], typeof(T));
             ++_index;
 			
 			return data;
