@@ -437,7 +437,7 @@ public class ShopScrollItem : MonoBehaviour
             {
                 UpgradeProgress.value = progress;
 
-                var color = Color.white;
+                Color color;
                 if(progress >= 1)
                 {
                     // The colour comes from a text key, with a hex fallback when the key is
