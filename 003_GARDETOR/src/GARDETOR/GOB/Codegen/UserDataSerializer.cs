@@ -27,19 +27,19 @@ namespace GARDETOR.GOB.Codegen
         }
         private void UpdateInternal(UserData result, LuasrvModel<TreeNode, int> model)
         {
-            result.id = (int)model["id"].GetContainer().IntValue;
-            result.accountId = (int)model["accountId"].GetContainer().IntValue;
-            result.nick = (string)model["nick"].GetContainer().StringValue;
-            result.vkId = (string)model["vkId"].GetContainer().StringValue;
-            result.fbId = (string)model["fbId"].GetContainer().StringValue;
-            result.regLang = (string)model["regLang"].GetContainer().StringValue;
-            result.country = (string)model["country"].GetContainer().StringValue;
-            result.regCountry = (string)model["regCountry"].GetContainer().StringValue;
-            result.regPlatform = (string)model["regPlatform"].GetContainer().StringValue;
-            result.regTime = (int)model["regTime"].GetContainer().IntValue;
-            result.queueId = (string)model["queueId"].GetContainer().StringValue;
-            result.loginTime = (int)model["loginTime"].GetContainer().IntValue;
-            result.selectedCountry = (string)model["selectedCountry"].GetContainer().StringValue;
+            result.id = model["id"].GetContainer().IntValue;
+            result.accountId = model["accountId"].GetContainer().IntValue;
+            result.nick = model["nick"].GetContainer().StringValue;
+            result.vkId = model["vkId"].GetContainer().StringValue;
+            result.fbId = model["fbId"].GetContainer().StringValue;
+            result.regLang = model["regLang"].GetContainer().StringValue;
+            result.country = model["country"].GetContainer().StringValue;
+            result.regCountry = model["regCountry"].GetContainer().StringValue;
+            result.regPlatform = model["regPlatform"].GetContainer().StringValue;
+            result.regTime = model["regTime"].GetContainer().IntValue;
+            result.queueId = model["queueId"].GetContainer().StringValue;
+            result.loginTime = model["loginTime"].GetContainer().IntValue;
+            result.selectedCountry = model["selectedCountry"].GetContainer().StringValue;
             if (result.flags != null)
             {
                 result.flags.Clear();
@@ -58,7 +58,7 @@ namespace GARDETOR.GOB.Codegen
                     var tempModel = dictChild.model;
                     if (tempModel != null && !tempModel.IsEmptyOrDefault())
                     {
-                        result.flags[tempModel.Key] = (bool)tempModel.Container.BoolValue;
+                        result.flags[tempModel.Key] = tempModel.Container.BoolValue;
                     }
                     dictChild = dictChild.Next;
                 }
@@ -83,7 +83,7 @@ namespace GARDETOR.GOB.Codegen
                     var tempModel = dictChild.model;
                     if (tempModel != null && !tempModel.IsEmptyOrDefault())
                     {
-                        result.attrs[tempModel.Key] = (int)tempModel.Container.IntValue;
+                        result.attrs[tempModel.Key] = tempModel.Container.IntValue;
                     }
                     dictChild = dictChild.Next;
                 }

@@ -26,8 +26,8 @@ namespace GARDETOR.GOB.Codegen
         }
         private void UpdateInternal(UserEventData result, LuasrvModel<TreeNode, int> model)
         {
-            result.id = (int)model["id"].GetContainer().IntValue;
-            result.started = (double)model["started"].GetContainer().DoubleValue;
+            result.id = model["id"].GetContainer().IntValue;
+            result.started = model["started"].GetContainer().DoubleValue;
         }
         public override object Deserialize(TreeNode model)
         {

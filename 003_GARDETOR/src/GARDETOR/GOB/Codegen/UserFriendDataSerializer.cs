@@ -26,11 +26,11 @@ namespace GARDETOR.GOB.Codegen
         }
         private void UpdateInternal(UserFriendData result, LuasrvModel<TreeNode, int> model)
         {
-            result.id = (int)model["id"].GetContainer().IntValue;
-            result.online = (bool)model["online"].GetContainer().BoolValue;
-            result.createTime = (double)model["createTime"].GetContainer().DoubleValue;
-            result.pending = (string)model["pending"].GetContainer().StringValue;
-            result.fightId = (string)model["fightId"].GetContainer().StringValue;
+            result.id = model["id"].GetContainer().IntValue;
+            result.online = model["online"].GetContainer().BoolValue;
+            result.createTime = model["createTime"].GetContainer().DoubleValue;
+            result.pending = model["pending"].GetContainer().StringValue;
+            result.fightId = model["fightId"].GetContainer().StringValue;
             var currentSubmodel = model["userMiniData"];
             if (!currentSubmodel.IsEmptyOrDefault())
             {

@@ -27,9 +27,9 @@ namespace GARDETOR.GOB.Codegen
         }
         private void UpdateInternal(UserItemData result, LuasrvModel<TreeNode, int> model)
         {
-            result.id = (string)model["id"].GetContainer().StringValue;
-            result.createTime = (double)model["createTime"].GetContainer().DoubleValue;
-            result.expireTime = (double)model["expireTime"].GetContainer().DoubleValue;
+            result.id = model["id"].GetContainer().StringValue;
+            result.createTime = model["createTime"].GetContainer().DoubleValue;
+            result.expireTime = model["expireTime"].GetContainer().DoubleValue;
             if (result.tpl != null)
             {
                 result.tpl.Clear();
@@ -48,7 +48,7 @@ namespace GARDETOR.GOB.Codegen
                     var tempModel = dictChild.model;
                     if (tempModel != null && !tempModel.IsEmptyOrDefault())
                     {
-                        result.tpl[tempModel.Key] = (int)tempModel.Container.IntValue;
+                        result.tpl[tempModel.Key] = tempModel.Container.IntValue;
                     }
                     dictChild = dictChild.Next;
                 }
@@ -73,7 +73,7 @@ namespace GARDETOR.GOB.Codegen
                     var tempModel = dictChild.model;
                     if (tempModel != null && !tempModel.IsEmptyOrDefault())
                     {
-                        result.place[tempModel.Key] = (int)tempModel.Container.IntValue;
+                        result.place[tempModel.Key] = tempModel.Container.IntValue;
                     }
                     dictChild = dictChild.Next;
                 }
@@ -98,7 +98,7 @@ namespace GARDETOR.GOB.Codegen
                     var tempModel = dictChild.model;
                     if (tempModel != null && !tempModel.IsEmptyOrDefault())
                     {
-                        result.attrs[tempModel.Key] = (int)tempModel.Container.IntValue;
+                        result.attrs[tempModel.Key] = tempModel.Container.IntValue;
                     }
                     dictChild = dictChild.Next;
                 }
@@ -129,9 +129,9 @@ namespace GARDETOR.GOB.Codegen
                 }
             }
 
-            result.skinId = (int)model["skinId"].GetContainer().IntValue;
+            result.skinId = model["skinId"].GetContainer().IntValue;
             //implicit properties
-            result.itemTplId = (int)model["tpl"]["id"].GetContainer().IntValue;
+            result.itemTplId = model["tpl"]["id"].GetContainer().IntValue;
         }
         public override object Deserialize(TreeNode model)
         {
