@@ -49,7 +49,7 @@ namespace GARDETOR.GOB.Codegen
 
             result.tabAssetName = ElmenexHelpers.GetContainer(model["tabAssetName"]).StringValue;
 
-            result.order = (int)ElmenexHelpers.GetContainer(model["order"]).IntValue;
+            result.order = ElmenexHelpers.GetContainer(model["order"]).IntValue;
 
         }
 
@@ -75,15 +75,15 @@ namespace GARDETOR.GOB.Codegen
 
             result.id = ElmenexHelpers.ExtractInt(model, "id", 0);
 
-            result.title = ElmenexHelpers.ExtractString(model, "title", (string)null);
+            result.title = ElmenexHelpers.ExtractString(model, "title", null);
 
             // The condition is parsed through the shared GoBJsTree instance, so that instance must
             // exist before tabs are read.
             result.visibleCondition = GARDETOR.GOB.JsTree.GoBJsTree.Get().ParseAsBlindTree(ElmenexHelpers.ExtractNode(model, "visibleCondition", null));
 
-            result.tabContentAssetName = ElmenexHelpers.ExtractString(model, "tabContentAssetName", (string)null);
+            result.tabContentAssetName = ElmenexHelpers.ExtractString(model, "tabContentAssetName", null);
 
-            result.tabAssetName = ElmenexHelpers.ExtractString(model, "tabAssetName", (string)null);
+            result.tabAssetName = ElmenexHelpers.ExtractString(model, "tabAssetName", null);
 
             result.order = ElmenexHelpers.ExtractInt(model, "order", 0);
 

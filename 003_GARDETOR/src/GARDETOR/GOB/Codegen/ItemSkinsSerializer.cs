@@ -94,12 +94,12 @@ private void UpdateInternal(ItemSkins result, LuasrvTreeNode model)
         {
             result.id = ElmenexHelpers.ExtractInt(model, "id", 0);
 			result.order = ElmenexHelpers.ExtractInt(model, "order", 0);
-            result.title = ElmenexHelpers.ExtractString(model, "title", (string)null);
-			result.assetName = ElmenexHelpers.ExtractString(model, "assetName", (string)null);
+            result.title = ElmenexHelpers.ExtractString(model, "title", null);
+			result.assetName = ElmenexHelpers.ExtractString(model, "assetName", null);
 			// Each asset name read here is reported, even when it is null. Only this format
 			// reports asset names.
 			PublishAssetName(result.assetName);
-			result.iconAssetName = ElmenexHelpers.ExtractString(model, "iconAssetName", (string)null);
+			result.iconAssetName = ElmenexHelpers.ExtractString(model, "iconAssetName", null);
 			PublishAssetName(result.iconAssetName);
 			if (result.slots != null)
 			{
@@ -129,7 +129,7 @@ private void UpdateInternal(ItemSkins result, LuasrvTreeNode model)
 				}
 			}
 			result.quality = ElmenexHelpers.ExtractInt(model, "quality", 0);
-			result.description = ElmenexHelpers.ExtractString(model, "description", (string)null);
+			result.description = ElmenexHelpers.ExtractString(model, "description", null);
 			result.skinItemUse = ElmenexHelpers.ExtractInt(model, "skinItemUse", 0);
 			result.skinItemPart = ElmenexHelpers.ExtractInt(model, "skinItemPart", 0);
 			result.hideFromArsenal = ElmenexHelpers.ExtractBool(model, "hideFromArsenal", false);

@@ -64,7 +64,7 @@ private void UpdateInternal(ItemSlots result, LuasrvTreeNode model)
         /// </summary>
         private void UpdateInternal(ItemSlots result, StreamSerializationTreeNode model)
         {
-            result.title = ElmenexHelpers.ExtractString(model, "title", (string)null);
+            result.title = ElmenexHelpers.ExtractString(model, "title", null);
 			result.code = ElmenexHelpers.ExtractInt(model, "code", 0);
 			result.uniqueCacheId = ElmenexHelpers.ExtractInt(model, "uniqueCacheId", 0);
 			result.rotationOrder = ElmenexHelpers.ExtractInt(model, "rotationOrder", 0);
