@@ -36,7 +36,7 @@ namespace PrideRen.StreamSerialization.Codegen
             if (_buffer.key.IsEmpty())
             {
                 _buffer.key.Set("cmd");
-                Commons.PutValue(streamComposer, (System.String)own.cmd);
+                Commons.PutValue(streamComposer, own.cmd);
                 return SerializationState.ENext;
             }
             if (!_buffer.IdIsKey)
@@ -53,13 +53,13 @@ namespace PrideRen.StreamSerialization.Codegen
 				{
 	                return SerializationState.ENext;
 				}
-                	Commons.PutValue(streamComposer, (System.String)own.playerId);
+                	Commons.PutValue(streamComposer, own.playerId);
                 return SerializationState.ENext;
             }
             if (kss.IsEqual("playerId"))
             {
                 _buffer.key.Set("seq");
-                    Commons.PutValue(streamComposer, (System.Int32)own.seq);
+                    Commons.PutValue(streamComposer, own.seq);
                 return SerializationState.ENext;
             }
             return SerializationState.EEnd;

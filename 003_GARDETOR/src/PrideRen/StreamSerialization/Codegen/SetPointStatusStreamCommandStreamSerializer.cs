@@ -45,7 +45,7 @@ namespace PrideRen.StreamSerialization.Codegen
             if (_buffer.key.IsEmpty())
             {
                 _buffer.key.Set("cmd");
-                Commons.PutValue(streamComposer, (System.String)own.cmd);
+                Commons.PutValue(streamComposer, own.cmd);
                 return SerializationState.ENext;
             }
             if (!_buffer.IdIsKey)
@@ -64,7 +64,7 @@ namespace PrideRen.StreamSerialization.Codegen
             if (kss.IsEqual("points"))
             {
                 _buffer.key.Set("seq");
-                    Commons.PutValue(streamComposer, (System.Int32)own.seq);
+                    Commons.PutValue(streamComposer, own.seq);
                 return SerializationState.ENext;
             }
             return SerializationState.EEnd;

@@ -44,7 +44,7 @@ namespace PrideRen.StreamSerialization.Codegen
             if (_buffer.key.IsEmpty())
             {
                 _buffer.key.Set("cmd");
-                Commons.PutValue(streamComposer, (System.String)own.cmd);
+                Commons.PutValue(streamComposer, own.cmd);
                 return SerializationState.ENext;
             }
             if (!_buffer.IdIsKey)
@@ -55,19 +55,19 @@ namespace PrideRen.StreamSerialization.Codegen
             if (kss.IsEqual("cmd"))
             {
                 _buffer.key.Set("type");
-                    Commons.PutValue(streamComposer, (System.String)own.type);
+                    Commons.PutValue(streamComposer, own.type);
                 return SerializationState.ENext;
             }
             if (kss.IsEqual("type"))
             {
                 _buffer.key.Set("socialId");
-                    Commons.PutValue(streamComposer, (System.String)own.socialId);
+                    Commons.PutValue(streamComposer, own.socialId);
                 return SerializationState.ENext;
             }
             if (kss.IsEqual("socialId"))
             {
                 _buffer.key.Set("token");
-                    Commons.PutValue(streamComposer, (System.String)own.token);
+                    Commons.PutValue(streamComposer, own.token);
                 return SerializationState.ENext;
             }
             if (kss.IsEqual("token"))
@@ -81,7 +81,7 @@ namespace PrideRen.StreamSerialization.Codegen
             if (kss.IsEqual("friendIds"))
             {
                 _buffer.key.Set("seq");
-                    Commons.PutValue(streamComposer, (System.Int32)own.seq);
+                    Commons.PutValue(streamComposer, own.seq);
                 return SerializationState.ENext;
             }
             // Reached once seq has been written; returning EEnd ends this object.
