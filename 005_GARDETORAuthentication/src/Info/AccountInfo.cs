@@ -35,7 +35,7 @@ namespace GARDETOR.Authentication.Info
 			var usersNode = TreeNodeHelper.ExtractNode(amf, "users", null);
 
 			// Users stays null when the data has no users node.
-			if ((object)usersNode != null) {
+			if (usersNode != null) {
 				var users = new List<UserInfo>();
 
 				// Dictionary entries keep only their values and drop the keys; list items are

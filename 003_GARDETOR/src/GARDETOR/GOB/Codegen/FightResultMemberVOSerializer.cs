@@ -110,7 +110,7 @@ namespace GARDETOR.GOB.Codegen
 			TreeNode chatData = ElmenexHelpers.ExtractNode(model, "userMiniData", null);
 			// Only a missing node clears chatData on this path; an empty node is still passed to
 			// the ChatDataVO serializer.
-			if ((object)chatData != null)
+			if (chatData != null)
 			{
 				if (result.chatData != null)
 				{

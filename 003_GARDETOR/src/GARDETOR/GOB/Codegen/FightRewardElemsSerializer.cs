@@ -63,15 +63,15 @@ namespace GARDETOR.GOB.Codegen
 				result.stepsForCount = new System.Collections.Generic.List<Int32>();
 			}
 			// A missing "stepsForCount" key leaves the list empty.
-			if ((object)model["stepsForCount"] != null)
+			if (model["stepsForCount"] != null)
 			{
 				ChildNode<TreeNode, int> it = model["stepsForCount"].Childs;
-				while ((object)it != null)
+				while (it != null)
 				{
 					LuasrvModel<TreeNode, int> elem = it.model;
 					// Null and empty or default child models are skipped, so the list can end up
 					// shorter than the child chain.
-					if ((object)elem != null && !ElmenexHelpers.IsEmptyOrDefault(elem))
+					if (elem != null && !ElmenexHelpers.IsEmptyOrDefault(elem))
 					{
 						result.stepsForCount.Add(elem.Container.IntValue);
 					}
@@ -125,7 +125,7 @@ namespace GARDETOR.GOB.Codegen
 				result.stepsForCount = new System.Collections.Generic.List<Int32>();
 			}
 			TreeNode stepsForCount = ElmenexHelpers.ExtractNode(model, "stepsForCount", null);
-			if ((object)stepsForCount != null)
+			if (stepsForCount != null)
 			{
 				// A list node keeps its order; for example, [4, 9] gives stepsForCount {4, 9}.
 				List<TreeNode> __list = stepsForCount.ListValue;
