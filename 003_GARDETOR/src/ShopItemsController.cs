@@ -206,7 +206,7 @@ public class ShopItemsController : UIBaseController
         {
             // An empty group returns before the empty-slot entry is added, so the picker gets no
             // rows at all.
-            itemsPicker.SetData(dataList, (int) tabSlotId);
+            itemsPicker.SetData(dataList, tabSlotId);
             return;
         }
 
@@ -265,7 +265,7 @@ public class ShopItemsController : UIBaseController
             }
         }
 
-        itemsPicker.SetData(dataList, (int)tabSlotId, newSelectedItem);
+        itemsPicker.SetData(dataList, tabSlotId, newSelectedItem);
         itemsPicker.scrollView.Scroll(-0.01f);
     }
 

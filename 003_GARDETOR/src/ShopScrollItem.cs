@@ -197,7 +197,7 @@ public class ShopScrollItem : MonoBehaviour
         if (_itemData == null)
             return;
 
-        _itemId = (int)_itemData.id;
+        _itemId = _itemData.id;
         _userItemData = UserItemsController.Get.GetUserItemForShop(_itemId);
   
         UpdateData();
@@ -301,7 +301,7 @@ public class ShopScrollItem : MonoBehaviour
             if (storeUpgradeItem != null && storeUpgradeItem.CheckVisibleCond() && ElmenexHelpers.IsConditionValid(storeUpgradeItem.buyCondition) && _userItemData != null && _userItemData.expireTime <= 0)
             {
                 curValue = UserMoneyController.Get.GetDetailMoney(storeUpgradeItem.GetPriceType());
-                nextValue = (int)storeUpgradeItem.GetPrice();
+                nextValue = storeUpgradeItem.GetPrice();
             }
             
             // Both values must be positive, which also keeps the division defined. Example: 30 of
