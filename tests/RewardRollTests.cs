@@ -48,13 +48,13 @@ public class RewardRollTests
             StoreTests.Click(free.ActionButton);
             StartedGame.RunUntil(() => won.Count == 1);
             free.SetupItem(won[0].Item2, won[0].Item3, true);
-            Assert.Equal(("Field kit", "+2", 650), (free.TitleLabel.text, free.ValueLabel.text, UserMoneyController.Get.GetMoney(1)));
+            Assert.Equal(("Field kit", "+2", 650), (free.TitleLabel.text, free.ValueLabel.text, UserMoneyController.Get.GetMoney(UserMoneyController.GameMoney)));
 
             StoreTests.Click(Entry(roll, 1).ActionButton);
             var dialog = (BasicInfoWindow)StoreTests.Shown(BasicInfoWindow.windowType);
             Assert.Equal("Roll again for 30?", dialog.TextLabel.text);
             StoreTests.Click(dialog.OkButton);
-            StartedGame.RunUntil(() => won.Count == 2 && UserMoneyController.Get.GetMoney(1) == 620);
+            StartedGame.RunUntil(() => won.Count == 2 && UserMoneyController.Get.GetMoney(UserMoneyController.GameMoney) == 620);
 
             Assert.Equal((1, 103, 1), (won[1].Item1, won[1].Item2.Item.id, won[1].Item3));
             Assert.Equal(1, UserItemsController.Get.GetUserItemCount(103, "bag"));
@@ -70,7 +70,7 @@ public class RewardRollTests
             var roll = FightStat(game, 0, 1).Roll;
             roll.Setup((position, items) => { }, null);
             StoreTests.SetBag(game, "2", 1, 20);
-            StartedGame.RunUntil(() => UserMoneyController.Get.GetMoney(1) == 20);
+            StartedGame.RunUntil(() => UserMoneyController.Get.GetMoney(UserMoneyController.GameMoney) == 20);
 
             roll.Roll(0);
             var dialog = (BasicInfoWindow)StoreTests.Shown(BasicInfoWindow.windowType);

@@ -179,12 +179,12 @@ public sealed class FightStatRoll {
 
 					if (rollGroup != null) {
 						//- Try set soft currency item
-						if (LazyContent.Get.BankCashSoft.Count > 0 && rollGroup.openMoneyType == 1) {
+						if (LazyContent.Get.BankCashSoft.Count > 0 && rollGroup.openMoneyType == UserMoneyController.GameMoney) {
 							buyItem = LazyContent.Get.BankCashSoft[0];
 						}
 
 						//- Try set real currency item
-						if (LazyContent.Get.BankCashReal.Count > 0 && rollGroup.openMoneyType == 2) {
+						if (LazyContent.Get.BankCashReal.Count > 0 && rollGroup.openMoneyType == UserMoneyController.RealMoney) {
 							buyItem = LazyContent.Get.BankCashReal[0];
 						}
 					}

@@ -258,10 +258,10 @@ public class ShopItemsController : UIBaseController
         {
             // Inserted after sorting so the empty slot always stays first. With nothing worn it
             // becomes the selection.
-            dataList.Insert(0, -1);
+            dataList.Insert(0, ShopScrollItem.EMPTY_ID);
             if (newSelectedItem == 0)
             {
-                newSelectedItem = -1;
+                newSelectedItem = ShopScrollItem.EMPTY_ID;
             }
         }
 
