@@ -277,8 +277,7 @@ namespace PrideRen.EventModel
 		/// <returns>Subscription token</returns>
         public virtual SubscriptionToken Subscribe(Action action, ThreadOption threadOption, bool keepSubscriberReferenceAlive, Func<bool> filter)
 		{
-			// A filter is always supplied here. A subscription built with a null filter would
-			// never produce an execution strategy.
+			// A filter is always supplied here.
 			Func<bool> actionFilter = (filter != null) ? filter : DefaultFilter;
 			IDelegateReference actionReference = new DelegateReference(action, keepSubscriberReferenceAlive);
 			// Held with the same strength as the action, so a collected filter target also ends
