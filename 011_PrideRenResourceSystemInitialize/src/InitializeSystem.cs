@@ -194,7 +194,7 @@ namespace PrideRen.ResourceSystem.InitializeSystem
 					handlesByAdditionalParams[paramsKey].Add(handle);
 				}
 
-				Action<object, ObjectLoadedEventArgs<T>, bool> onLoadAsset = (paramsKey, args, startCoroutine) =>
+				Action<object, ObjectLoadedEventArgs<T>> onLoadAsset = (paramsKey, args) =>
 				{
 					var handles = handlesByAdditionalParams[paramsKey];
 
@@ -214,26 +214,21 @@ namespace PrideRen.ResourceSystem.InitializeSystem
 						processHandle(handle);
 					}
 
-					if (startCoroutine)
-					{
-						StartInitializeCoroutine();
-					}
+					// Every fetch starts the coroutine after queuing its items; if it is already
+					// running the call is ignored.
+					StartInitializeCoroutine();
 				};
 
 				var paramsKeyList = handlesByAdditionalParams.Keys.ToList();
 				int paramsKeyCount = paramsKeyList.Count;
 				for (int i = 0; i < paramsKeyCount; i++)
 				{
-					// Every fetch starts the coroutine after queuing its items; if it is already
-					// running the call is ignored.
-					bool startCoroutine = true;
-
 					var paramsKey = paramsKeyList[i];
 					// The first handle's request stands for the group, so its priority is the one
 					// sent to the provider.
 					var requestHandle = handlesByAdditionalParams[paramsKey].First();
 
-					_assetProvider.GetAsset<T>(requestHandle.Request, (args) => { onLoadAsset(paramsKey, args, startCoroutine); });
+					_assetProvider.GetAsset<T>(requestHandle.Request, (args) => { onLoadAsset(paramsKey, args); });
 				}
 			}
 		}

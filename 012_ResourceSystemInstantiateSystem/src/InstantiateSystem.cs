@@ -190,7 +190,7 @@ namespace ResourceSystem.InstantiateSystem
                     handlesByAdditionalParams[paramsKey].Add(handle);
                 } // Sort by params
 
-                Action<object, ObjectLoadedEventArgs<GameObject>, bool> onLoadPrefab = (paramsKey, args, startCoroutine) =>
+                Action<object, ObjectLoadedEventArgs<GameObject>> onLoadPrefab = (paramsKey, args) =>
                 {
                     List<InstantiateRequestHandle> sempleHandles = handlesByAdditionalParams[paramsKey];
                     
@@ -212,10 +212,9 @@ namespace ResourceSystem.InstantiateSystem
                         processRequest(requestHandle);
                     }
 
-                    if (startCoroutine)
-                    {
-                        StartInstantiateCoroutine();
-                    } // Initialize coroutine that instantiates an object
+                    // Every lookup starts the coroutine after queuing its requests; if it is
+                    // already running the call is ignored.
+                    StartInstantiateCoroutine(); // Initialize coroutine that instantiates an object
                 }; // Process instantiate queueing after the loading of prefab
 
                 List<object> handlesByAdditionalParamsKeys = handlesByAdditionalParams.Keys.ToList();
@@ -225,10 +224,7 @@ namespace ResourceSystem.InstantiateSystem
                     object paramsKey = handlesByAdditionalParamsKeys[p];
                     InstantiateRequestHandle semple = handlesByAdditionalParams[paramsKey].First();
 
-                    // Every lookup starts the coroutine after queuing its requests; if it is
-                    // already running the call is ignored.
-                    var startCoroutine = true;
-                    _prefabProvider.GetPrefab(semple.Request, args => onLoadPrefab(paramsKey, args, startCoroutine));
+                    _prefabProvider.GetPrefab(semple.Request, args => onLoadPrefab(paramsKey, args));
                 } // Resolve "prefab"
             }
         }
