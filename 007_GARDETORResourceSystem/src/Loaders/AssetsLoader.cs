@@ -23,7 +23,6 @@ namespace GARDETOR.ResourceSystem.Loaders
         private readonly BundlesLoader _bundlesLoader;
         private readonly AssetMemoryLoader _assetMemoryLoader;
         private readonly BundlesInUseController _bundlesInUse;
-        private readonly Dictionary<string, int> _bundleUseCounts = new Dictionary<string, int>();
 
         /// <summary>
         /// Requests are keyed by asset name, so the pool's pending and running lists report asset
@@ -227,13 +226,13 @@ namespace GARDETOR.ResourceSystem.Loaders
         /// <param name="args">Аргументы, по которым помечать испоользвуемые бандлы</param>
         private void MarkBundlesAsUsed(AssetRequestArgs args)
         {
-            // The set holds names only, so uses are counted here; a shared bundle stays marked
-            // until the last request using it finishes.
-            MarkBundle(args.MainBundle.Name);
+            // Uses are counted, so a bundle shared by two requests stays marked until the last
+            // one using it finishes.
+            _bundlesInUse.Add(args.MainBundle.Name);
 
             foreach (var bundleInfo in args.BundlesForLoad)
             {
-                MarkBundle(bundleInfo.Name);
+                _bundlesInUse.Add(bundleInfo.Name);
             }
         }
 
@@ -244,45 +243,12 @@ namespace GARDETOR.ResourceSystem.Loaders
         private void UnmarkUsedBundles(AssetRequestArgs args)
         {
             // main bundle
-            UnmarkBundle(args.MainBundle.Name);
+            _bundlesInUse.Remove(args.MainBundle.Name);
 
             // bundles for load
             foreach (var bundleInfo in args.BundlesForLoad)
             {
-                UnmarkBundle(bundleInfo.Name);
-            }
-        }
-
-        /// <summary>
-        /// A request can finish on the download queue's thread, so the counts are locked.
-        /// </summary>
-        private void MarkBundle(string bundleName)
-        {
-            lock (_bundleUseCounts)
-            {
-                int count;
-                _bundleUseCounts.TryGetValue(bundleName, out count);
-                _bundleUseCounts[bundleName] = count + 1;
-                if (count == 0)
-                {
-                    _bundlesInUse.Add(bundleName);
-                }
-            }
-        }
-
-        private void UnmarkBundle(string bundleName)
-        {
-            lock (_bundleUseCounts)
-            {
-                int count;
-                _bundleUseCounts.TryGetValue(bundleName, out count);
-                if (count > 1)
-                {
-                    _bundleUseCounts[bundleName] = count - 1;
-                    return;
-                }
-                _bundleUseCounts.Remove(bundleName);
-                _bundlesInUse.Remove(bundleName);
+                _bundlesInUse.Remove(bundleInfo.Name);
             }
         }
     }

@@ -8,7 +8,7 @@ namespace GARDETOR.ResourceSystem.Loaders
     /// </summary>
     public class BundlesInUseController
     {
-        private HashSet<string> _bundlesInUse = new HashSet<string>();
+        private Dictionary<string, int> _bundlesInUse = new Dictionary<string, int>();
         private readonly ReaderWriterLockSlim _lock = new ReaderWriterLockSlim();
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace GARDETOR.ResourceSystem.Loaders
 
             try
             {
-                return _bundlesInUse.Contains(bundleName);
+                return _bundlesInUse.ContainsKey(bundleName);
             }
             finally
             {
@@ -40,9 +40,10 @@ namespace GARDETOR.ResourceSystem.Loaders
 
             try
             {
-                // Adding a name that is already present leaves the set unchanged, because names
-                // are not counted.
-                _bundlesInUse.Add(bundleName);
+                // Each Add is counted, and the name stays until as many Removes have come.
+                int count;
+                _bundlesInUse.TryGetValue(bundleName, out count);
+                _bundlesInUse[bundleName] = count + 1;
             }
             finally
             {
@@ -61,7 +62,15 @@ namespace GARDETOR.ResourceSystem.Loaders
             try
             {
                 // Removing a name that is absent does nothing.
-                _bundlesInUse.Remove(bundleName);
+                int count;
+                if (_bundlesInUse.TryGetValue(bundleName, out count) && count > 1)
+                {
+                    _bundlesInUse[bundleName] = count - 1;
+                }
+                else
+                {
+                    _bundlesInUse.Remove(bundleName);
+                }
             }
             finally
             {
