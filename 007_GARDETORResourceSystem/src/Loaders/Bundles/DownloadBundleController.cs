@@ -179,17 +179,9 @@ namespace GARDETOR.ResourceSystem.Loaders.Bundles
 
 			IAsyncRequest<string> request = _fileProvider.DownloadFile(downloadPath, toCachePath);
 
-			// A request that finished synchronously is handled at once; space is reserved first so
-			// that the Free in HandleDownloadFinished stays balanced.
-			if (request.Finished)
-			{
-				_cacheSpaceController.Reserve(requiredSpace);
-				HandleDownloadFinished(bundleInfo, request);
-				return request;
-			}
-
 			// Space stays reserved while a download runs, and HandleDownloadFinished frees
-			// it on success and on failure.
+			// it on success and on failure. A request that finished synchronously gets the
+			// handler at once from AddStateChangedHandler.
 			_cacheSpaceController.Reserve(requiredSpace);
 
 			request.AddStateChangedHandler((asyncRequest) => this.HandleDownloadFinished(bundleInfo, (IAsyncRequest<string>) asyncRequest), 
