@@ -9,6 +9,7 @@ using Newtonsoft.Json.Linq;
 using PrideRen.StreamSerialization.TreeNodeContainer;
 using UnityEngine;
 using Xunit;
+using Model = PrideRen.StreamSerialization.LuasrvModel.LuasrvModel<PrideRen.StreamSerialization.TreeNodeContainer.TreeNode, int>;
 
 public class ContentTests
 {
@@ -99,6 +100,35 @@ public class ContentTests
 
         Assert.Equal((3, 2, false), (bundle.id, bundle.dailyLimit, ElmenexHelpers.IsConditionValid(bundle.visibleCondition)));
         Assert.Equal((6, 2), (roll.id, roll.openMoneyType));
+    }
+
+    [Fact]
+    public void ModelTreeGivesTheLevelImpactsAndAGoalWithoutTemplate()
+    {
+        var serializer = new UserLevelStepsSerializer();
+        var model = new Model(null, null);
+        model.Add(new Model("level", new TreeNode(2)));
+        model.Add(new Model("levelUpImpact", Tree("{'haveFlag': 'vip'}")));
+        var step = (UserLevelSteps)serializer.Deserialize(model);
+
+        Assert.Equal((2, false, null), (step.level, ElmenexHelpers.IsConditionValid(step.levelUpImpact), step.levelDownImpact));
+        serializer.Update(step, new Model(null, null));
+        Assert.Null(step.levelUpImpact);
+
+        var goalModel = new Model(null, null);
+        goalModel.Add(new Model("id", new TreeNode(70)));
+        var goal = (UserTaskData.GoalData)new GoalDataSerializer().Deserialize(goalModel);
+        Assert.Equal((70, 0), (goal.id, goal.tplId));
+    }
+
+    [Fact]
+    public void ContentPathGivesALobbyAdvertsVisibility()
+    {
+        ContentMap.Instance.Load(Tree("{'lobbyAdverts': {'5': {'id': 5, 'visibleCondition': {'haveFlag': 'tester'}}, '6': {'id': 6, 'visibleCondition': {'haveFlag': 'vip'}}}}"));
+        var provider = new GoBJsContentProvider();
+
+        Assert.Equal(true, provider.GetContentByPath(new[] { new TreeNode("lobbyAdverts"), new TreeNode(5), new TreeNode("visibleCondition") }));
+        Assert.Equal(false, provider.GetContentByPath(new[] { new TreeNode("lobbyAdverts"), new TreeNode(6), new TreeNode("visibleCondition") }));
     }
 
     [Fact]

@@ -39,9 +39,9 @@ namespace GARDETOR.GOB.Codegen
             // count is read as a double, not an int, so fractional progress is kept.
             result.count = ElmenexHelpers.GetContainer(model["count"]).DoubleValue;
             result.reached = ElmenexHelpers.GetContainer(model["reached"]).BoolValue;
-            // Only the id inside the nested tpl node is kept, as tplId. The rest of tpl is not
-            // read.
-            result.tplId = ElmenexHelpers.GetContainer(model["tpl"]["id"]).IntValue;
+            // Only the id inside the nested tpl node is kept, as tplId; without tpl it is 0. The
+            // rest of tpl is not read.
+            result.tplId = ElmenexHelpers.GetContainer(model["tpl"]?["id"]).IntValue;
 
         }
 

@@ -55,6 +55,8 @@ namespace GARDETOR.GOB.Codegen
 					}
 				}
 			}
+			result.levelUpImpact = GARDETOR.GOB.JsTree.GoBJsTree.Get().ParseAsBlindTree(ElmenexHelpers.GetContainer(model["levelUpImpact"]));
+			result.levelDownImpact = GARDETOR.GOB.JsTree.GoBJsTree.Get().ParseAsBlindTree(ElmenexHelpers.GetContainer(model["levelDownImpact"]));
 			if (result.descriptionAssetName != null) {
 				result.descriptionAssetName.Clear();
 			}

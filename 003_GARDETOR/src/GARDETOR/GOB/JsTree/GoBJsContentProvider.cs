@@ -11,15 +11,16 @@ namespace GARDETOR.GOB.JsTree
         { }
 
         /// <summary>
-        /// For lobbyAdverts it returns the entry's visibility condition result, or false if the
-        /// entry or arg doesn't match; any other name gives null.
+        /// The path is the content's name, the entry's key and the argument. For lobbyAdverts it
+        /// returns the entry's visibility condition result, or false if the entry or arg doesn't
+        /// match; any other name gives null.
         /// </summary>
         public object GetContentByPath(TreeNode[] path)
         {
-            String name = null;
+            String name = path.Length > 0 ? path[0].StringValue : null;
 
-            Int32 index = 0;
-            String arg = null;
+            Int32 index = path.Length > 1 ? path[1].IntValue : 0;
+            String arg = path.Length > 2 ? path[2].StringValue : null;
 
 			if (name == "lobbyAdverts")
 			{
