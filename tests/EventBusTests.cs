@@ -178,4 +178,14 @@ public class EventBusTests
         Engine.Step();
         Assert.Equal(Here("main"), ranAt);
     }
+
+    [Fact]
+    public void BackgroundTaskRunsAfterOneThatThrew()
+    {
+        var ran = new ManualResetEventSlim();
+        Dispatcher.Current.PostBackgroundTask(() => throw new InvalidOperationException("broken"));
+        Dispatcher.Current.PostBackgroundTask(ran.Set);
+
+        Assert.True(ran.Wait(5000));
+    }
 }

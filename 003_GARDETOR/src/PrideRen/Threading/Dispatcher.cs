@@ -106,7 +106,11 @@ namespace PrideRen.Threading {
                     }
                 }
                 while (localQueue.Count > 0) {
-                    localQueue.Dequeue().Invoke();
+                    try {
+                        localQueue.Dequeue().Invoke();
+                    } catch (System.Exception ex) {
+                        Logger.AddRecord(ex);
+                    }
                 }
             }
         }
