@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using GARDETOR.AsyncRequests;
 using GARDETOR.AsyncRequests.Generic;
+using GARDETOR.Authentication.AccountController;
+using GARDETOR.Authentication.Info;
+using GARDETOR.Authentication.Web;
 using GARDETOR.Graphs;
 using GARDETOR.Graphs.Exceptions;
 using Xunit;
@@ -87,6 +90,31 @@ public class GraphTests
                 Assert.Empty(graph.Blackboard.Visited);
             }
         }
+    }
+
+    private class OfflineOnceController : AccountControllerBase
+    {
+        public int Inits;
+
+        protected override IAsyncRequest InitInternal()
+        {
+            return ++Inits == 1 ? AsyncRequest.GetFailed(new Exception("offline")) : AsyncRequest.GetResolved();
+        }
+
+        public override string GetUserName() { return null; }
+        public override IAsyncRequest<RequestAnswer<AccountInfo>> GetAccount() { return null; }
+        public override IAsyncRequest<RequestAnswer<AccountInfo>> Login() { return null; }
+        public override IAsyncRequest<RequestAnswer<AccountInfo>> CreateAccount() { return null; }
+    }
+
+    [Fact]
+    public void AccountControllerInitsAgainAfterAFailedInit()
+    {
+        var controller = new OfflineOnceController();
+        controller.Init().Start();
+        controller.Init().Start();
+
+        Assert.Equal((2, true), (controller.Inits, controller.IsInitialized));
     }
 
     [Fact]

@@ -16,7 +16,6 @@ namespace GARDETOR.AsyncRequests {
         Success = Resolved,
         SUCCESS = Resolved,
         Succeeded = Resolved,
-        AfterException = Resolved,
         InAnyCase = All
     }
 }

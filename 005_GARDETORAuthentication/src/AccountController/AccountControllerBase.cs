@@ -31,19 +31,20 @@ namespace GARDETOR.Authentication.AccountController
                 return _initProcess;
             }
 
-            _initProcess = InitInternal();
+            IAsyncRequest initProcess = _initProcess = InitInternal();
             
-            // The flag is set only on success, so after a failure the stale _initProcess is
-            // returned until cleared.
-            _initProcess.AddStateChangedHandler(
+            // The flag is set only on success; a failed or canceled init is dropped, so the next
+            // call starts a new one.
+            initProcess.AddStateChangedHandler(
                 request =>
                 {
                     IsInitialized = true;
                     _initProcess = null;
                 },
                 AsyncRequestFinishResult.Success);
+            initProcess.AddStateChangedHandler(request => _initProcess = null, AsyncRequestFinishResult.Failed | AsyncRequestFinishResult.Canceled);
 
-            return _initProcess;
+            return initProcess;
         }
 
         protected abstract IAsyncRequest InitInternal();

@@ -146,10 +146,10 @@ namespace GARDETOR.Authentication.Login
 				var login = blackboard.AuthProcess.AccountController.Login ();
 
 				// Stores the account from the login answer on AuthProcess once the request
-				// finishes, using the AfterException result.
+				// resolves.
 				login.AddStateChangedHandler (
 					r => Blackboard.AuthProcess.Account = ((RequestAnswer<AccountInfo>) r.Data).Data, 
-					AsyncRequestFinishResult.AfterException
+					AsyncRequestFinishResult.Resolved
 				);
 
 				return login;
