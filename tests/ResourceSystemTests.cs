@@ -259,6 +259,43 @@ public class ResourceSystemTests : IDisposable
     }
 
     [Fact]
+    public void InstantiateSystemHandsOutTheObjectsItsPoolWasFilledWith()
+    {
+        var made = new List<GameObject>();
+        List<GameObject> pooled = null;
+        var system = new InstantiateSystem(new StorageAssetProvider(_referrer), 10);
+        system.CreatePool(new GameObjectRequest("crate"), 1, args => pooled = args.Object);
+        RunUntil(() => pooled != null);
+        system.Instantiate("crate", new CountingInitializer(), args => made.Add(args.Object));
+        RunUntil(() => made.Count == 1);
+
+        Assert.Same(pooled[0], made[0]);
+    }
+
+    [Fact]
+    public void DownloadServiceTriesAFailedBundleOnceMoreAndThenReportsTheFailure()
+    {
+        bool? loaded = null;
+        PrideRen.Services.DownloadService.Instance.DownloadBundle(new Uri(_url + "bundles/nothing"), (success, www) => loaded = success, 1);
+        RunUntil(() =>
+        {
+            PrideRen.Threading.Dispatcher.Current.Update();
+            return loaded != null;
+        });
+
+        Assert.Equal((false, 2), (loaded.Value, _hits["/bundles/nothing"]));
+    }
+
+    [Fact]
+    public void StreamingAssetsUriIsThePathInTheStreamingAssetsFolder()
+    {
+        string expected = "stream://" + Application.streamingAssetsPath + "/ui/star.png";
+
+        Assert.Equal(expected, GARDETOR.ResourceSystem.Schemes.AssetUri.StreamingAssets(GARDETOR.ResourceSystem.Schemes.AssetPath.Parse("ui/star.png")).AsText());
+        Assert.Equal(expected, AssetUri.StreamingAssets(AssetPath.Parse("ui/star.png")).AsText());
+    }
+
+    [Fact]
     public void ImageLoaderSetsTheBundlePictureAndKeepsItWhenTheNextCannotBeLoaded()
     {
         var texture = new GameObject("icon").AddComponent<UITexture>();

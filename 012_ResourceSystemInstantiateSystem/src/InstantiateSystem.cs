@@ -261,6 +261,7 @@ namespace ResourceSystem.InstantiateSystem
             {
                 if (args.Success)
                 {
+                    _activeObjects.Remove(args.Object);
                     pool.Put(args.Object);
                     loaded.Add(args.Object);
 

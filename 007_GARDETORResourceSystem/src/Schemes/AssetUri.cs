@@ -9,7 +9,7 @@ namespace GARDETOR.ResourceSystem.Schemes
     {
         public static AssetUri StreamingAssets(AssetPath assetPath)
         {
-            return new AssetUri(assetPath, AssetUriScheme.AssetStreamResources, Application.streamingAssetsPath);
+            return new AssetUri(assetPath, AssetUriScheme.AssetStreamResources, Application.streamingAssetsPath + "/");
         }
 
         public static AssetUri EmbededResources(AssetPath assetPath)

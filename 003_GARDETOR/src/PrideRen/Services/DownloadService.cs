@@ -14,6 +14,7 @@ namespace PrideRen.Services {
             public Action<bool, byte[]> dataAction;
             public Action<bool, WWW> bundleAction;
             public int version;
+            public bool retried;
         }
         Queue<QueueEntry> downloadQueue_;
 
@@ -74,7 +75,7 @@ namespace PrideRen.Services {
                         // A non-null bundleAction selects the cached bundle path; any other entry
                         // is fetched as raw bytes.
                         if (Current.bundleAction != null) {
-                            StartCoroutine(DownloadBundle_(Current.uri, Current.bundleAction, Current.version));
+                            StartCoroutine(DownloadBundle_(Current.uri, Current.bundleAction, Current.version, Current.retried));
                         } else {
                             StartCoroutine(DownloadFile_(Current.uri, Current.dataAction));
                         }
@@ -109,7 +110,7 @@ namespace PrideRen.Services {
             }
         }
 
-        IEnumerator DownloadBundle_(Uri uri, Action<bool, WWW> callback, int version)
+        IEnumerator DownloadBundle_(Uri uri, Action<bool, WWW> callback, int version, bool retried)
         {
             WWW wwwAsset = WWW.LoadFromCacheOrDownload(uri.AbsoluteUri, version);
             yield return wwwAsset;
@@ -123,10 +124,15 @@ namespace PrideRen.Services {
                 PrideRen.Threading.Dispatcher.Current.PostTask(() => callback(true, wwwAsset));
             }
             else {
-                // An error that comes with no asset bundle queues the same request again, at the
-                // back of the queue.
-                if(wwwAsset.assetBundle == null)
-                    DownloadBundle(uri, callback, version);
+                // An error that comes with no asset bundle queues the same request again once, at
+                // the back of the queue; a second failure is reported.
+                if(wwwAsset.assetBundle == null && !retried)
+                {
+                    lock (downloadQueue_)
+                    {
+                        downloadQueue_.Enqueue(new QueueEntry { uri = uri, bundleAction = callback, version = version, retried = true });
+                    }
+                }
                 else
                 {
                     Debug.LogError($"Unabled to download asset {uri.AbsoluteUri}, error: {wwwAsset.error}");

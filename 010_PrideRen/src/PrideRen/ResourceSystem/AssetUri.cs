@@ -23,8 +23,9 @@ namespace PrideRen.ResourceSystem
         #region Public static methods
         public static AssetUri StreamingAssets(AssetPath assetPath)
         {
-            // Host is set to the streaming assets folder. The other factories leave it null.
-            return new AssetUri(assetPath, AssetUriScheme.AssetStreamResources, Application.streamingAssetsPath);
+            // Host is set to the streaming assets folder, with the '/' that the relative path
+            // follows. The other factories leave it null.
+            return new AssetUri(assetPath, AssetUriScheme.AssetStreamResources, Application.streamingAssetsPath + "/");
         }
 
         public static AssetUri EmbededResources(AssetPath assetPath)

@@ -22,7 +22,7 @@ namespace PrideRen.ResourceSystem
         private readonly Dictionary<string, LoadingInfo<ObjectLoadedEventArgs<AssetBundle>>> _cacheQueue = new Dictionary<string, LoadingInfo<ObjectLoadedEventArgs<AssetBundle>>>();
         private readonly Dictionary<string, LoadingInfo<RemoteLoadingEventArgs>> _downloadQueue = new Dictionary<string, LoadingInfo<RemoteLoadingEventArgs>>();
 
-        public BundleLoader(IRemoteFileLoader fileLoader, IFileCache fileCache = null)
+        public BundleLoader(IRemoteFileLoader fileLoader, IFileCache fileCache)
         {
             RemotefileProvider = fileLoader;
             FileCache = fileCache;
